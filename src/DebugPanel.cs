@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class DebugPanel {
+    public static void Log(params object[] para) {
+    }
+}

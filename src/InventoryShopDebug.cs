@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class InventoryShopDebug : MonoBehaviour
+{
+    public ShopManager sm;
+
+    void OnGUI()
+    {
+    }
+}

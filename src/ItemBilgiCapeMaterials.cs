@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ItemBilgiCapeMaterials : MonoBehaviour
+{
+    public Material[] MaterialsCape;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class KutuAnimasyonBittiKontrol : MonoBehaviour {
+
+    public void AnimasyonBitti()
+    {
+        GameState.kutuManager.KutuAcAnimasyonBitti(this, null);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LuckyWheelAnimasyonBittiKontrol : MonoBehaviour
+{
+    public LuckyWheelManager lwm;
+    public void AnimasyonBitti()
+    {
+        lwm.LuckyWheelAnimasyonBitti();
+    }
+    
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using UnityEngine.UI;
+using SocketIO;
+using System;
+
+public class PingTxt : MonoBehaviour
+{
+
+    public Text txt_ping;
+
+    private System.DateTime dt1;
+    private static SocketIOComponent socket;
+
+    // Use this for initialization
+    void Start()
+    {
+        socket = GetComponent<SocketIOComponent>();
+
+        socket.On("pongg", OnPongg);
+
+        InvokeRepeating("pingtest", 0, 1);
+    }
+
+    void OnPongg(SocketIOEvent e)
+    {
+        DateTime dt2 = DateTime.Now;
+        TimeSpan timeSpan = dt2 - dt1;
+        this.txt_ping.text = "ping: " + timeSpan.TotalMilliseconds.ToString("0.00");
+    }
+
+    public void pingtest()
+    {
+        //gpd ten pinggg at. gelen pingi say
+        dt1 = DateTime.Now;
+        socket.Emit("pingg");
+    }
+
+}

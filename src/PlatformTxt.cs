@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PlatformTxt : MonoBehaviour {
+    public Text txtPlatform;
+
+	void Start () {
+        txtPlatform.text = Application.platform.ToString();
+    }
+
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class TouchDebugTest : MonoBehaviour 
+{
+	public static bool DebugActive = true;
+
+	void Update () 
+	{
+		if (!DebugActive)
+			return;
+		
+		string info = string.Empty;
+
+		int tapMax = 0;
+
+		info += Input.touchCount + " ";
+		for (int i=0; i<Input.touchCount; i++)
+		{
+			info += Input.GetTouch (i).tapCount + " ";
+			tapMax += Input.GetTouch (i).tapCount;
+		}
+
+		if (tapMax>15 && Input.touchCount>=5) 
+		{
+			info += "+";
+			LoadTouchDebugScene ();
+		}
+
+		if (Input.GetKey (KeyCode.V)) 
+		{
+			info += "+V+";
+			LoadTouchDebugScene ();
+		}
+
+		if (Input.GetKeyDown (KeyCode.B)) 
+		{
+			info += "+B+";
+		}
+
+		Debug.Log (info);
+	}
+
+	void Start()
+	{
+		DontDestorysCanvas.i.gameObject.SetActive (true);
+	}
+
+	void LoadTouchDebugScene ()
+	{
+        SceneManager.LoadScene ("TouchDebugScene");
+    }
+}
