@@ -6,7 +6,8 @@ public enum KutuItemTipi
     Knife = 0,
     Glove = 1,
     Cape = 2,
-    PlayerEffect = 3
+    PlayerEffect = 3,
+    Bp = 4
 }
 
 public class ItemBilgi : MonoBehaviour

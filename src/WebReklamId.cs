@@ -235,9 +235,9 @@ public class WebReklamId : MonoBehaviour
                     SocketStatsManager.i.ReloadConnection();
                 }
 
-                if (UnityAdsManager.i != null)
+                if (UnityAdsManagerKutu.i != null)
                 {
-                    UnityAdsManager.i.OnAdStart();
+                    UnityAdsManagerKutu.i.OnAdStart();
                 }
 
                 if (reklamIds.servers != null)

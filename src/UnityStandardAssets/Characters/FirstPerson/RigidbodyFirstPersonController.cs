@@ -103,6 +103,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
 		/// </summary>
 		public float YerdeMaxHiz = 8f, BunnyMaxHiz = 15f,MaxHizY = 15f;
 		public float BunnyMaxHizTap = 20f;
+		private float _bmax;
 		/// <summary>
 		/// SurfMaxHiz caps local forward speed in every mode. SurfMaxHizDikey caps vertical speed
 		/// in both directions, but only in Surf mode.

@@ -1,0 +1,9 @@
+public enum ControlTypes
+{
+    Standart,
+    Tap,
+    Autowalk,
+    Joystick,
+    Both,
+    Split
+}

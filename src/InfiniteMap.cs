@@ -1,0 +1,7 @@
+public enum InfiniteMap
+{
+    Columns,
+    Helena,
+    Cyberpunk,
+    Lava
+}

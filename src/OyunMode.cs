@@ -1,0 +1,10 @@
+public enum OyunMode
+{
+    Casual,
+    Competitive,
+    Surf,
+    Parkour,
+    Infinite,
+    Speedrun,
+    Showcase
+}

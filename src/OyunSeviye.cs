@@ -1,0 +1,5 @@
+public enum OyunSeviye
+{
+    Easy = 0,
+    Normal = 1
+}

@@ -1,0 +1,53 @@
+// Helpers the scene registry uses to lay out the game's scenes as the engine's scene files held
+// them: named objects in a hierarchy, with the components side by side and their fields set.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public static class Build
+    {
+        public static GameObject Go(string name, GameObject parent = null, string tag = null, bool active = true)
+        {
+            var g = new GameObject(name);
+            if (parent != null) g.transform.SetParent(parent.transform, false);
+            if (tag != null) g.tag = tag;
+            if (!active) g.SetActive(false);
+            return g;
+        }
+
+        /// <summary>A UI object: it has a RectTransform, as every object under a Canvas does.</summary>
+        public static GameObject UiGo(string name, GameObject parent = null, bool active = true)
+        {
+            var g = Go(name, parent, null, active);
+            g.AddComponent<RectTransform>();
+            return g;
+        }
+
+        public static T Add<T>(this GameObject g, Action<T> init = null) where T : Component
+        {
+            var c = g.AddComponent<T>();
+            init?.Invoke(c);
+            return c;
+        }
+
+        public static Text Label(string name, GameObject parent, string text = "", bool active = true)
+        {
+            var t = UiGo(name, parent, active).Add<Text>();
+            t.text = text;
+            return t;
+        }
+
+        public static Image Picture(string name, GameObject parent, bool active = true) => UiGo(name, parent, active).Add<Image>();
+
+        public static Camera MainCamera(GameObject parent = null)
+        {
+            var cam = Go("Main Camera", parent, "MainCamera").Add<Camera>();
+            cam.gameObject.Add<AudioSource>();
+            return cam;
+        }
+
+        public static Sprite Blank(string name) => new Sprite { name = name };
+    }
+}

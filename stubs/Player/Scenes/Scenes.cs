@@ -1,0 +1,16 @@
+// The player's scene registry: every scene the game loads by name, built in code from the game's
+// own components as the engine's scenes held them.
+using StandIn;
+
+namespace Player
+{
+    public static partial class Scenes
+    {
+        public static void RegisterAll()
+        {
+            Ui.Clear();
+            Engine.RegisterScene("init", Init);
+            Engine.RegisterScene("mainmenu", MainMenu);
+        }
+    }
+}
