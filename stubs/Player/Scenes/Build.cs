@@ -1,6 +1,8 @@
 // Helpers the scene registry uses to lay out the game's scenes as the engine's scene files held
 // them: named objects in a hierarchy, with the components side by side and their fields set.
 using System;
+using System.IO;
+using System.Text.Json;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -49,5 +51,37 @@ namespace Player
         }
 
         public static Sprite Blank(string name) => new Sprite { name = name };
+
+        /// <summary>
+        /// Sets a component's fields from src/Data/FILE.json as the engine's prefab held them; a name
+        /// given for a sprite, material or cubemap stands for a blank placeholder of that name.
+        /// </summary>
+        public static T Data<T>(this T c, string file) where T : Component
+        {
+            var json = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", file + ".json"));
+            JsonUtility.FromJsonOverwrite(json, c);
+            using var doc = JsonDocument.Parse(json);
+            foreach (var p in doc.RootElement.EnumerateObject())
+            {
+                var f = c.GetType().GetField(p.Name);
+                if (f == null) continue;
+                var et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                if (!typeof(UnityEngine.Object).IsAssignableFrom(et)) continue;
+                if (!f.FieldType.IsArray) { f.SetValue(c, Asset(et, p.Value)); continue; }
+                var arr = Array.CreateInstance(et, p.Value.GetArrayLength());
+                int i = 0;
+                foreach (var e in p.Value.EnumerateArray()) arr.SetValue(Asset(et, e), i++);
+                f.SetValue(c, arr);
+            }
+            return c;
+        }
+
+        static UnityEngine.Object Asset(Type t, JsonElement e)
+        {
+            if (e.ValueKind != JsonValueKind.String) return null;
+            var a = (UnityEngine.Object)Activator.CreateInstance(t);
+            a.name = e.GetString();
+            return a;
+        }
     }
 }
