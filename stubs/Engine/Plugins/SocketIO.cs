@@ -1,8 +1,15 @@
-// Stand-in for the socket.io plug-in's SocketIOComponent and SocketIOEvent. Plain for now: there is
-// no network, the socket never connects, Connect only logs and Emit sends nothing.
+// Stand-in for the socket.io plug-in's SocketIOComponent and SocketIOEvent, handing on to the
+// SocketIOClient package (socket.io protocol 5, engine.io 4, over websocket). The url keeps the
+// plug-in's `ws://host:port/socket.io/?EIO=4&transport=websocket` form and honours STUB_HOSTS.
+// Received events, and the local `open` and `close` events, are raised on the main thread from the
+// component's Update; with autoConnect the socket connects when enabled and reconnects after a drop.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Text.Json;
+using System.Threading.Tasks;
 using UnityEngine;
+using Client = SocketIOClient.SocketIO;
 
 namespace SocketIO
 {
@@ -22,17 +29,42 @@ namespace SocketIO
     {
         public string url = "ws://127.0.0.1:4567/socket.io/?EIO=4&transport=websocket";
         public bool autoConnect = true;
+        public float reconnectDelay = 5f;
 
         internal readonly Dictionary<string, List<Action<SocketIOEvent>>> handlers = new Dictionary<string, List<Action<SocketIOEvent>>>();
+        readonly ConcurrentQueue<SocketIOEvent> inbox = new ConcurrentQueue<SocketIOEvent>();
+        Client client;
+        volatile bool connected;
+        float retryAt;
 
-        public bool IsConnected => false;
+        public bool IsConnected => connected;
 
         public void OnEnable()
         {
-            if (autoConnect)
+            retryAt = 0;
+        }
+
+        void Update()
+        {
+            while (inbox.TryDequeue(out SocketIOEvent e))
+            {
+                if (e.name == "close") Close();
+                if (!handlers.TryGetValue(e.name, out List<Action<SocketIOEvent>> list)) continue;
+                foreach (Action<SocketIOEvent> h in list.ToArray())
+                {
+                    try { h(e); }
+                    catch (Exception ex) { Debug.LogException(ex); }
+                }
+            }
+            if (autoConnect && client == null && Time.time >= retryAt)
             {
                 Connect();
             }
+        }
+
+        void OnDestroy()
+        {
+            Close();
         }
 
         public void On(string ev, Action<SocketIOEvent> callback)
@@ -46,20 +78,74 @@ namespace SocketIO
 
         public void Connect()
         {
-            Debug.Log("SocketIOComponent.Connect " + StandIn.StubHosts.Map(url) + " (no network in this stand-in)");
+            Close();
+            if (string.IsNullOrEmpty(url) || !Uri.TryCreate(StandIn.StubHosts.Map(url), UriKind.Absolute, out Uri target))
+            {
+                Debug.LogWarning("SocketIOComponent: no url to connect to");
+                retryAt = Time.time + reconnectDelay;
+                return;
+            }
+            string scheme = target.Scheme == "wss" || target.Scheme == "https" ? "https" : "http";
+            var c = new Client(scheme + "://" + target.Authority, new SocketIOClient.SocketIOOptions
+            {
+                EIO = global::SocketIO.Core.EngineIO.V4,
+                Transport = SocketIOClient.Transport.TransportProtocol.WebSocket,
+                Path = target.AbsolutePath.TrimEnd('/'),
+                Reconnection = false,
+                ConnectionTimeout = TimeSpan.FromSeconds(5),
+            });
+            client = c;
+            c.OnConnected += (s, e) => { if (client == c) { connected = true; inbox.Enqueue(new SocketIOEvent("open", new JSONObject(JSONObject.Type.OBJECT))); } };
+            c.OnDisconnected += (s, reason) => { if (client == c) inbox.Enqueue(new SocketIOEvent("close", new JSONObject(JSONObject.Type.OBJECT))); };
+            c.OnAny((name, response) =>
+            {
+                if (client != c) return;
+                JSONObject data;
+                try { data = JSONObject.Parse(response.GetValue<JsonElement>(0).GetRawText()); }
+                catch (Exception) { data = new JSONObject(JSONObject.Type.OBJECT); }
+                inbox.Enqueue(new SocketIOEvent(name, data));
+            });
+            Task.Run(async () =>
+            {
+                try { await c.ConnectAsync(); }
+                catch (Exception ex) { Debug.LogWarning("SocketIOComponent: can't connect to " + target + ": " + ex.Message); }
+                if (!c.Connected && client == c) inbox.Enqueue(new SocketIOEvent("close", new JSONObject(JSONObject.Type.OBJECT)));
+            });
         }
 
         public void Close()
         {
+            Client c = client;
+            if (c == null) return;
+            client = null;
+            connected = false;
+            retryAt = Time.time + reconnectDelay;
+            Task.Run(async () =>
+            {
+                try { await c.DisconnectAsync(); } catch (Exception) { }
+                c.Dispose();
+            });
         }
 
-        // Not connected: what is emitted goes nowhere.
         public void Emit(string ev)
         {
+            Send(ev, null);
         }
 
         public void Emit(string ev, JSONObject data)
         {
+            Send(ev, data);
+        }
+
+        void Send(string ev, JSONObject data)
+        {
+            Client c = client;
+            if (c == null || !connected) return;
+            object[] args = data == null ? new object[0] : new object[] { JsonDocument.Parse(data.ToString()).RootElement.Clone() };
+            Task.Run(async () =>
+            {
+                try { await c.EmitAsync(ev, args); } catch (Exception) { }
+            });
         }
     }
 }

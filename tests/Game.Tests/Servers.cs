@@ -1,0 +1,36 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace Game.Tests
+{
+    /// <summary>The servers stand-in, started on a free port, with STUB_HOSTS pointing the game's hosts at it.</summary>
+    public sealed class Servers : IDisposable
+    {
+        readonly Process node;
+        public readonly int Port;
+
+        public Servers()
+        {
+            var root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "Game.slnx"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
+            var dir = Path.Combine(root, "stubs", "server");
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start(); Port = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
+            node = Process.Start(new ProcessStartInfo("node", "server.js " + Port) { WorkingDirectory = dir, RedirectStandardOutput = true });
+            node.StandardOutput.ReadLine();
+            Environment.SetEnvironmentVariable("STUB_HOSTS", string.Join(",", File.ReadAllLines(Path.Combine(dir, "hosts.txt"))
+                .Where(h => h.Length > 0).Select(h => h + "=127.0.0.1:" + Port)));
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("STUB_HOSTS", null);
+            try { node.Kill(); node.WaitForExit(2000); } catch (InvalidOperationException) { }
+        }
+    }
+}
