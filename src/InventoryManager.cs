@@ -23,6 +23,7 @@ public class InventoryManager : MonoBehaviour
     private void Start()
     {       
         InventoryHelpers.ItemBilgi = this.ItemBilgi;
+        StartCoroutine(GiveawayOfferWebBekle());
 
         InventoryHelpers.InventoryDuzenle();
 

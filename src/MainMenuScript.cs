@@ -221,6 +221,7 @@ public class MainMenuScript : MonoBehaviour {
 		DebugPanel.Log ("GameState.IsAndroid: ", "vars", GameState.IsAndroid);
 
 		RefreshGiveaway ();
+		StartCoroutine (GiveawayOfferWebBekle ());
 		ChartboostCacheAyarla ();
 		btnFeedback.SetActive (false);
 		if (GameState.IsAndroid) {

@@ -14,6 +14,7 @@ public class SocketStatsManager : MonoBehaviour
 
     public void Start()
     {
+        i = this;
     }
 
     #region demyolunda

@@ -67,6 +67,8 @@ public class UpdateControlManager : MonoBehaviour
                     PanelUpdateKontrol.transform.localPosition = Vector2.zero;
                 }
             }
+            GameState.UpdateDurum = updatedurum;
+            GameState.RemoteConfig["android_link"] = url_update;
 
             if (GameState.DebugLogHandler)
             {

@@ -52,11 +52,12 @@ public class WebOfferWall : MonoBehaviour
 
     void Awake()
     {
+        i = this;
     }
 
     void Start()
     {
-
+        getOfferWall();
     }
 
     public void getOfferWall()

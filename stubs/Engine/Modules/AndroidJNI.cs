@@ -47,7 +47,9 @@ namespace UnityEngine
                 case "android.app.Activity.getPackageManager":
                     return new AndroidJavaObject("android.content.pm.PackageManager");
                 case "android.content.pm.PackageManager.getLaunchIntentForPackage":
-                    return null;
+                    // The apps installed on the device come from STUB_INSTALLED_APPS (comma-separated package names).
+                    string installed = Environment.GetEnvironmentVariable("STUB_INSTALLED_APPS") ?? "";
+                    return Array.IndexOf(installed.Split(','), (string)args[0]) >= 0 ? new AndroidJavaObject("android.content.Intent") : null;
                 case "android.app.Activity.startActivity":
                     Debug.Log("startActivity " + args[0]);
                     return null;
