@@ -2,6 +2,7 @@
 // them: named objects in a hierarchy, with the components side by side and their fields set.
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 using UnityEngine;
 using UnityEngine.UI;
@@ -48,6 +49,27 @@ namespace Player
             var cam = Go("Main Camera", parent, "MainCamera").Add<Camera>();
             cam.gameObject.Add<AudioSource>();
             return cam;
+        }
+
+        /// <summary>
+        /// The knife models, one per base name of the catalogue, named as the code checks them
+        /// ("butterfly" with two halves of two parts each, "spinner"), each with a MeshRenderer.
+        /// </summary>
+        public static GameObject[] KnifeModels(GameObject parent, ItemBilgi items)
+        {
+            return items.IsimlerBaseTekil.Select(b =>
+            {
+                var m = Go(b.Split(' ').Last().ToLowerInvariant(), parent);
+                m.Add<MeshRenderer>();
+                for (int i = 0; m.name == "butterfly" && i < 2; i++)
+                {
+                    var half = Go("half" + i, m);
+                    half.Add<MeshRenderer>();
+                    Go("metal0", half).Add<MeshRenderer>();
+                    Go("metal1", half).Add<MeshRenderer>();
+                }
+                return m;
+            }).ToArray();
         }
 
         public static Sprite Blank(string name) => new Sprite { name = name };
