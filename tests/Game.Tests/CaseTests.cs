@@ -92,7 +92,7 @@ namespace Game.Tests
         public void TheFirstWheelSpinComesWithAVideoAndGivesTheSlotsPrize()
         {
             Open("wheel");
-            Assert.NotNull(GameState.ChartBoostManagerWheel);
+            Assert.Same(UnityEngine.Object.FindObjectOfType<ChartBoostManagerWheel>(), GameState.ChartBoostManagerWheel);
             Assert.Equal("00:00:00", Do("text txt_nextbonus"));
             Assert.Equal("NO WHEEL CREDIT", Do("text txtBtnKutuAc"));
             Assert.True(Engine.FindAny("btn_extraspin").activeSelf);
