@@ -36,7 +36,6 @@ public class ChatServer : MonoBehaviour {
 
     void Start()
     {
-        serverMapName = GameState.ServerMapIsim;
         this.socket.enabled = false;
         socket.autoConnect = false;
 
@@ -58,6 +57,7 @@ public class ChatServer : MonoBehaviour {
 
     public void ConnectChat()
     {
+        serverMapName = GameState.ServerMapIsim;
         GetServerName();
 
         if (gameServerName.Length < 1)

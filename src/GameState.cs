@@ -92,7 +92,7 @@ public static class GameState {
 	public static bool BoostEnabled = false;
     public static int BoostTime = 600;
     public static float BoostFactor = 3;
-    public static float ActiveBoost;
+    public static float ActiveBoost = 1;
 
     public static bool b_levelTamamlandi = false;
     public static bool b_casualBaslangicAyarlandi = false;

@@ -40,7 +40,6 @@ public class Network : MonoBehaviour
 
     private void Start()
     {
-        serverMapIsim = GameState.ServerMapIsim;
         socket.enabled = false;
 
 
@@ -73,6 +72,7 @@ public class Network : MonoBehaviour
     string version;
     public void connect()
     {
+        serverMapIsim = GameState.ServerMapIsim;
         socket.enabled = true;
 
         socket.autoConnect = true;

@@ -9,6 +9,8 @@ namespace Player
         static void MainMenu()
         {
             MainCamera();
+            // The menu's options, which the game reads through GameState.Options (the full menu comes with its issue).
+            Go("OptionsManager").Add<OptionsManager>();
         }
     }
 }

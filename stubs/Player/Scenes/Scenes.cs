@@ -11,6 +11,8 @@ namespace Player
             Ui.Clear();
             Engine.RegisterScene("init", Init);
             Engine.RegisterScene("mainmenu", MainMenu);
+            Engine.RegisterScene("game2", Game2);
+            Engine.RegisterScene("gameCasualCompetitive", CasualCompetitive);
         }
     }
 }

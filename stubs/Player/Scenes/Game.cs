@@ -1,0 +1,344 @@
+// The "game2" scene, the part every game mode shares: the player, the light, the HUD, the scoreboard,
+// the in-game options, the controls and the (offline for now) sockets; GameManager adds the mode's own
+// scene. The helpers at the end lay out what the mode scenes hold (start points, score planes, jump
+// pads, the level end, the floor, a standard course).
+using System.Collections.Generic;
+using SocketIO;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.Characters.FirstPerson;
+using static Player.Build;
+
+namespace Player
+{
+    public static partial class Scenes
+    {
+        // Created first so that their Start runs first: the managers the others look up.
+        static void Game2()
+        {
+            var gmGo = Go("GameManager");
+            var player = GamePlayer(out var fpsCam, out var knife);
+            var ui = UiGo("Canvas").Add<Canvas>().gameObject;
+
+            // HUD
+            var hud = UiGo("Hud", ui);
+            var score = Label("txtScore", hud, "0");
+            var time = Label("txtTime", hud, "00:00");
+            var ctrl = player.GetComponent<RigidbodyFirstPersonController>();
+            ctrl.TextSpeed = Label("txtSpeed", hud);
+            ctrl.TextSpeedY = Label("txtSpeedY", hud);
+            ctrl.TextBunny = Label("txtBunny", hud);
+            ctrl.TextBunnyDelta = Label("txtBunnyDelta", hud);
+            ctrl.TextInputX = Label("txtInputX", hud);
+            var btnEasy = Label("btnEasy", ui, "EASY", false).gameObject;
+            var btnPro = Label("btnPro", ui, "PRO", false).gameObject;
+            var btnOptions = Picture("btnOptions", ui);
+            var fbScores = UiGo("PanelFbFriendScores", ui);
+            var ranked = UiGo("PanelRankedEndGame", ui, false);
+            var tac = UiGo("TacAnimasyonu", ui, false);
+            var info = UiGo("goInfo", ui);
+            var kingKose = UiGo("pnlKingKose", ui);
+            var kingOrta = UiGo("pnlKingOrta", ui);
+
+            // Controls: the control canvas with each control type's buttons and the split-touch area.
+            var cc = UiGo("MobileSingleStickControl").Add<Canvas>();
+            var c = new Dictionary<string, GameObject>();
+            foreach (var n in new[] { "joystick_leftWheel", "joystick_jump", "joystick_jump_pnl", "joystick_180", "tap_left", "tap_right",
+                "tap_leftHalf", "tap_rightHalf", "split_jump", "split_leftWheel" })
+                c[n] = Picture(n, cc.gameObject).gameObject;
+            c["joystick_leftWheel"].Add<Joystick>();
+            Go("SplitTouchControl", cc.gameObject).Add<SplitTouchControl>(s => s.dbg = new List<Text>());
+
+            var music = Go("GameMusic").Add<AudioSource>();
+            music.gameObject.Add<SesTercihKontrol>(s => s.Player = player);
+
+            // Scoreboard
+            var board = UiGo("ScoreBoard", ui, false);
+            var buttons = UiGo("PnlScoreboardButtons", board);
+            var newRank = UiGo("PanelNewRank", board, false).Add<Animator>();
+            var sb = gmGo.Add<ScoreBoardManager>(s =>
+            {
+                s.m_ScoreBoard = board;
+                s.m_PnlResetRewarded = UiGo("PnlResetRewarded", board);
+                s.m_PnlScoreboardButtons = buttons;
+                s.m_score = Label("sbScore", board);
+                s.m_hiscore = Label("sbHiScore", board);
+                s.m_time = Label("sbTime", board);
+                s.m_rankImage = Picture("sbRankImage", board);
+                s.m_bestbackground = Picture("sbBestBackground", board);
+                s.background = UiGo("sbBackground", board).GetComponent<RectTransform>();
+                s.m_rankText = Label("sbRankText", board);
+                s.TextRankedScore = Label("txtRankedScore", ranked);
+                s.TextRankedTime = Label("txtRankedTime", ranked);
+                s.txtCoin = Label("sbCoin", board);
+                s.txtCoinTotal = Label("sbCoinTotal", board);
+                s.txtScoreboardNick = Label("sbNick", board);
+                s.bgMusic = music;
+                s.FBLoginMessage = UiGo("FBLoginMessage", board, false);
+                s.BpAvatarPlayer = UiGo("BpAvatarPlayer", board).Add<RawImage>();
+                s.txtInfo = Label("txtInfo", info);
+                s.goInfo = info;
+                s.txtKingKose = Label("txtKingKose", kingKose, "nickname");
+                s.txtKingOrta = Label("txtKingOrta", kingOrta, "nickname");
+                s.goTxtKose = kingKose;
+                s.goTxtOrta = kingOrta;
+            }).Data("ranks");
+            Label("txtBoosterHeader", board).gameObject.Add<ScoreBoardBoosterHeader>(h => h.txtBoosterHeader = h.GetComponent<Text>());
+
+            var minimapHud = UiGo("pnlMinimapHud", ui);
+            var minimapPnl = UiGo("pnlMinimap", ui);
+            var minimapBtn = Picture("btnToggleMinimap", ui).gameObject;
+            var death = UiGo("DeathControlPanel", ui).Add<DeathControlPanel>();
+            var deathItem = UiGo("DeathItem").Add<DeathControlPanelItem>();
+            deathItem.txt_namedeath = Label("txt_namedeath", deathItem.gameObject);
+            death.panelItem = Engine.Prefab(deathItem.gameObject);
+            var chatCanvas = UiGo("ChatCanvas", ui).Add<ChatCanvas>();
+            var chatItem = UiGo("ChatTextItem").Add<ChatTextItem>();
+            chatItem.chatText = Label("chatText", chatItem.gameObject);
+            chatCanvas.chatTextItem = Engine.Prefab(chatItem.gameObject);
+            UiGo("ShareImageCanvas", ui).Add<ShareImageCanvas>(s =>
+            {
+                s.mensaje = "";
+                s.buttonShare = Picture("btnShare", s.gameObject);
+                s.btnShareShowcase = Picture("btnShareShowcase", s.gameObject).gameObject;
+                s.btnOyunIciPaylasFacebook = UiGo("btnOyunIciPaylasFacebook", s.gameObject, false);
+                s.OyuniciPaylas = UiGo("OyuniciPaylas", s.gameObject);
+                s.pnlOyuniciPaylasUploading = UiGo("pnlOyuniciPaylasUploading", s.gameObject);
+                s.pnlOyuniciPaylasDone = UiGo("pnlOyuniciPaylasDone", s.gameObject);
+            });
+            var loading = UiGo("PanelLoading", ui);
+            var txtLoading = Label("txtLoading", loading, "Loading, please wait.");
+            var hints = UiGo("pnlTutorialHint", ui);
+            var hintList = new List<GameObject> { UiGo("hint0", hints), UiGo("hint1", hints), UiGo("hint2", hints) };
+            var chatInput = UiGo("inputChat", ui).Add<InputField>();
+            var btnSend = Picture("btnSendMessage", ui).gameObject;
+
+            // Options panel
+            var opt = UiGo("PanelOptionsIngame", ui);
+            var nickInput = UiGo("inputNick", opt).Add<InputField>();
+            var txtNick = Label("txtNick", nickInput.gameObject);
+            Ui.OnChange(nickInput, () => txtNick.text = nickInput.text);
+
+            Go("ButonManager").Add<ButonManager>();
+            var minimapPlane = Go("MinimapPlane");
+            Go("MinimapManager").Add<MinimapManager>(m =>
+            {
+                m.go_MinimapPlane = minimapPlane;
+                m.go_Player = player;
+                m.cam_Minimap = Go("MinimapCamera", minimapPlane).Add<Camera>();
+                m.cam_MinimapHud = Go("MinimapHudCamera", minimapPlane).Add<Camera>();
+                m.go_pnlMinimap = minimapPnl;
+                m.go_pnlMinimapHud = minimapHud;
+                m.go_btnToggleMinimap = minimapBtn;
+            });
+            var ctm = Go("ControlTypesManager").Add<ControlTypesManager>(m =>
+            {
+                m.joystick_leftWheel = c["joystick_leftWheel"]; m.joystick_jump = c["joystick_jump"];
+                m.joystick_jump_pnl = c["joystick_jump_pnl"]; m.joystick_180 = c["joystick_180"];
+                m.tap_left = c["tap_left"]; m.tap_right = c["tap_right"];
+                m.tap_leftHalf = c["tap_leftHalf"]; m.tap_rightHalf = c["tap_rightHalf"];
+                m.split_jump = c["split_jump"]; m.split_leftWheel = c["split_leftWheel"];
+                m.controlCanvas = cc;
+            });
+
+            // The sockets: plain, offline until the online issue.
+            var chat = Go("ChatServer").Add<ChatServer>(s =>
+            {
+                s.socket = s.gameObject.Add<SocketIOComponent>(k => k.autoConnect = false);
+                s.gameServerName = "";
+                s.btnSendMessage = btnSend;
+                s.chatCanvas = chatCanvas;
+                s.m_InputField = chatInput;
+            });
+            var net = Go("Network");
+            net.Add<SocketIOComponent>(k => k.autoConnect = false);
+            net.Add<Network>(n => { n.socket = n.GetComponent<SocketIOComponent>(); n.chatServer = chat; n.thisPlayerId = ""; n.nick = ""; n.rank_str = ""; });
+            net.Add<NetworkTransformUpdate>(n => n.player = player.transform);
+            net.Add<PingTxt>(p => p.txt_ping = Label("txtPing", ui));
+            net.Add<RoomTxt>(r => r.txt_room = Label("txtRoom", ui));
+            var mp = Go("MPManager");
+            mp.Add<SocketIOComponent>();
+            mp.Add<MPManager>(m => m.thisPlayerId = "");
+
+            var om = Go("OptionsIngameManager").Add<OptionsIngameManager>(o =>
+            {
+                o.PanelOptionsIngame = opt;
+                o.renkAktif = Color.white; o.renkPasif = new Color(1f, 1f, 1f, 0.5f); o.renkPasif2 = new Color(1f, 1f, 1f, 0.3f);
+                o.txtSensivity = Label("txtSensivity", opt);
+                o.txtFovVal = Label("txtFovVal", opt);
+                o.sldSensivitySlider = UiGo("sldSensivity", opt).Add<Slider>();
+                o.sldFovSlider = UiGo("sldFov", opt).Add<Slider>();
+                o.iControlBoth = Picture("iControlBoth", opt);
+                o.iControlJoystick = Picture("iControlJoystick", opt);
+                o.iControlTap = Picture("iControlTap", opt);
+                o.iFx = Picture("iFx", opt);
+                o.iMusic = Picture("iMusic", opt);
+                o.i180Btn = Picture("i180Btn", opt);
+                o.t180Btn = Label("t180Btn", o.i180Btn.gameObject);
+                o.iHideGuiBtn = Picture("iHideGuiBtn", opt);
+                o.tHideGuiBtn = Label("tHideGuiBtn", o.iHideGuiBtn.gameObject);
+                o.hideGuiObjectss = new[] { hud, fbScores };
+                o.hideGuiImages = new[] { c["joystick_jump"].GetComponent<Image>(), c["joystick_180"].GetComponent<Image>(), c["split_leftWheel"].GetComponent<Image>() };
+                o.guiButtonImages = new[] { btnOptions };
+                o.ctm = ctm;
+                o.txtNickPh = Label("txtNickPh", nickInput.gameObject);
+                o.txtNick = txtNick;
+                o.FovCamera = fpsCam;
+                o.pnlKingKose = kingKose;
+                o.pnlKingOrta = kingOrta;
+                o.txtKingKose = sb.txtKingKose;
+            });
+            Ui.OnChange(om.sldSensivitySlider, om.On_SensivitySlider);
+            Ui.OnChange(om.sldFovSlider, om.On_FovSlider);
+            // The main menu's options (sensitivity, shadows) that the game reads through GameState.Options.
+            Go("OptionsManager").Add<OptionsManager>();
+            Go("TutorialHintManager").Add<TutorialHintManager>(t =>
+            {
+                t.pnlTutorialHint = hints;
+                t.txt_cont1 = Label("txt_cont1", hints).gameObject;
+                t.txt_cont2 = Label("txt_cont2", hints).gameObject;
+                t.goIngameHints = hintList;
+                t.pnlIngameHints = UiGo("pnlIngameHints", ui);
+            });
+            Go("LoadingManager").Add<LoadingManager>(l => { l.PanelLoading = loading; l.txtLoading = txtLoading; });
+
+            var rank3d = Go("RankPanel3D", null, null, false);
+            var light = Go("Directional Light", null, "mainLight").Add<Light>();
+            var hb = Go("HaritaBilgi").Add<HaritaBilgi>().Data("maps");
+            Engine.Prefab(hb.gameObject);
+            gmGo.Add<TimeManager>(t => t.UITextTime = time);
+            gmGo.Add<ScoreManager>(s => s.UITextScore = score);
+            gmGo.Add<GameManager>(g =>
+            {
+                g.m_PanelRankedEndGame = ranked.GetComponent<RectTransform>();
+                g.m_oyunSonuTacAnimasyonu = tac;
+                g.m_MobileSingleStickControlCanvas = cc;
+                g.m_AnimNewRank = newRank;
+                g.r_avatar = UiGo("r_avatar", ui).Add<RawImage>();
+                g.haritaBilgiPrefab = hb;
+                g.btnEasy = btnEasy;
+                g.btnPro = btnPro;
+                g.randomSkybox = Go("RandomSkybox").Add<RandomSkybox>().Data("skies");
+                g.PanelFbFriendScores = fbScores;
+                g.PanelFbFriendScore = UiGo("PanelFbFriendScore", fbScores);
+                g.ParticleKarlar = Go("Snow", null, null, false);
+                g.showcaseGizlenecekler = new[] { hud, minimapHud };
+                g.m_playerRigidBody = player.GetComponent<Rigidbody>();
+                g.RankPanel3D = rank3d;
+                g.OldRank3D = Go("OldRank3D", rank3d).Add<SpriteRenderer>();
+                g.NewRank3D = Go("NewRank3D", rank3d).Add<SpriteRenderer>();
+                g.RankText3D = Go("RankText3D", rank3d).Add<TextMesh>();
+            });
+            knife.ItemBilgi = Go("ItemBilgi").Add<ItemBilgi>().Data("items");
+        }
+
+        /// <summary>
+        /// The Player-tagged player: the controller with its rigidbody and capsule, audio, knife and
+        /// fall check; the FPS camera (the main camera) with the hands and knife models, the TPS
+        /// camera and model, and the CameraManager that switches them.
+        /// </summary>
+        static GameObject GamePlayer(out Camera fpsCam, out KnifeController knife)
+        {
+            var p = Go("Player", null, "Player");
+            p.transform.position = new Vector3(0, 10, 0);
+            p.Add<Rigidbody>(); p.Add<CapsuleCollider>(); p.Add<AudioSource>();
+            var cam = fpsCam = MainCamera(p);
+            var hands = Go("fpseller", cam.gameObject);
+            var handsMesh = hands.Add<SkinnedMeshRenderer>();
+            var knives = Go("fpsbicak", cam.gameObject);
+            var models = new List<GameObject>();
+            foreach (var n in new[] { "bayonet", "karambit", "butterfly", "flip", "gut", "spinner" })
+                models.Add(Part(n, knives));
+            Part("handle", models[2]);
+            var blade = Part("blade", models[2]);
+            Part("pin", blade); Part("metal", blade);
+            var tpsCam = Go("TpsCamera", p, null, false);
+            tpsCam.Add<Camera>();
+            var tps = Go("tpsmodel", p);
+            tps.Add<Animator>();
+            tps.Add<TpsGroundCheck>(t => t.anim = t.GetComponent<Animator>());
+            p.Add<RigidbodyFirstPersonController>(r => { r.cam = cam; r.DebugMode = false; r.BunnyArtisHizi = 80f; r.BunnysizYavaslamaHizi = 55f; });
+            p.Add<PlayerAudioControl>();
+            knife = p.Add<KnifeController>(k => { k.Modeller = models.ToArray(); k.PlayerMeshRenderer = handsMesh; k.PlayerAnimator = hands.Add<Animator>(); });
+            p.Add<PlayerDownControl>();
+            Go("CameraManager").Add<CameraManager>(m =>
+            {
+                m.cam_fps = cam.gameObject; m.cam_tps = tpsCam; m.go_tpsmodel = tps;
+                m.rend_cape = Part("cape", tps).GetComponent<MeshRenderer>();
+                m.rend_player = tps.Add<SkinnedMeshRenderer>();
+                m.go_fpseller = hands; m.go_fpsbicak = knives;
+            });
+            return p;
+        }
+
+        static GameObject Part(string name, GameObject parent)
+        {
+            var g = Go(name, parent);
+            g.Add<MeshRenderer>();
+            return g;
+        }
+
+        // ---------------------------------------------------------------- helpers for the mode scenes
+
+        /// <summary>A start point: `spawn`-tagged with a MeshRenderer (the game hides it at start).</summary>
+        public static Transform StartPoint(string name, GameObject parent, Vector3 at)
+        {
+            var g = Part(name, parent);
+            g.tag = "spawn";
+            g.transform.position = at;
+            return g.transform;
+        }
+
+        /// <summary>A solid object with a collider and a mesh, at a place.</summary>
+        public static GameObject Solid(string name, GameObject parent, Vector3 at, string tag = null)
+        {
+            var g = Part(name, parent);
+            if (tag != null) g.tag = tag;
+            g.Add<Collider>();
+            g.transform.position = at;
+            return g;
+        }
+
+        /// <summary>A score plane (ScoreCollision) with its multiplier; tag `surfslide` makes it a slide.</summary>
+        public static ScoreCollision ScorePlane(string name, GameObject parent, Vector3 at, float carpan = 1f, string tag = null) =>
+            Solid(name, parent, at, tag).Add<ScoreCollision>(s => s.SkorCarpani = carpan);
+
+        public static JumpForce JumpPad(string name, GameObject parent, Vector3 at, float power = 30f) =>
+            Solid(name, parent, at).Add<JumpForce>(j => j.JumpForcePower = power);
+
+        public static LevelSonu LevelEnd(string name, GameObject parent, Vector3 at) => Solid(name, parent, at).Add<LevelSonu>();
+
+        /// <summary>The `zemin`-tagged floor far below the courses: touching it ends the run.</summary>
+        public static GameObject Floor() => Solid("Zemin", null, new Vector3(0, -50, 0), "zemin");
+
+        /// <summary>
+        /// A standard course under a root named NAME at AT: `Start` (a start point 10 above), a
+        /// `kutular`-tagged `Blocks` group (a block and a group of steps), score planes `Plane1` (x1)
+        /// and `Plane2` (x2), `JumpPad` and the `End`.
+        /// </summary>
+        public static GameObject Course(string name, Vector3 at)
+        {
+            var root = Go(name);
+            root.transform.position = at;
+            StartPoint("Start", root, at + new Vector3(0, 10, 0));
+            var blocks = Go("Blocks", root, "kutular");
+            Solid("Block", blocks, at + new Vector3(0, 0, 10));
+            var steps = Go("Steps", blocks);
+            Solid("Step1", steps, at + new Vector3(0, 1, 20));
+            Solid("Step2", steps, at + new Vector3(0, 2, 30));
+            ScorePlane("Plane1", root, at + new Vector3(0, 0, 40));
+            ScorePlane("Plane2", root, at + new Vector3(0, 0, 50), 2f);
+            JumpPad("JumpPad", root, at + new Vector3(0, 0, 60));
+            LevelEnd("End", root, at + new Vector3(0, 0, 80));
+            return root;
+        }
+
+        /// <summary>The mode scene's tuning of the controller and its ambient sound.</summary>
+        public static void LevelSettings()
+        {
+            Go("LevelFizik").Add<LevelFizik>();
+            Go("AmbientAudio").Add<AmbientAudioManager>(a => a.clip = new AudioClip { name = "ambient" });
+        }
+    }
+}
