@@ -150,7 +150,7 @@ public static class GameState {
     }
     public static string ServerMapIsimGetir() {
         string mapismi = "-";
-        if(OyunMode == OyunMode.Casual) {
+        if(OyunMode == OyunMode.Casual && mapIdx >= 0) {
             mapismi = string.Format("Casual-{0}-{1}",
                 haritaBilgi.Isımler[mapIdx],OyunSeviye.ToString()
                 );

@@ -1,23 +1,22 @@
 using System.Collections.Generic;
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
 
 namespace Game.Tests
 {
+    /// <summary>The game (game2 with the casual and competitive scene): jobs G1–G9 of its issue.</summary>
     public class GameTests : Harness
     {
-        readonly List<string> errors = new List<string>();
+        readonly List<string> log = new List<string>();
 
         public GameTests()
         {
-            Application.logMessageReceived += Log;
-        }
-
-        void Log(string text, string stack, LogType type)
-        {
-            if (type == LogType.Exception) errors.Add(text + stack);
+            Application.logMessageReceived += (text, stack, type) => log.Add(type + " " + text);
         }
 
         /// <summary>Starts a game from the main menu as its handlers do (to become clicks on the real menu).</summary>
@@ -33,14 +32,388 @@ namespace Game.Tests
             Engine.Run(4);
         }
 
+        static GameObject Obj(string path) => Engine.FindAny(path);
+        static bool Active(string path) => Obj(path).activeInHierarchy;
+        static GameObject Player => Obj("Player");
+        static Rigidbody Body => Player.GetComponent<Rigidbody>();
+        static RigidbodyFirstPersonController Ctrl => Player.GetComponent<RigidbodyFirstPersonController>();
+        static GameManager Gm => GameState.gameManagerSingle;
+        static float Forward => Player.transform.InverseTransformDirection(Body.velocity).z;
+
+        void AssertNoExceptions() => Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+
+        [Theory]
+        [InlineData(OyunMode.Casual, 3, OyunSeviye.Normal, false)]
+        [InlineData(OyunMode.Casual, 3, OyunSeviye.Easy, false)]
+        [InlineData(OyunMode.Casual, -1, OyunSeviye.Normal, true)]
+        [InlineData(OyunMode.Competitive, 0, OyunSeviye.Normal, false)]
+        public void GameStartsAtTheMapsStartWithTheModesSettings(OyunMode mode, int map, OyunSeviye level, bool random)
+        {
+            Play(mode, map, level, random);
+            bool casual = mode == OyunMode.Casual, easy = casual && level == OyunSeviye.Easy;
+            Assert.Equal("active: game2; loaded: game2, gameCasualCompetitive", Do("scene"));
+            var start = Obj(casual ? "/Casual" + GameState.mapIdx + "/Start" : "/Competitive/Start");
+            Assert.InRange(GameState.mapIdx, 0, 16);
+            Assert.InRange(Player.transform.position.x - start.transform.position.x, -1.5f, 1.5f);
+            Assert.InRange(Player.transform.position.z - start.transform.position.z, -0.5f, 0.5f);
+            Assert.False(start.GetComponent<MeshRenderer>().enabled);
+            Assert.StartsWith("sky/random", RenderSettings.skybox.name);
+            Assert.True(Active("Snow") && Active("split_leftWheel") && GameState.gameStarted);
+            Assert.Equal("00:00", Do("text txtTime"));
+            Assert.Equal(easy ? 1.25f : 1f, Obj("/Casual3/Blocks/Block").transform.localScale.x);
+            Assert.Equal(easy ? 1.25f : 1f, Obj("/Casual3/Blocks/Steps/Step1").transform.localScale.z);
+            Assert.Equal(1f, Obj("/Casual3/Blocks/Steps").transform.localScale.x);
+            Assert.Equal(easy ? 0.35f : 1f, Gm.SkorCarpan);
+            Assert.Equal(easy ? 0.5f : 1f, Gm.BpCarpan);
+            Assert.Equal(easy, Active("btnEasy"));
+            Assert.Equal(casual && !easy, Active("btnPro"));
+            AssertNoExceptions();
+        }
+
         [Fact]
-        public void Smoke()
+        public void ScorePlanesCountWhenAnotherPlaneWasTouchedLast()
+        {
+            PlayerPrefs.SetInt("coin", 100);
+            Play(OyunMode.Casual);
+            Body.velocity = new Vector3(0, 0, 10.5f);
+            foreach (var plane in new[] { "Plane1", "Plane2", "Plane2", "Slide" })
+                Do("collide /Casual3/" + plane + " Player");
+            Assert.Equal("30", Do("text txtScore"));
+            Assert.InRange(PlayerPrefs.GetInt("coin"), 109, 110);
+            Assert.Equal("Slide", GameState.LastPlane);
+            Assert.True(GameState.SurfSliding);
+            Do("collide /Casual3/Plane1 Player");
+            Assert.False(GameState.SurfSliding);
+        }
+
+        [Theory]
+        [InlineData(OyunSeviye.Normal, "Plane1", 10.5f, 10, 3, 3)]
+        [InlineData(OyunSeviye.Normal, "Plane2", 10.5f, 20, 6, 7)]
+        [InlineData(OyunSeviye.Easy, "Plane2", 30f, 21, 3, 3)]
+        [InlineData(OyunSeviye.Normal, "Plane2", 0.9f, 0, 0, 0)]
+        public void ScoreIsWholeSpeedTimesPlaneAndLevelMultipliersAndCoinsAThirdOfIt(OyunSeviye level, string plane, float speed, int score, int minCoin, int maxCoin)
+        {
+            Play(OyunMode.Casual, 3, level);
+            Do("collide /Casual3/Slide Player");
+            Body.velocity = new Vector3(0, speed, 0);
+            Do("collide /Casual3/" + plane + " Player");
+            Assert.Equal(score, Gm.m_ScoreManager.Score);
+            Assert.InRange(PlayerPrefs.GetInt("coin"), minCoin, maxCoin);
+        }
+
+        [Fact]
+        public void NewRankShowsThe3DRankPanelForEightSecondsAndItsAnimationOnTheScoreboard()
+        {
+            PlayerPrefs.SetInt("toplam_puan", 240);
+            Play(OyunMode.Casual);
+            Do("collide /Casual3/Plane1 Player");
+            Body.velocity = new Vector3(0, 0, 20);
+            Do("collide /Casual3/Plane2 Player");
+            Assert.True(Active("RankPanel3D"));
+            Assert.Equal("rank/0", Gm.OldRank3D.sprite.name);
+            Assert.Equal("rank/1", Gm.NewRank3D.sprite.name);
+            Assert.Equal("SILVER I", Do("text RankText3D"));
+            Do("wait 3");
+            Assert.True(Active("PanelNewRank"));
+            Assert.Contains("Oynat", Obj("PanelNewRank").GetComponent<Animator>().triggers);
+            Assert.Equal("SILVER I", Do("text sbRankText"));
+            Do("wait 5.1");
+            Assert.False(Active("RankPanel3D"));
+        }
+
+        [Theory]
+        [InlineData(250, 0, 0, true)]
+        [InlineData(249, 0, 0, false)]
+        [InlineData(4000, 9, 3, false)]
+        [InlineData(4000, 10, 3, true)]
+        public void RankChangesWhenTotalsReachTheNextRank(int total, int games, int rankId, bool changed)
+        {
+            PlayerPrefs.SetInt("toplam_puan", total);
+            PlayerPrefs.SetInt("toplam_oyun", games);
+            Assert.Equal(changed, GameManagerHelpers.rankDegisimKontrol(rankId));
+        }
+
+        [Theory]
+        [InlineData("JumpPad", 100f, 45.2f)]
+        [InlineData("JumpPadLow", 15f, 15.2f)]
+        public void JumpPadLiftsThePlayerSetsTheVerticalCapAndResetsThe180Turn(string pad, float maxY, float lift)
+        {
+            Play(OyunMode.Casual);
+            Do("key LeftControl");
+            Do("wait 0.6");
+            Body.velocity = Player.transform.forward * 12 + Vector3.down;
+            Do("collide /Casual3/" + pad + " Player");
+            Assert.Equal(maxY, Ctrl.MaxHizY);
+            Assert.Equal(lift, Body.velocity.y, 3);
+            Assert.True(Player.GetComponent<AudioSource>().volume < 1f);
+            Engine.Run(2);
+            Assert.True(Forward > 9f);
+            Do("wait 0.2");
+            Assert.Equal(1f, Player.GetComponent<AudioSource>().volume);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void FallingOrTouchingTheFloorEndsTheRunWithTheScoreboard(bool floor)
+        {
+            PlayerPrefs.SetInt("coin", 100);
+            PlayerPrefs.SetString("ServerNick", "Ali");
+            Play(OyunMode.Casual);
+            Do("collide /Casual3/Plane1 Player");
+            Body.velocity = new Vector3(0, 0, 10.5f);
+            Do("collide /Casual3/Plane2 Player");
+            Do(floor ? "collide Player Zemin" : "wait 3");
+            Assert.True(Active("ScoreBoard") && Body.isKinematic && !GameState.gameStarted);
+            Assert.Equal("20", Do("text sbScore"));
+            Assert.Equal("BEST SCORE : 20", Do("text sbHiScore"));
+            Assert.StartsWith("time: 00:0", Do("text sbTime"));
+            Assert.Equal($"+{PlayerPrefs.GetInt("coin") - 100} bp", Do("text sbCoin"));
+            Assert.Equal(PlayerPrefs.GetInt("coin").ToString(), Do("text sbCoinTotal"));
+            Assert.False(Obj("sbRankImage").GetComponent<Image>().enabled);
+            Assert.Equal(20, PlayerPrefs.GetInt("toplam_puan"));
+            Assert.Equal(1, PlayerPrefs.GetInt("toplam_oyun"));
+            Assert.Equal(20, PlayerPrefs.GetInt("hiScore"));
+            Assert.Equal(1, Prefs.QuestDailyGameCount);
+            Assert.Equal(Gm.m_TimeManager.Seconds, Prefs.BoostCaseTimer);
+            Assert.Equal(Gm.m_TimeManager.Seconds, Prefs.LuckyWheelTimer);
+            Assert.Equal(10f, Player.transform.position.y);
+            Assert.Equal(0f, Player.GetComponent<AudioSource>().volume);
+            Assert.Equal("Ali", Obj("DeathControlPanel").GetComponentsInChildren<Text>().Single().text);
+        }
+
+        [Theory]
+        [InlineData(false, true)]
+        [InlineData(true, false)]
+        public void DeathShowsTheInterstitialWhenItsCountdownIsDueUnlessAdsAreRemoved(bool removed, bool shown)
+        {
+            typeof(ReklamInterstitial).GetField("created", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+            new GameObject("ReklamInterstitial").AddComponent<ReklamInterstitial>();
+            GameState.reklam_sayac = 1;
+            GameState.reklam_beklendi = false;
+            GameState.RemoveAdsActive = removed;
+            Advertisements.Instance.Initialize();
+            Play(OyunMode.Casual);
+            Do("wait 3");
+            Assert.True(Active("ScoreBoard"));
+            Assert.Equal(shown, log.Contains("Log Advertisements.ShowInterstitial"));
+            Assert.Equal(shown, !GameState.reklam_beklendi);
+        }
+
+        [Theory]
+        [InlineData(OyunMode.Casual)]
+        [InlineData(OyunMode.Competitive)]
+        public void ReachingTheEndCompletesTheLevel(OyunMode mode)
+        {
+            Play(mode);
+            var end = mode == OyunMode.Casual ? "/Casual3/End" : "/Competitive/End";
+            Do("wait 0.5");
+            Do("collide " + end + " Player");
+            Assert.True(GameState.b_levelTamamlandi && Body.isKinematic);
+            Assert.Equal("time: 00:00", Do("text sbTime"));
+            Assert.Equal(1, Prefs.QuestDailyLevelComplete);
+            Assert.Equal(mode == OyunMode.Casual, Active("ScoreBoard"));
+            Assert.Equal(mode == OyunMode.Competitive, Active("TacAnimasyonu") && Active("PanelRankedEndGame"));
+            AssertNoExceptions();
+        }
+
+        [Theory]
+        [InlineData("OnTryAgain")]
+        [InlineData("OnRewardedButton")]
+        public void ScoreboardRestartsANewRunFromTheStart(string button)
         {
             Play(OyunMode.Casual);
             Do("wait 3");
-            System.Console.WriteLine(string.Join("\n", errors));
-            Assert.Empty(errors); }
-        void Dummy() {
+            Do("click ButonManager " + button);
+            Assert.False(Active("ScoreBoard"));
+            Assert.True(GameState.gameStarted && !Body.isKinematic);
+            Assert.Equal(button == "OnRewardedButton", GameState.scoreBoardRewarded);
+            Assert.Equal("00:00", Do("text txtTime"));
+            Assert.Equal(10f, Player.transform.position.y);
+            Assert.True(Active("split_leftWheel"));
+        }
+
+        [Theory]
+        [InlineData("click ButonManager OnMainMenu")]
+        [InlineData("key Escape")]
+        [InlineData("click OptionsIngameManager OnBackToMenuClicked")]
+        public void MainMenuButtonEscapeAndOptionsGoBackToTheMenu(string command)
+        {
+            Play(OyunMode.Casual);
+            Do("wait 3");
+            Do(command);
+            if (command.StartsWith("key")) Engine.Run(1);
+            Assert.True(Active("PanelLoading"));
+            Do("wait 0.1");
+            Assert.Equal("active: mainmenu; loaded: mainmenu", Do("scene"));
+        }
+
+        [Fact]
+        public void OptionsPauseThePlayerAndClosingResumesItWithTheTypedNick()
+        {
+            Play(OyunMode.Casual);
+            Body.velocity = new Vector3(1, 2, 3);
+            Do("click OptionsIngameManager ShowOptions");
+            Assert.True(Active("PanelOptionsIngame") && GameState.Paused && AudioListener.pause);
+            Assert.False(KnifeController.i.PlayerAnimator.enabled || Active("split_leftWheel"));
+            Do("wait 0.5");
+            Do("type inputNick Zeynep");
+            Do("click OptionsIngameManager HideOptions");
+            Assert.Equal(new Vector3(1, 2, 3), Body.velocity);
+            Assert.True(KnifeController.i.PlayerAnimator.enabled && !GameState.Paused && !AudioListener.pause && !Body.isKinematic);
+            Assert.Equal("Zeynep", Prefs.ServerNick);
+            Assert.Equal("Zeynep", Do("text sbNick"));
+        }
+
+        [Fact]
+        public void OptionsSlidersAndResetsSetSensitivityAndTheCamerasFov()
+        {
+            Play(OyunMode.Casual);
+            Do("slide sldFov 90");
+            Do("slide sldSensivity 2.5");
+            Assert.Equal(90f, Camera.main.fieldOfView);
+            Assert.Equal("90.00", Do("text txtFovVal"));
+            Assert.Equal("2.50", Do("text txtSensivity"));
+            Assert.Equal(2.5f, GameState.Options.Sensivity);
+            Do("click OptionsIngameManager On_FovResetClicked");
+            Do("click OptionsIngameManager On_SensivityResetClicked");
+            Assert.Equal(60f, Camera.main.fieldOfView);
+            Assert.Equal("1.00", Do("text txtSensivity"));
+        }
+
+        [Fact]
+        public void OptionsButtonsToggle180HideGuiSoundAndControlType()
+        {
+            Play(OyunMode.Casual);
+            Do("click OptionsIngameManager OnBtn180Toggle");
+            Assert.Equal("180 Off", Do("text t180Btn"));
+            Do("click OptionsIngameManager On_HideGuiToggle");
+            Assert.Equal("Hide GUI On", Do("text tHideGuiBtn"));
+            Assert.False(Active("Hud") || Active("pnlMinimapHud") || Active("pnlKingKose"));
+            Assert.Equal(0f, Obj("joystick_jump").GetComponent<Image>().color.a);
+            Do("click OptionsIngameManager OnFxClicked");
+            Do("click OptionsIngameManager OnMusicClicked");
+            Assert.False(Player.GetComponent<AudioSource>().enabled || Camera.main.GetComponent<AudioSource>().playing);
+            Assert.Equal("False", PlayerPrefs.GetString("b_music"));
+            Do("click OptionsIngameManager ShowOptions");
+            Do("click OptionsIngameManager ControlTypeDegistir 1");
+            Assert.Equal(ControlTypes.Tap, Prefs.ControlType);
+            Assert.True(Active("tap_left") && !Active("split_leftWheel") && !Active("PanelOptionsIngame"));
+        }
+
+        [Theory]
+        [InlineData(ControlTypes.Standart, "split_leftWheel joystick_jump joystick_jump_pnl joystick_180 SplitTouchControl")]
+        [InlineData(ControlTypes.Autowalk, "split_leftWheel joystick_jump joystick_jump_pnl joystick_180 SplitTouchControl")]
+        [InlineData(ControlTypes.Tap, "tap_left tap_right")]
+        [InlineData(ControlTypes.Joystick, "joystick_leftWheel joystick_jump joystick_180")]
+        [InlineData(ControlTypes.Both, "joystick_leftWheel joystick_jump joystick_180 tap_leftHalf tap_rightHalf")]
+        public void ControlCanvasShowsTheControlTypesPanels(ControlTypes type, string shown)
+        {
+            Prefs.ControlType = type;
+            Prefs.controls160Reset = true;
+            Play(OyunMode.Casual);
+            foreach (Transform t in Obj("MobileSingleStickControl").transform)
+                Assert.Equal(shown.Split(' ').Contains(t.name), t.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TapButtonsSteerAndKeepJumpingAndSplitTouchTurnsAndMovesTheWheel()
+        {
+            Play(OyunMode.Casual);
+            Do("click ButonManager OnTabControllerLeft true");
+            Engine.Run(2);
+            Assert.True(GameState.TapMode && Ctrl.m_Jump);
+            Assert.Equal(-1f, Ctrl.input_x);
+            Assert.Equal(350f, Player.transform.eulerAngles.y, 1);
+            Do("click ButonManager OnTabControllerLeft false");
+            Do("touch 1 began 100 500");
+            Engine.Run(1);
+            Do("touch 1 moved 200 500");
+            Engine.Run(2);
+            Assert.True(Ctrl.input_x > 0.9f && !GameState.TapMode && !Ctrl.m_Jump);
+            Assert.Equal(40f, Obj("split_leftWheel").transform.position.x, 1);
+        }
+
+        [Theory]
+        [InlineData("", 16f)]
+        [InlineData("180", 8f)]
+        [InlineData("slide", 14f)]
+        public void ControllerCapsForwardSpeed(string state, float cap)
+        {
+            Play(OyunMode.Casual);
+            if (state == "180") { Do("key LeftControl"); Do("wait 0.6"); }
+            GameState.SurfSliding = state == "slide";
+            Body.velocity = Player.transform.forward * 30;
+            for (int i = 0; i < 3 && Forward > 29f; i++) Engine.Run(1);
+            Assert.InRange(Forward, cap - 0.01f, cap + 0.01f);
+        }
+
+        [Fact]
+        public void ControllerStrafesInTheAirUpToItsCapAndMergesInputs()
+        {
+            Play(OyunMode.Casual);
+            Do("axis Horizontal 1");
+            Do("wait 1");
+            Assert.True(new Vector2(Body.velocity.x, Body.velocity.z).magnitude > 13f);
+            Do("axis Horizontal 0.5");
+            Engine.Run(1);
+            Assert.Equal(0.5f, Ctrl.input_x);
+            Do("click ButonManager OnTabControllerRight true");
+            Engine.Run(1);
+            Assert.Equal(1f, Ctrl.input_x);
+            Assert.Equal(0f, Ctrl.yy);
+            Prefs.ControlType = ControlTypes.Autowalk;
+            Engine.Run(1);
+            Assert.Equal(1f, Ctrl.yy);
+        }
+
+        [Fact]
+        public void LevelTuningAnimatorFlagsAndBoosterHeaderFollowTheirInputs()
+        {
+            Play(OyunMode.Casual);
+            Obj("LevelFizik").GetComponent<LevelFizik>().BunnyMaxHiz = 20f;
+            GameState.RemoveAdsActive = true;
+            Do("collide Player Zemin");
+            Engine.Run(2);
+            Assert.Equal(20f, Ctrl.BunnyMaxHiz);
+            Assert.Equal(-9.8f, Physics.gravity.y);
+            Assert.Equal("Booster", Do("text txtBoosterHeader"));
+            var anim = Obj("tpsmodel").GetComponent<Animator>();
+            Assert.True(anim.bools["isIdle"] && !anim.bools["isJumping"]);
+            Do("button Jump 1");
+            Engine.Run(1);
+            Assert.True(anim.bools["isJumping"]);
+        }
+
+        [Fact]
+        public void CameraModeAndMinimapToggle()
+        {
+            Play(OyunMode.Casual);
+            Do("click CameraManager toggleCameraMode");
+            Assert.True(Active("TpsCamera") && !Active("fpseller") && Obj("cape").GetComponent<MeshRenderer>().enabled);
+            Do("click CameraManager toggleCameraMode");
+            Assert.True(!Active("TpsCamera") && Active("fpseller") && Active("fpsbicak"));
+            Do("click MinimapManager On_MinimapToggle_Click");
+            Assert.True(!Active("pnlMinimapHud") && Prefs.IsMinimapDisabled);
+            Do("click MinimapManager On_MinimapToggle_Click");
+            Assert.True(Active("pnlMinimapHud") && !Prefs.IsMinimapDisabled);
+            Play(OyunMode.Infinite);
+            Assert.False(Active("pnlMinimap") || Active("btnToggleMinimap"));
+        }
+
+        [Theory]
+        [InlineData(8, 2, "karambit")]
+        [InlineData(14, 0, "butterfly")]
+        [InlineData(36, 7, "spinner")]
+        public void HandsShowTheActiveKnifeAndGloveMaterials(int knife, int glove, string model)
+        {
+            PlayerPrefs.SetInt("aktifbicak", knife);
+            PlayerPrefs.SetInt("aktifeldiven", glove);
+            Play(OyunMode.Casual);
+            foreach (Transform t in Obj("fpsbicak").transform) Assert.Equal(t.name == model, t.gameObject.activeSelf);
+            var mats = Obj(model).GetComponent<MeshRenderer>().materials;
+            Assert.Equal(model == "spinner" ? "knife/blade" + knife : "knife/handle" + knife, mats[0].name);
+            Assert.Equal("Gloves/glove" + glove, Obj("fpseller").GetComponent<SkinnedMeshRenderer>().materials[0].name);
         }
     }
 }

@@ -1,6 +1,6 @@
 // The "gameCasualCompetitive" mode scene that game2 adds for the casual and competitive modes: the 17
-// casual maps (each a standard course with its start point), the competitive course with a surf
-// slide and a low jump pad, the floor, and both modes' managers (each takes over in its own mode).
+// casual maps and the competitive map (each a standard course with its start point), the floor, the
+// level's tuning and ambient sound, and both modes' managers (each takes over in its own mode).
 using UnityEngine;
 using static Player.Build;
 
@@ -16,8 +16,6 @@ namespace Player
             for (int i = 0; i < starts.Length; i++)
                 starts[i] = Course("Casual" + i, new Vector3(i * 200, 0, 0)).transform.Find("Start");
             var comp = Course("Competitive", new Vector3(0, 0, 500));
-            ScorePlane("Slide", comp, new Vector3(0, 0, 570), 1f, "surfslide");
-            JumpPad("JumpPadLow", comp, new Vector3(0, 0, 575), 10f);
             Go("GameManagerCasual").Add<GameManagerCasual>(m => m.CasualBaslangiclar = starts);
             Go("GamaManagerCompetitive").Add<GamaManagerCompetitive>(m => m.baslangicCompetitive = comp.transform.Find("Start"));
         }

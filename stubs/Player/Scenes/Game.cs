@@ -315,7 +315,8 @@ namespace Player
         /// <summary>
         /// A standard course under a root named NAME at AT: `Start` (a start point 10 above), a
         /// `kutular`-tagged `Blocks` group (a block and a group of steps), score planes `Plane1` (x1)
-        /// and `Plane2` (x2), `JumpPad` and the `End`.
+        /// and `Plane2` (x2), a surf-slide plane `Slide`, `JumpPad` (power 30), `JumpPadLow` (10) and
+        /// the `End`.
         /// </summary>
         public static GameObject Course(string name, Vector3 at)
         {
@@ -329,7 +330,9 @@ namespace Player
             Solid("Step2", steps, at + new Vector3(0, 2, 30));
             ScorePlane("Plane1", root, at + new Vector3(0, 0, 40));
             ScorePlane("Plane2", root, at + new Vector3(0, 0, 50), 2f);
+            ScorePlane("Slide", root, at + new Vector3(0, 0, 55), 1f, "surfslide");
             JumpPad("JumpPad", root, at + new Vector3(0, 0, 60));
+            JumpPad("JumpPadLow", root, at + new Vector3(0, 0, 70), 10f);
             LevelEnd("End", root, at + new Vector3(0, 0, 80));
             return root;
         }
