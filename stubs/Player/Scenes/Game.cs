@@ -14,7 +14,9 @@ namespace Player
 {
     public static partial class Scenes
     {
-        // Created first so that their Start runs first: the managers the others look up.
+        // Start runs in the order the objects are made: the game manager (which sets the map data the
+        // sockets read), the player (GameState.playerRigidBody), the split touch, tap buttons and minimap
+        // before the control types and options that use them, the control types before the hints.
         static void Game2()
         {
             var gmGo = Go("GameManager");
@@ -191,8 +193,23 @@ namespace Player
             });
             Ui.OnChange(om.sldSensivitySlider, om.On_SensivitySlider);
             Ui.OnChange(om.sldFovSlider, om.On_FovSlider);
-            // The main menu's options (sensitivity, shadows) that the game reads through GameState.Options.
-            Go("OptionsManager").Add<OptionsManager>();
+            // The main menu's options (sensitivity, shadows, control type) that the game reads and updates
+            // through GameState.Options, with its panel hidden.
+            Go("OptionsManager").Add<OptionsManager>(o =>
+            {
+                var p = o.PanelOptions = UiGo("PanelOptions", ui, false);
+                o.PanelGraphcsButtons = UiGo("PanelGraphcsButtons", p);
+                o.PanelAAButtons = UiGo("PanelAAButtons", p);
+                o.imgBtnShadow = Picture("menu_imgBtnShadow", p);
+                o.txtBtnShadow = Label("menu_txtBtnShadow", p);
+                o.txtSensivity = Label("menu_txtSensivity", p);
+                o.sldSensivitySlider = UiGo("menu_sldSensivity", p).Add<Slider>();
+                o.iControlBoth = Picture("menu_iControlBoth", p); o.iControlJoystick = Picture("menu_iControlJoystick", p);
+                o.iControlTap = Picture("menu_iControlTap", p); o.iControlSplit = Picture("menu_iControlSplit", p);
+                o.iControlStandart = Picture("menu_iControlStandart", p); o.iControlAutowalk = Picture("menu_iControlAutowalk", p);
+                o.i180Btn = Picture("menu_i180Btn", p);
+                o.t180Btn = Label("menu_t180Btn", p);
+            });
             Go("TutorialHintManager").Add<TutorialHintManager>(t =>
             {
                 t.pnlTutorialHint = hints;
