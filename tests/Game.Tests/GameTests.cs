@@ -140,6 +140,7 @@ namespace Game.Tests
             Play(OyunMode.Casual);
             Do("key LeftControl");
             Do("wait 0.6");
+            Assert.Equal(180f, Player.transform.eulerAngles.y, 0);
             Body.velocity = Player.transform.forward * 12 + Vector3.down;
             Do("collide /Casual3/" + pad + " Player");
             Assert.Equal(maxY, Ctrl.MaxHizY);
