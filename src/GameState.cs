@@ -92,7 +92,7 @@ public static class GameState {
 	public static bool BoostEnabled = false;
     public static int BoostTime = 600;
     public static float BoostFactor = 3;
-    public static float ActiveBoost;
+    public static float ActiveBoost = 1;
 
     public static bool b_levelTamamlandi = false;
     public static bool b_casualBaslangicAyarlandi = false;
@@ -150,7 +150,7 @@ public static class GameState {
     }
     public static string ServerMapIsimGetir() {
         string mapismi = "-";
-        if(OyunMode == OyunMode.Casual) {
+        if(OyunMode == OyunMode.Casual && mapIdx >= 0) {
             mapismi = string.Format("Casual-{0}-{1}",
                 haritaBilgi.Isımler[mapIdx],OyunSeviye.ToString()
                 );

@@ -13,6 +13,8 @@ namespace Player
             Engine.RegisterScene("mainmenu", MainMenu);
             Engine.RegisterScene("kutu", Kutu);
             Engine.RegisterScene("wheel", Wheel);
+            Engine.RegisterScene("game2", Game2);
+            Engine.RegisterScene("gameCasualCompetitive", CasualCompetitive);
         }
     }
 }
