@@ -76,7 +76,7 @@ namespace UnityEngine
         }
 
         static Dictionary<string, string> info;
-        static string Info(string key)
+        internal static string Info(string key)
         {
             if (info == null)
             {

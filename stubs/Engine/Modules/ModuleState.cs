@@ -2,6 +2,7 @@
 // fresh start of the player. StandIn.Engine.Reset calls it.
 using GleyMobileAds;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Security;
 
 namespace StandIn
@@ -21,6 +22,9 @@ namespace StandIn
             {
                 CrossPlatformValidator.issued.Clear();
             }
+            CodelessIAPStoreListener.paid = false;
+            CodelessIAPStoreListener.transactions = 0;
+            CodelessIAPStoreListener.Instance.listeners.Clear();
             Advertisements.instance = null;
             Advertisements.initialized = false;
             CustomUnityAds.unityAdsId = null;

@@ -1,7 +1,8 @@
 // Stand-in for the engine's in-app purchasing package (UnityEngine.Purchasing and
-// UnityEngine.Purchasing.Security): the codeless store listener, products, failure reasons, and a
-// receipt validator that accepts only the receipts the store stand-in issued. The tangle classes
-// hold no keys.
+// UnityEngine.Purchasing.Security): the codeless store listener, the IAP listener a scene wires to
+// the game's handlers, products, failure reasons, and a receipt validator that accepts only the
+// receipts the store stand-in issued. The store answers every purchase unpaid on the next frame;
+// only the tests may set it to paid. The tangle classes hold no keys.
 using System;
 using System.Collections.Generic;
 
@@ -10,6 +11,7 @@ namespace UnityEngine.Purchasing
     public enum PurchaseFailureReason
     {
         PurchasingUnavailable = 0,
+        PaymentDeclined = 5,
         DuplicateTransaction = 6
     }
 
@@ -40,13 +42,49 @@ namespace UnityEngine.Purchasing
         public bool hasReceipt => !string.IsNullOrEmpty(receipt);
     }
 
+    // The codeless IAP listener: the store's answers go to the handlers the scene wired.
+    public class IAPListener : MonoBehaviour
+    {
+        public Action<Product> onPurchaseComplete;
+        public Action<Product, PurchaseFailureReason> onPurchaseFailed;
+
+        void OnEnable()
+        {
+            CodelessIAPStoreListener.Instance.listeners.Add(this);
+        }
+
+        void OnDisable()
+        {
+            CodelessIAPStoreListener.Instance.listeners.Remove(this);
+        }
+    }
+
     public class CodelessIAPStoreListener
     {
         public static CodelessIAPStoreListener Instance { get; } = new CodelessIAPStoreListener();
 
+        // Only code among the tests sets the store to paid.
+        internal static bool paid;
+        internal static int transactions;
+        internal readonly List<IAPListener> listeners = new List<IAPListener>();
+
         public void InitiatePurchase(string productID)
         {
-            Debug.Log("CodelessIAPStoreListener.InitiatePurchase " + productID);
+            Debug.Log("CodelessIAPStoreListener.InitiatePurchase " + productID + (paid ? " paid" : " unpaid"));
+            var definition = new ProductDefinition(productID, productID);
+            StandIn.Engine.Post(() =>
+            {
+                foreach (IAPListener l in listeners.ToArray())
+                {
+                    if (!paid)
+                    {
+                        l.onPurchaseFailed?.Invoke(new Product(definition, null, null), PurchaseFailureReason.PaymentDeclined);
+                        continue;
+                    }
+                    string tx = "GPA." + ++transactions;
+                    l.onPurchaseComplete?.Invoke(new Product(definition, tx, Security.CrossPlatformValidator.IssueReceipt(productID, tx)));
+                }
+            });
         }
     }
 }

@@ -202,7 +202,7 @@ namespace UnityEngine
     {
         internal static int level = 2;
 
-        public static string[] names => new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
+        public static string[] names => Application.Info("qualityNames").Split(',');
 
         public static int antiAliasing { get; set; }
 

@@ -11,6 +11,8 @@ namespace Player
             Ui.Clear();
             Engine.RegisterScene("init", Init);
             Engine.RegisterScene("mainmenu", MainMenu);
+            Engine.RegisterScene("DontDestroys", DontDestroys);
+            Engine.RegisterResource("mainmenumusic", MainMenuMusicPrefab);
         }
     }
 }

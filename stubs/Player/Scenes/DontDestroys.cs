@@ -1,0 +1,34 @@
+// The "DontDestroys" scene, loaded once beside the first main menu: the managers that live across
+// scenes (ads, analytics, ad ids, debug hooks and texts, the stats socket, the main-thread dispatcher).
+using SocketIO;
+using UnityEngine;
+using UnityEngine.UI;
+using static Player.Build;
+
+namespace Player
+{
+    public static partial class Scenes
+    {
+        static void DontDestroys()
+        {
+            // The debug canvas and its texts first: their Start runs before DebugHook hides the canvas.
+            var canvas = UiGo("DontDestorysCanvas").Add<Canvas>().gameObject;
+            canvas.Add<DontDestorysCanvas>();
+            Label("txtDebug", canvas).gameObject.Add<txtDebug>();
+            Label("txtInfo", canvas).gameObject.Add<txtInfo>();
+            Go("DebugLogHandler").Add<DebugLogHandler>(d => { d.txt_debug1 = Label("txt_debug1", canvas); d.txt_debug2 = Label("txt_debug2", canvas); });
+            Go("DebugHook").Add<DebugHook>();
+            Go("TouchDebug").Add<TouchDebug>();
+            Go("ReklamInterstitial").Add<ReklamInterstitial>();
+            var analytics = Go("AnalyticsManager");
+            analytics.Add<AnalyticsManager>(a => a.haritaBilgi = analytics.Add<HaritaBilgi>().Data("maps"));
+            Go("WebReklamId").Add<WebReklamId>();
+            Go("AdsManagerGDPR").Add<AdsManagerGDPR>();
+            Go("AnalyticsSceneName").Add<AnalyticsSceneName>();
+            Go("UnityMainThreadDispatcher").Add<UnityMainThreadDispatcher>();
+            var stats = Go("SocketStatsManager");
+            stats.Add<SocketIOComponent>(s => s.autoConnect = false);
+            stats.Add<SocketStatsManager>(s => s.socket = s.GetComponent<SocketIOComponent>());
+        }
+    }
+}
