@@ -563,7 +563,8 @@ public class MainMenuScript : MonoBehaviour {
 
 		bool yukle = true;
 
-		string map = GameState.ServerMapIsimGetir ();			
+		// a random map (mapIdx -1) is picked in game2 and has no server map name yet
+		string map = GameState.randomMap ? string.Empty : GameState.ServerMapIsimGetir ();
 
 			Debug.Log ("map: " + map);
 

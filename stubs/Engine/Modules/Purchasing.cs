@@ -1,8 +1,9 @@
 // Stand-in for the engine's in-app purchasing package (UnityEngine.Purchasing and
 // UnityEngine.Purchasing.Security): the codeless store listener, the IAP listener a scene wires to
-// the game's handlers, products, failure reasons, and a receipt validator that accepts only the
-// receipts the store stand-in issued. The store answers every purchase unpaid on the next frame;
-// only the tests may set it to paid. The tangle classes hold no keys.
+// the game's handlers, the IAP button that buys its product, products, failure reasons, and a
+// receipt validator that accepts only the receipts the store stand-in issued. The store answers
+// every purchase unpaid on the next frame; only the tests may set it to paid. The tangle classes
+// hold no keys.
 using System;
 using System.Collections.Generic;
 
@@ -56,6 +57,17 @@ namespace UnityEngine.Purchasing
         void OnDisable()
         {
             CodelessIAPStoreListener.Instance.listeners.Remove(this);
+        }
+    }
+
+    // The codeless IAP button: a click buys its product.
+    public class IAPButton : MonoBehaviour
+    {
+        public string productId;
+
+        public void PurchaseProduct()
+        {
+            CodelessIAPStoreListener.Instance.InitiatePurchase(productId);
         }
     }
 

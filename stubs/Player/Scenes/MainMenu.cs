@@ -58,6 +58,7 @@ namespace Player
             m.pnlKutular = Popup("pnlKutular", canvas);
             m.pnlQuests = Popup("pnlQuests", canvas);
             m.pnlIAP = Popup("pnlIAP", canvas);
+            foreach (var pack in IAPManager.dicIAP.Keys) UiGo("btn" + pack, m.pnlIAP).Add<IAPButton>(b => b.productId = pack);
             m.pnlBoosterPencere = Popup("pnlBoosterPencere", canvas);
             m.pnlGivewayBonus = UiGo("pnlGivewayBonus", canvas);
             m.pnlGivewayItem = UiGo("pnlGivewayItem", canvas);
