@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class MainMenuTests : Harness
+    public abstract class MenuHarness : Harness
     {
         /// <summary>Opens the main menu (and DontDestroys beside it), with saved data of version 110 plus the given ints.</summary>
         protected void Menu(params (string key, int value)[] saved)
@@ -24,7 +24,10 @@ namespace Game.Tests
         }
 
         protected static T Get<T>(string path) => Engine.FindAny(path).GetComponent<T>();
+    }
 
+    public class MainMenuTests : MenuHarness
+    {
         [Fact]
         public void M2_TheMenuOpensWithItsStatsRankAndMapsAndLoadsDontDestroysOnce()
         {

@@ -1,0 +1,98 @@
+using System.Globalization;
+using GleyMobileAds;
+using StandIn;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ConsentAndPurchaseTests : MenuHarness
+    {
+        void InCulture(string culture)
+        {
+            var saved = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
+            try { Menu(); }
+            finally { CultureInfo.CurrentCulture = saved; }
+        }
+
+        [Theory]
+        [InlineData("de-DE", "On_GdprPersonalizedAccepted_Clicked", GDPRConsent.Accept, "PanelPersonalizedAccepted")]
+        [InlineData("fr-FR", "On_GdprRandomAccepted_Clicked", GDPRConsent.Deny, "PanelRandomAccepted")]
+        public void A1_InAGdprRegionTheConsentPanelShowsUntilThePlayerChooses(string culture, string choice, GDPRConsent consent, string shown)
+        {
+            InCulture(culture);
+            Assert.True(Engine.FindAny("PanelGDPR").activeSelf);
+            Assert.True(Engine.FindAny("btnGDPRSettings").activeSelf);
+            Do("click GDPRPanel initAdsWithGDPR");
+            Do("wait 2");
+            Assert.False(Advertisements.initialized);
+            Do("click GDPRPanel " + choice);
+            Do("wait 1");
+            Assert.Equal(consent, Advertisements.Instance.GetConsent());
+            Assert.True(Advertisements.initialized);
+            Assert.False(Engine.FindAny("PanelGDPR").activeSelf);
+            Assert.True(Engine.FindAny(shown).activeSelf);
+            Do("click GDPRPanel On_GdprLearnMore_Clicked");
+            Assert.Contains("http://game-site.example/gdprlearnmore.html", Engine.OpenedUrls);
+        }
+
+        [Fact]
+        public void A1_ElsewhereConsentIsGivenAtOnce()
+        {
+            InCulture("en-US");
+            Assert.False(Engine.FindAny("PanelGDPR").activeSelf);
+            Assert.False(Engine.FindAny("btnGDPRSettings").activeSelf);
+            Assert.Equal(GDPRConsent.Accept, Advertisements.Instance.GetConsent());
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void A3_TheRestoreAtStartGrantsRemoveAdsOnlyWhenPaid(bool paid)
+        {
+            CodelessIAPStoreListener.paid = paid;
+            Menu(("RemoveAdsBuy", 1));
+            Do("wait 1.1");
+            Assert.Equal(paid, GameState.RemoveAdsActive);
+        }
+
+        [Fact]
+        public void A3_TheStoreAnswersUnpaidSoNothingIsGranted()
+        {
+            Menu();
+            Do("click IAPManager BtnBuyRemoveAds");
+            Do("click btnbppack1 PurchaseProduct");
+            Do("wait 0.1");
+            Assert.False(Prefs.RemoveAdsBuy);
+            Assert.Equal(0, InventoryHelpers.Coin);
+            Assert.False(Engine.FindAny("pnlIAPInfo").activeSelf);
+            Assert.Equal("Watch an video ad", Do("text txtBoosterHeader"));
+        }
+
+        [Fact]
+        public void A3_PaidPurchasesAreValidatedGrantedOnceAndShown()
+        {
+            Menu();
+            CodelessIAPStoreListener.paid = true;
+            Do("click btnbppack2 PurchaseProduct");
+            Do("wait 0.1");
+            Assert.Equal(100000, InventoryHelpers.Coin);
+            Assert.Equal("thanks for your purchase 100000BP added to your inventory", Do("text txtIAPInfo"));
+            Assert.True(Engine.FindAny("pnlIAPInfo").activeSelf);
+            var iap = Object.FindObjectOfType<IAPManager>();
+            iap.IAPIsle("bppack2", "", IAPManager.lastTxId);
+            iap.IAPIsle("bppack1", "forged", "GPA.forged");
+            Assert.Equal(100000, InventoryHelpers.Coin);
+            Assert.StartsWith("System.Exception Invalid receipt", Do("text txtIAPInfo"));
+
+            Do("click IAPManager BtnBuyRemoveAds");
+            Do("wait 0.1");
+            Assert.Equal("Remove Ads Activated", Do("text txtIAPInfo"));
+            Assert.True(Prefs.RemoveAdsBuy);
+            Assert.Equal("Activate your booster", Do("text txtBoosterHeader"));
+            Assert.False(Engine.FindAny("btnRemoveAds").activeSelf);
+        }
+    }
+}
