@@ -20,11 +20,11 @@ namespace Game.Tests
         [Theory]
         [InlineData("de-DE", "On_GdprPersonalizedAccepted_Clicked", GDPRConsent.Accept, "PanelPersonalizedAccepted")]
         [InlineData("fr-FR", "On_GdprRandomAccepted_Clicked", GDPRConsent.Deny, "PanelRandomAccepted")]
-        public void A1_InAGdprRegionTheConsentPanelShowsUntilThePlayerChooses(string culture, string choice, GDPRConsent consent, string shown)
+        public void A1_GdprRegionAsks(string culture, string choice, GDPRConsent consent, string shown)
         {
             InCulture(culture);
-            Assert.True(Engine.FindAny("PanelGDPR").activeSelf);
-            Assert.True(Engine.FindAny("btnGDPRSettings").activeSelf);
+            Assert.True(On("PanelGDPR"));
+            Assert.True(On("btnGDPRSettings"));
             Do("click GDPRPanel initAdsWithGDPR");
             Do("wait 2");
             Assert.False(Advertisements.initialized);
@@ -32,25 +32,25 @@ namespace Game.Tests
             Do("wait 1");
             Assert.Equal(consent, Advertisements.Instance.GetConsent());
             Assert.True(Advertisements.initialized);
-            Assert.False(Engine.FindAny("PanelGDPR").activeSelf);
+            Assert.False(On("PanelGDPR"));
             Assert.True(Engine.FindAny(shown).activeSelf);
             Do("click GDPRPanel On_GdprLearnMore_Clicked");
             Assert.Contains("http://game-site.example/gdprlearnmore.html", Engine.OpenedUrls);
         }
 
         [Fact]
-        public void A1_ElsewhereConsentIsGivenAtOnce()
+        public void A1_ElsewhereConsentAtOnce()
         {
             InCulture("en-US");
-            Assert.False(Engine.FindAny("PanelGDPR").activeSelf);
-            Assert.False(Engine.FindAny("btnGDPRSettings").activeSelf);
+            Assert.False(On("PanelGDPR"));
+            Assert.False(On("btnGDPRSettings"));
             Assert.Equal(GDPRConsent.Accept, Advertisements.Instance.GetConsent());
         }
 
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void A3_TheRestoreAtStartGrantsRemoveAdsOnlyWhenPaid(bool paid)
+        public void A3_RestoreAtStart(bool paid)
         {
             CodelessIAPStoreListener.paid = paid;
             Menu(("RemoveAdsBuy", 1));
@@ -59,7 +59,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A3_TheStoreAnswersUnpaidSoNothingIsGranted()
+        public void A3_UnpaidGrantsNothing()
         {
             Menu();
             Do("click IAPManager BtnBuyRemoveAds");
@@ -67,32 +67,32 @@ namespace Game.Tests
             Do("wait 0.1");
             Assert.False(Prefs.RemoveAdsBuy);
             Assert.Equal(0, InventoryHelpers.Coin);
-            Assert.False(Engine.FindAny("pnlIAPInfo").activeSelf);
-            Assert.Equal("Watch an video ad", Do("text txtBoosterHeader"));
+            Assert.False(On("pnlIAPInfo"));
+            Assert.Equal("Watch an video ad", Text("txtBoosterHeader"));
         }
 
         [Fact]
-        public void A3_PaidPurchasesAreValidatedGrantedOnceAndShown()
+        public void A3_PaidIsGrantedOnce()
         {
             Menu();
             CodelessIAPStoreListener.paid = true;
             Do("click btnbppack2 PurchaseProduct");
             Do("wait 0.1");
             Assert.Equal(100000, InventoryHelpers.Coin);
-            Assert.Equal("thanks for your purchase 100000BP added to your inventory", Do("text txtIAPInfo"));
-            Assert.True(Engine.FindAny("pnlIAPInfo").activeSelf);
+            Assert.Equal("thanks for your purchase 100000BP added to your inventory", Text("txtIAPInfo"));
+            Assert.True(On("pnlIAPInfo"));
             var iap = Object.FindObjectOfType<IAPManager>();
             iap.IAPIsle("bppack2", "", IAPManager.lastTxId);
             iap.IAPIsle("bppack1", "forged", "GPA.forged");
             Assert.Equal(100000, InventoryHelpers.Coin);
-            Assert.StartsWith("System.Exception Invalid receipt", Do("text txtIAPInfo"));
+            Assert.StartsWith("System.Exception Invalid receipt", Text("txtIAPInfo"));
 
             Do("click IAPManager BtnBuyRemoveAds");
             Do("wait 0.1");
-            Assert.Equal("Remove Ads Activated", Do("text txtIAPInfo"));
+            Assert.Equal("Remove Ads Activated", Text("txtIAPInfo"));
             Assert.True(Prefs.RemoveAdsBuy);
-            Assert.Equal("Activate your booster", Do("text txtBoosterHeader"));
-            Assert.False(Engine.FindAny("btnRemoveAds").activeSelf);
+            Assert.Equal("Activate your booster", Text("txtBoosterHeader"));
+            Assert.False(On("btnRemoveAds"));
         }
     }
 }

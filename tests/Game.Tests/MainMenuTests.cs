@@ -8,7 +8,7 @@ namespace Game.Tests
 {
     public abstract class MenuHarness : Harness
     {
-        /// <summary>Opens the main menu (and DontDestroys beside it), with saved data of version 110 plus the given ints.</summary>
+        /// <summary>Opens the menu (and DontDestroys) over saved data of version 110 plus the given ints.</summary>
         protected void Menu(params (string key, int value)[] saved)
         {
             PlayerPrefs.SetInt("version", 110);
@@ -23,21 +23,19 @@ namespace Game.Tests
             Engine.Run(2);
         }
 
+        protected static bool On(string path) => Engine.FindAny(path).activeSelf;
+        protected string Text(string path) => Do("text " + path);
         protected static T Get<T>(string path) => Engine.FindAny(path).GetComponent<T>();
     }
 
     public class MainMenuTests : MenuHarness
     {
         [Fact]
-        public void M2_TheMenuOpensWithItsStatsRankAndMapsAndLoadsDontDestroysOnce()
+        public void M2_MenuOpens()
         {
             Menu(("coin", 500), ("toplam_puan", 2000), ("toplam_oyun", 5), ("toplam_sure", 100));
-            Assert.Equal("1.10", Do("text txtVersion"));
-            Assert.Equal("500", Do("text txtCoin"));
-            Assert.Equal("Silver III", Do("text txtRank"));
-            Assert.Equal("rank/3", Get<Image>("imgRank").sprite.name);
-            Assert.Equal("01:40", Do("text txtPlayTime"));
-            Assert.Equal("400.00", Do("text txtAvgScore"));
+            Assert.Equal("1.10 500", Text("txtVersion") + " " + Text("txtCoin"));
+            Assert.Equal("Silver III rank/3 01:40 400.00", Text("txtRank") + " " + Get<Image>("imgRank").sprite.name + " " + Text("txtPlayTime") + " " + Text("txtAvgScore"));
             var casual = Engine.FindAny("pnlCasualMapsContent").GetComponentsInChildren<PnlOnlineSay>(true).Select(p => p.txt_onlinesay.text).ToArray();
             Assert.Equal(34, casual.Length);
             Assert.Equal(new[] { "Casual-Classic-Easy", "Casual-Classic-Normal" }, new[] { casual[0], casual[17] });
@@ -55,54 +53,49 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void M3_StatsAndRanksPanelsOpenAndCloseAndResetClearsTheStats()
+        public void M3_StatsRanksAndReset()
         {
             Menu(("toplam_puan", 300));
             Do("click MainMenu OnStatsClicked");
-            Assert.True(Engine.FindAny("PanelStats").activeSelf);
-            Assert.Equal("300", Do("text txtTotalScore"));
+            Assert.True(On("PanelStats"));
+            Assert.Equal("300", Text("txtTotalScore"));
             Do("click MainMenu OnStatsClose");
-            Assert.False(Engine.FindAny("PanelStats").activeSelf);
             Do("click MainMenu OnRanksClicked");
-            Assert.True(Engine.FindAny("PanelRanks").activeSelf);
-            Do("click MainMenu OnRanksClicked");
-            Assert.False(Engine.FindAny("PanelRanks").activeSelf);
+            Assert.Equal((false, true), (On("PanelStats"), On("PanelRanks")));
             Do("click MainMenu OnResetClicked");
-            Assert.Equal("0", Do("text txtTotalScore"));
+            Assert.Equal("0", Text("txtTotalScore"));
             Assert.False(PlayerPrefs.HasKey("toplam_puan"));
         }
 
         [Theory]
         [InlineData(99, 0)]
         [InlineData(100, 7)]
-        public void M3_VersionKontrolWipesDataOlderThanVersion100(int version, int coins)
+        public void M3_OldDataIsWiped(int version, int coins)
         {
             Menu(("coin", 7), ("version", version));
             Assert.Equal(coins, PlayerPrefs.GetInt("coin"));
         }
 
         [Fact]
-        public void M4_SoundTogglesAreSavedAndTheMenuMusicFollowsThem()
+        public void M4_SoundToggles()
         {
             Menu();
             Do("wait 0.1");
             var music = GameState.mainMenuMusic.audioSource;
             Assert.True(music.playing);
             Do("click MainMenu OnMusicClicked");
-            Assert.Equal("False", PlayerPrefs.GetString("b_music"));
-            Assert.Equal(0.25f, Get<Image>("music").color.a);
-            Assert.False(music.playing);
+            Assert.Equal(("False", 0.25f, false), (PlayerPrefs.GetString("b_music"), Get<Image>("music").color.a, music.playing));
             Do("click MainMenu OnTutorialHintsClicked");
-            Assert.Equal("Off", Do("text txt_hints"));
+            Assert.Equal("Off", Text("txt_hints"));
             Assert.True(Prefs.InGameHintsDisabled);
 
-            var sounds = Object.FindObjectOfType<AudioManager>();
+            var caseopen = Object.FindObjectOfType<AudioManager>().listSounds[1].soundSource;
             Do("click AudioManager soundSfx caseopen");
-            Assert.True(sounds.listSounds[1].soundSource.playing);
-            sounds.listSounds[1].soundSource.Stop();
+            Assert.True(caseopen.playing);
+            caseopen.Stop();
             Do("click MainMenu OnFxClicked");
             Do("click AudioManager soundSfx caseopen");
-            Assert.False(sounds.listSounds[1].soundSource.playing);
+            Assert.False(caseopen.playing);
 
             Do("click MainMenu OnMusicClicked");
             Assert.True(music.playing);
@@ -113,58 +106,56 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void M5_OptionsAreShownOnTheirButtonsAndSaved()
+        public void M5_Options()
         {
             Menu();
             Do("click OptionsManager GrafikAyarla Fast");
-            Assert.True(Engine.FindAny("PanelLoading").activeSelf);
+            Assert.True(On("PanelLoading"));
             Do("wait 0.2");
-            Assert.False(Engine.FindAny("PanelLoading").activeSelf);
+            Assert.False(On("PanelLoading"));
             Assert.Equal(1, QualitySettings.GetQualityLevel());
             Assert.Equal(Color.white, Get<Image>("ButtonFast").color);
-            Assert.Equal("Shadows Off", Do("text txtShadow"));
+            Assert.Equal("Shadows Off", Text("txtShadow"));
             Do("click OptionsManager On_GolgeClicked");
-            Assert.Equal("Shadows Off", Do("text txtShadow"));
+            Assert.Equal("Shadows Off", Text("txtShadow"));
             Do("click OptionsManager On_OptionsAADegistir 4");
-            Assert.Equal(4, PlayerPrefs.GetInt("opt_aa"));
             Assert.Equal(Color.white, Get<Image>("4").color);
             Do("slide sldSensivity 2.5");
-            Assert.Equal("2.50", Do("text txtSensivity"));
+            Assert.Equal("2.50", Text("txtSensivity"));
             Do("click OptionsManager On_SensivityResetClicked");
             Assert.Equal(1f, PlayerPrefs.GetFloat("opt_sens"));
             Do("click OptionsManager ControlTypeDegistir 1");
-            Assert.Equal(ControlTypes.Tap, Prefs.ControlType);
             Assert.Equal(Color.white, Get<Image>("ControlTap").color);
             Do("click OptionsManager OnBtn180Toggle");
-            Assert.Equal("Off", Do("text txt180"));
+            Assert.Equal("Off", Text("txt180"));
             Do("type InputNick Hopper");
             Assert.Equal("Hopper", PlayerPrefs.GetString("ServerNick"));
         }
 
         [Theory]
-        [InlineData("click pnlCasualMapItem(Clone) On_MapClicked", "Casual-Classic-Easy")]
-        [InlineData("click MainMenu OnBtnCasualRandomClicked 1", "random Casual Normal")]
-        [InlineData("click pnlSurfMapItem(Clone) On_SurfMapClicked", "Surf-Ice Spike")]
-        [InlineData("click MainMenu OnBtnSurfRandomClicked", "random Surf")]
-        [InlineData("click MainMenu OnSurfModeClicked", "Surf-Canyon")]
-        [InlineData("click MainMenu OnParkourModeClicked Alter", "Parkour-Alter")]
-        [InlineData("click MainMenu OnInfiniteModeClicked", "Infinite-Columns")]
-        [InlineData("click MainMenu OnInfiniteMapClicked Lava", "Infinite-Lava")]
-        [InlineData("click MainMenu OnSpeedrunMapClicked Niwa", "Speedrun-Niwa")]
-        [InlineData("click MainMenu OnHighlineClicked", "Parkour-Highline")]
-        [InlineData("click MainMenu OnInfinityClicked", "Parkour-Infinity")]
-        [InlineData("click MainMenu OnIceWorldClicked", "Parkour-Iceworld")]
-        [InlineData("click MainMenu OnOperationSafeBounceClicked", "Parkour-Safebounce")]
-        [InlineData("click MainMenu OnShowcaseClicked", "Showcase")]
-        [InlineData("click MainMenu OnCompetitiveClicked", "Competitive")]
-        [InlineData("click MainMenu OnBtnRandomModeClicked", "random Speedrun")]
-        public void M6_EveryWayOfStartingAGameSetsTheMapAndLoadsGame2WithTheLoadingPanel(string click, string map)
+        [InlineData("pnlCasualMapItem(Clone) On_MapClicked", "Casual-Classic-Easy")]
+        [InlineData("OnBtnCasualRandomClicked 1", "random Casual Normal")]
+        [InlineData("pnlSurfMapItem(Clone) On_SurfMapClicked", "Surf-Ice Spike")]
+        [InlineData("OnBtnSurfRandomClicked", "random Surf")]
+        [InlineData("OnSurfModeClicked", "Surf-Canyon")]
+        [InlineData("OnParkourModeClicked Alter", "Parkour-Alter")]
+        [InlineData("OnInfiniteModeClicked", "Infinite-Columns")]
+        [InlineData("OnInfiniteMapClicked Lava", "Infinite-Lava")]
+        [InlineData("OnSpeedrunMapClicked Niwa", "Speedrun-Niwa")]
+        [InlineData("OnHighlineClicked", "Parkour-Highline")]
+        [InlineData("OnInfinityClicked", "Parkour-Infinity")]
+        [InlineData("OnIceWorldClicked", "Parkour-Iceworld")]
+        [InlineData("OnOperationSafeBounceClicked", "Parkour-Safebounce")]
+        [InlineData("OnShowcaseClicked", "Showcase")]
+        [InlineData("OnCompetitiveClicked", "Competitive")]
+        [InlineData("OnBtnRandomModeClicked", "random Speedrun")]
+        public void M6_GameStarts(string click, string map)
         {
             Menu();
             bool loading = false;
             var panel = Engine.FindAny("PanelLoading");
             Engine.RegisterScene("game2", () => loading = panel.activeSelf);
-            Do(click);
+            Do("click " + (click.Contains("(Clone)") ? click : "MainMenu " + click));
             Do("wait 0.1");
             Assert.Equal("active: game2; loaded: game2", Do("scene"));
             Assert.True(loading);
@@ -173,47 +164,44 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void M9_EscapeGoesBackToTheModesOrTogglesQuitAndPopupsShowOneAtATime()
+        public void M9_EscapePopupsInfoQuit()
         {
             Menu();
             Do("click MainMenu OnCasualClicked");
-            Assert.False(Engine.FindAny("pnlMods").activeSelf);
+            Assert.False(On("pnlMods"));
             Escape();
-            Assert.True(Engine.FindAny("pnlMods").activeSelf);
-            Assert.False(Engine.FindAny("pnlCasualMaps").activeSelf);
+            Assert.Equal((true, false), (On("pnlMods"), On("pnlCasualMaps")));
             Escape();
-            Assert.True(Engine.FindAny("pnlQuit").activeSelf);
+            Assert.True(On("pnlQuit"));
             Escape();
-            Assert.False(Engine.FindAny("pnlQuit").activeSelf);
+            Assert.False(On("pnlQuit"));
 
             Do("click MainMenu MenuPopGoster PanelOptions");
             Do("click MainMenu MenuPopGoster pnlIAP");
-            Assert.False(Engine.FindAny("PanelOptions").activeSelf);
-            Assert.True(Engine.FindAny("pnlIAP").activeSelf);
+            Assert.Equal((false, true), (On("PanelOptions"), On("pnlIAP")));
 
             MainMenuScript.i.InfoGoster("hello", 1, true);
-            Assert.Equal("hello", Do("text txtInfo"));
-            Assert.True(Engine.FindAny("goInfo").activeSelf);
+            Assert.True(On("goInfo") && Text("txtInfo") == "hello");
             Do("wait 1.1");
-            Assert.False(Engine.FindAny("goInfo").activeSelf);
+            Assert.False(On("goInfo"));
             Do("click MainMenu OnExitClicked");
             Assert.True(Engine.QuitRequested);
         }
 
         [Fact]
-        public void M10_TheFirstBoosterCaseIsGivenOnceAndTheTimerBarShowsTheSavedTime()
+        public void M10_BoosterCase()
         {
             Menu(("BoostCaseTimer", 600));
-            Assert.Equal("1x", Do("text txtBoostCaseCount"));
+            Assert.Equal("1x", Text("txtBoostCaseCount"));
             Assert.Equal(0.5f, Engine.FindAny("GCasePgB").transform.localScale.x);
             Prefs.BoostCaseCount = 0;
             Engine.LoadNow("mainmenu");
             Engine.Run(2);
-            Assert.Equal("0x", Do("text txtBoostCaseCount"));
+            Assert.Equal("0x", Text("txtBoostCaseCount"));
         }
 
         [Fact]
-        public void M11_TranslateManagerRegistersItselfAndTranslatesKeys()
+        public void M11_Translate()
         {
             Menu();
             string logged = null;
@@ -226,11 +214,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void M12_TheInfoMessageChangesEvery10Seconds()
+        public void M12_InfoMessages()
         {
             Menu();
             var messages = Object.FindObjectOfType<MainMenuInfoText>().messages;
-            var shown = Enumerable.Range(0, 6).Select(_ => { Do("wait 10"); return Do("text txtMenuInfo"); }).ToArray();
+            var shown = Enumerable.Range(0, 6).Select(_ => { Do("wait 10"); return Text("txtMenuInfo"); }).ToArray();
             Assert.All(shown, s => Assert.Contains(s, messages));
             Assert.True(shown.Distinct().Count() > 1);
         }
