@@ -176,7 +176,7 @@ public static class GameState {
         if(OyunMode == OyunMode.Showcase) {
             mapismi = string.Format("Showcase");
         }
-        if(OyunMode == OyunMode.Surf) {
+        if(OyunMode == OyunMode.Surf && mapIdx >= 0) {
             mapismi = string.Format("Surf-{0}",
                 haritaBilgi.IsımlerSurf[mapIdx]
                 );

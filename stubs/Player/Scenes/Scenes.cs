@@ -15,6 +15,8 @@ namespace Player
             Engine.RegisterScene("wheel", Wheel);
             Engine.RegisterScene("game2", Game2);
             Engine.RegisterScene("gameCasualCompetitive", CasualCompetitive);
+            Engine.RegisterScene("DontDestroys", DontDestroys);
+            Engine.RegisterResource("mainmenumusic", MainMenuMusicPrefab);
         }
     }
 }
