@@ -22,6 +22,9 @@ namespace Game.Tests
         /// <summary>Starts a game from the main menu as its handlers do (to become clicks on the real menu).</summary>
         void Play(OyunMode mode, int map = 3, OyunSeviye level = OyunSeviye.Normal, bool random = false)
         {
+            // A player who has opened this version before, so the menu keeps the saved data the test set.
+            PlayerPrefs.SetInt("version", 110);
+            Prefs.controls160Reset = true;
             Engine.LoadNow("mainmenu");
             Engine.Run(1);
             GameState.OyunMode = mode;
@@ -243,6 +246,19 @@ namespace Game.Tests
             Assert.True(Active("PanelLoading"));
             Do("wait 0.1");
             Assert.Equal("active: mainmenu; loaded: mainmenu", Do("scene"));
+        }
+
+        [Fact]
+        public void RandomPickSetsAModeAndLoadsANewGame()
+        {
+            Play(OyunMode.Casual);
+            var before = Gm;
+            Do("click ButonManager OnRandomClicked");
+            Assert.True(GameState.ScoreboardRandom && Active("PanelLoading"));
+            Assert.Contains(GameState.OyunMode, new[] { OyunMode.Casual, OyunMode.Parkour, OyunMode.Surf, OyunMode.Infinite, OyunMode.Speedrun });
+            Do("wait 0.1");
+            Assert.NotSame(before, Gm);
+            Assert.StartsWith("active: game2", Do("scene"));
         }
 
         [Fact]
