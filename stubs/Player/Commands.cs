@@ -20,6 +20,7 @@ namespace Player
         public Commands(TextWriter output) { this.output = output; }
 
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+        static readonly JsonSerializerOptions Relaxed = new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
         /// <summary>Runs one command line; returns the number of frames the loop must run before the next one.</summary>
         public int Execute(string line)
@@ -150,7 +151,7 @@ namespace Player
                 c is Behaviour b && !b.enabled ? c.GetType().Name + "(off)" : c.GetType().Name);
             var text = TextOf(g);
             output.WriteLine(new string(' ', depth * 2) + g.name + (g.activeSelf ? "" : " [inactive]") + " (" + string.Join(", ", comps) + ")"
-                + (text != null ? " " + JsonSerializer.Serialize(text) : ""));
+                + (text != null ? " " + JsonSerializer.Serialize(text, Relaxed) : ""));
             foreach (Transform child in g.transform) Show(child.gameObject, depth + 1);
         }
     }
