@@ -10,38 +10,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class GameTests : Harness
+    public class GameTests : GameHarness
     {
-        readonly List<string> log = new List<string>();
-
-        public GameTests()
-        {
-            Application.logMessageReceived += (text, stack, type) => log.Add(type + " " + text);
-        }
-
-        /// <summary>Starts a game from the main menu as its handlers do (to become clicks on the real menu).</summary>
-        void Play(OyunMode mode, int map = 3, OyunSeviye level = OyunSeviye.Normal, bool random = false)
-        {
-            Engine.LoadNow("mainmenu");
-            Engine.Run(1);
-            GameState.OyunMode = mode;
-            GameState.OyunSeviye = level;
-            GameState.randomMap = random;
-            GameState.mapIdx = random ? -1 : map;
-            SceneManager.LoadScene("game2");
-            Engine.Run(4);
-        }
-
-        static GameObject Obj(string path) => Engine.FindAny(path);
-        static bool Active(string path) => Obj(path).activeInHierarchy;
-        static GameObject Player => Obj("Player");
-        static Rigidbody Body => Player.GetComponent<Rigidbody>();
-        static RigidbodyFirstPersonController Ctrl => Player.GetComponent<RigidbodyFirstPersonController>();
-        static GameManager Gm => GameState.gameManagerSingle;
-        static float Forward => Player.transform.InverseTransformDirection(Body.velocity).z;
-
-        void AssertNoExceptions() => Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
-
         [Theory]
         [InlineData(OyunMode.Casual, 3, OyunSeviye.Normal, false)]
         [InlineData(OyunMode.Casual, 3, OyunSeviye.Easy, false)]

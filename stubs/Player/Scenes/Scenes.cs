@@ -15,6 +15,7 @@ namespace Player
             Engine.RegisterScene("wheel", Wheel);
             Engine.RegisterScene("game2", Game2);
             Engine.RegisterScene("gameCasualCompetitive", CasualCompetitive);
+            RegisterModes();
         }
     }
 }
