@@ -74,6 +74,7 @@ public class ShareImageCanvas : MonoBehaviour {
 
     void pnlUploadingGoster() {
         pnlOyuniciPaylasUploading.SetActive(true);
+        StartCoroutine(ShareScreenshot());
     }
 
     public IEnumerator ShareScreenshot() {
@@ -119,6 +120,9 @@ public class ShareImageCanvas : MonoBehaviour {
         if ( GameState.OyunMode == OyunMode.Showcase ) {
             btnShareShowcase.SetActive(true);
             btnOyunIciPaylasFacebook.SetActive(true);
+        }
+        if (pnlOyuniciPaylasUploading.activeSelf) {
+            OyuniciUploadTamamlandi(this, null);
         }
     }
 }
