@@ -17,6 +17,7 @@ namespace Player
             Engine.RegisterScene("gameCasualCompetitive", CasualCompetitive);
             Engine.RegisterScene("DontDestroys", DontDestroys);
             Engine.RegisterResource("mainmenumusic", MainMenuMusicPrefab);
+            RegisterModes();
         }
     }
 }
