@@ -7,23 +7,21 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class CaseTests : Harness
+    public class CaseTests : MenuHarness
     {
         public CaseTests()
         {
             GameState.RemoveAdsActive = false;
         }
 
-        /// <summary>Opens a case screen as the menu's case buttons do (MainMenuScript.loadKutuScene), ads initialised.</summary>
+        /// <summary>Opens a case screen with the menu's case buttons, ads initialised as the menu's consent would online.</summary>
         void Open(string kind)
         {
+            Menu();
             Advertisements.Instance.Initialize();
-            if (kind != "wheel") GameState.KutuCesidi = Enum.Parse<KutuCesidi>(kind, true);
-            Engine.LoadNow(kind == "wheel" ? "wheel" : "kutu");
-            Engine.Run(1);
+            Do("click MainMenu loadKutuScene " + kind);
+            Engine.Run(2);
         }
-
-        static T Find<T>(string path) where T : Component => Engine.FindAny(path).GetComponent<T>();
 
         [Fact]
         public void KnifeCaseTakesItsPriceLaysOut50ItemsAndGivesThe48th()
@@ -41,7 +39,7 @@ namespace Game.Tests
             Do("click PanelKutuAnim KutuAnimasyonBittiKontrol.AnimasyonBitti");
             Assert.Equal(prize.txt_isim.text, Do("text txt_coin"));
             Assert.Equal("1500", Do("text txtBtnKutuAc"));
-            Assert.Equal(Color.gray, Find<Image>("BtnKutuAc").color);
+            Assert.Equal(Color.gray, Get<Image>("BtnKutuAc").color);
             Do("key Escape");
             Do("wait 0.1");
             Assert.StartsWith("active: mainmenu", Do("scene"));
@@ -105,10 +103,10 @@ namespace Game.Tests
             Assert.Equal("00:20:00", Do("text txt_nextbonus"));
             Assert.Equal("You must play 20:00 minutes to turn the wheel.", Do("text txt_bonusdesc"));
             int slot = (int)Math.Round((Engine.FindAny("imgWheel").transform.eulerAngles.z - 15) / 30);
-            Assert.Equal("glove", UnityEngine.Object.FindObjectOfType<LuckyWheelManager>().WheelItemTipleri[slot]);
+            Assert.Equal("bp500", UnityEngine.Object.FindObjectOfType<LuckyWheelManager>().WheelItemTipleri[slot]);
+            Assert.Equal((500, "0"), (InventoryHelpers.Coin, Do("text txt_coin")));
             Do("click imgWheel LuckyWheelAnimasyonBittiKontrol.AnimasyonBitti");
-            Assert.Equal("Glove", Do("text txtIsimBase"));
-            Assert.True(Engine.FindAny("eldiven").activeSelf);
+            Assert.Equal("500", Do("text txt_coin"));
         }
 
         [Theory]
@@ -117,7 +115,7 @@ namespace Game.Tests
         [InlineData(KutuCesidi.Spinner)]
         public void CaseOddsAreCumulativeAndDrawEachItemByItsWeight(KutuCesidi kind)
         {
-            Open(kind.ToString());
+            Open(kind.ToString().ToLowerInvariant());
             var items = InventoryHelpers.ItemBilgi;
             int[] w = kind == KutuCesidi.Glove ? items.KutuEldivenOlasiliklar : kind == KutuCesidi.Spinner ? items.KutuSpinnerOlasiliklar : items.Kuru1Olasilik;
             var cumulative = w.Select((_, i) => w.Take(i).Sum()).ToArray();
@@ -139,7 +137,7 @@ namespace Game.Tests
         [InlineData(3002, 3000)]
         public void SellingAnItemAddsHalfThePriceFromItsIdsRange(int id, int coins)
         {
-            Open("knife");
+            Menu();
             InventoryHelpers.inventory_idler = new() { 1, id };
             InventoryHelpers.ItemSat(1);
             Assert.Equal(coins, InventoryHelpers.Coin);
@@ -149,7 +147,7 @@ namespace Game.Tests
         [Fact]
         public void TheInventoryKeepsFreeGlovesThenOtherItemsThenDefaultsThenKnivesByIdRange()
         {
-            Open("knife");
+            Menu();
             InventoryHelpers.inventory_idler = new() { 5, 1003, 0, 2001, 1001, 2000 };
             InventoryHelpers.InventoryEkle(3002);
             Assert.Equal(new[] { 1000, 1001, 1003, 2001, 3002, 2000, 3000, 0, 5 }, InventoryHelpers.inventory_idler);
