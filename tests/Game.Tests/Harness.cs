@@ -32,7 +32,7 @@ namespace Game.Tests
             return Output.ToString().Substring(before).Trim();
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Engine.Reset();
             try { Directory.Delete(DataPath, true); } catch (IOException) { }

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading;
 
@@ -26,6 +27,12 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("STUB_HOSTS", string.Join(",", File.ReadAllLines(Path.Combine(dir, "hosts.txt"))
                 .Where(h => h.Length > 0).Select(h => h + "=127.0.0.1:" + Port)));
         }
+
+        /// <summary>Sends an operator event (to every client, or to a room) through POST /emit.</summary>
+        public void Emit(string ev, string json, string room = null) => new HttpClient().PostAsync("http://127.0.0.1:" + Port + "/emit/" + ev
+            + (room == null ? "" : "?room=" + Uri.EscapeDataString(room)), new StringContent(json)).Result.EnsureSuccessStatusCode();
+
+        public string Get(string path) => new HttpClient().GetStringAsync("http://127.0.0.1:" + Port + path).Result;
 
         public void Dispose()
         {

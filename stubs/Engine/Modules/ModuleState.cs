@@ -27,6 +27,7 @@ namespace StandIn
             CustomAdmob.interstitialId = null;
             CustomAdmob.rewardedVideoId = null;
             UnityMainThreadDispatcher.instance = null;
+            SocketIO.SocketIOComponent.CloseAll();
         }
     }
 }

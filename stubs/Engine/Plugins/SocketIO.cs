@@ -31,6 +31,7 @@ namespace SocketIO
         public bool autoConnect = true;
         public float reconnectDelay = 5f;
 
+        static readonly HashSet<SocketIOComponent> open = new HashSet<SocketIOComponent>();
         internal readonly Dictionary<string, List<Action<SocketIOEvent>>> handlers = new Dictionary<string, List<Action<SocketIOEvent>>>();
         readonly ConcurrentQueue<SocketIOEvent> inbox = new ConcurrentQueue<SocketIOEvent>();
         Client client;
@@ -95,6 +96,7 @@ namespace SocketIO
                 ConnectionTimeout = TimeSpan.FromSeconds(5),
             });
             client = c;
+            lock (open) open.Add(this);
             c.OnConnected += (s, e) => { if (client == c) { connected = true; inbox.Enqueue(new SocketIOEvent("open", new JSONObject(JSONObject.Type.OBJECT))); } };
             c.OnDisconnected += (s, reason) => { if (client == c) inbox.Enqueue(new SocketIOEvent("close", new JSONObject(JSONObject.Type.OBJECT))); };
             c.OnAny((name, response) =>
@@ -119,12 +121,21 @@ namespace SocketIO
             if (c == null) return;
             client = null;
             connected = false;
+            lock (open) open.Remove(this);
             retryAt = Time.time + reconnectDelay;
             Task.Run(async () =>
             {
                 try { await c.DisconnectAsync(); } catch (Exception) { }
                 c.Dispose();
             });
+        }
+
+        // Closes every socket still open, as the player's end would (the engine's reset).
+        internal static void CloseAll()
+        {
+            SocketIOComponent[] all;
+            lock (open) all = new List<SocketIOComponent>(open).ToArray();
+            foreach (SocketIOComponent s in all) s.Close();
         }
 
         public void Emit(string ev)

@@ -1,5 +1,5 @@
 // The "game2" scene, the part every game mode shares: the player, the light, the HUD, the scoreboard,
-// the in-game options, the controls and the (offline for now) sockets; GameManager adds the mode's own
+// the in-game options, the controls and the sockets (game, chat, MPManager); GameManager adds the mode's own
 // scene. The helpers at the end lay out what the mode scenes hold (start points, score planes, jump
 // pads, the level end, the floor, a standard course).
 using System.Collections.Generic;
@@ -144,7 +144,7 @@ namespace Player
                 m.controlCanvas = cc;
             });
 
-            // The sockets: plain, offline until the online issue.
+            // The sockets: the game's code points them at GameState.ServerURL and the chat server.
             var chat = Go("ChatServer").Add<ChatServer>(s =>
             {
                 s.socket = s.gameObject.Add<SocketIOComponent>(k => k.autoConnect = false);
@@ -155,10 +155,11 @@ namespace Player
             });
             var net = Go("Network");
             net.Add<SocketIOComponent>(k => k.autoConnect = false);
-            net.Add<Network>(n => { n.socket = n.GetComponent<SocketIOComponent>(); n.chatServer = chat; n.thisPlayerId = ""; n.nick = ""; n.rank_str = ""; });
+            net.Add<Network>(n => { n.socket = n.GetComponent<SocketIOComponent>(); n.chatServer = chat; n.thisPlayerId = ""; n.nick = ""; n.rank_str = ""; n.playerPrefab = NetworkPlayerPrefab(); });
             net.Add<NetworkTransformUpdate>(n => n.player = player.transform);
             net.Add<PingTxt>(p => p.txt_ping = Label("txtPing", ui));
             net.Add<RoomTxt>(r => r.txt_room = Label("txtRoom", ui));
+            Label("btnInterp", ui).gameObject.Add<BtnInterp>(b => b.txt_interp = b.GetComponent<Text>());
             var mp = Go("MPManager");
             mp.Add<SocketIOComponent>();
             mp.Add<MPManager>(m => m.thisPlayerId = "");

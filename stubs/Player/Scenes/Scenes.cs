@@ -15,6 +15,9 @@ namespace Player
             Engine.RegisterScene("wheel", Wheel);
             Engine.RegisterScene("game2", Game2);
             Engine.RegisterScene("gameCasualCompetitive", CasualCompetitive);
+            Engine.RegisterScene("serverlist", ServerList);
+            Engine.RegisterScene("mpmenu", MpMenu);
+            Engine.RegisterScene("Menu", MpMenu);
         }
     }
 }

@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using SocketIO;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The online jobs against the servers stand-in; a second player is a socket the test drives.</summary>
+    public class OnlineTests : Harness, IClassFixture<Servers>
+    {
+        readonly Servers servers;
+        readonly List<SocketIOEvent> got = new List<SocketIOEvent>();
+        string room;
+
+        public OnlineTests(Servers s)
+        {
+            servers = s;
+            GameState.GameServers = null;
+        }
+
+        public override void Dispose()
+        {
+            GameState.GameServers = null;
+            base.Dispose();
+        }
+
+        static bool Until(Func<bool> done, float seconds = 5)
+        {
+            var end = DateTime.Now.AddSeconds(seconds);
+            while (!done() && DateTime.Now < end) { Engine.Frame(); Thread.Sleep(10); }
+            return done();
+        }
+
+        static JSONObject J(string json) => JSONObject.Parse(json.Replace('\'', '"'));
+        static GameObject Obj(string path) => Engine.FindAny(path);
+        SocketIOEvent Got(string ev) => got.LastOrDefault(e => e.name == ev);
+
+        /// <summary>A second player's socket, connected, recording what it receives.</summary>
+        SocketIOComponent Peer(params string[] events)
+        {
+            var g = new GameObject("Peer");
+            UnityEngine.Object.DontDestroyOnLoad(g);
+            var s = g.AddComponent<SocketIOComponent>();
+            s.url = GameState.ServerURL;
+            foreach (var e in events.Append("connectToRoom")) s.On(e, got.Add);
+            Assert.True(Until(() => s.IsConnected));
+            return s;
+        }
+
+        /// <summary>
+        /// Starts a casual game on map 3 as the menu does (the dispatcher comes with DontDestroys); the
+        /// peer, if any, joins the game's room first; returns once the game is in its room.
+        /// </summary>
+        void Play(SocketIOComponent peer = null, Action inGame = null)
+        {
+            Engine.LoadNow("mainmenu");
+            new GameObject("Dispatcher").AddComponent<UnityMainThreadDispatcher>();
+            GameState.OyunMode = OyunMode.Casual;
+            GameState.OyunSeviye = OyunSeviye.Normal;
+            GameState.randomMap = false;
+            GameState.mapIdx = 3;
+            SceneManager.LoadScene("game2");
+            Engine.Run(2);
+            room = GameState.ServerMapIsim;
+            inGame?.Invoke();
+            peer?.Emit("joinroom", J("{'room':'" + room + "'}"));
+            Assert.True(Until(() => Do("text txtRoom").Contains(room)));
+        }
+
+        [Fact]
+        public void GameJoinsItsRoomSendsItsPositionAndSyncsAnimations()
+        {
+            var peer = Peer("playersPos");
+            GameState.ServerTime = 0;
+            Animator anim = null;
+            Play(peer, () => anim = new GameObject("Saw").AddComponent<Animator>().gameObject.AddComponent<ServerTimeAnimSync>().GetComponent<Animator>());
+            var player = Obj("Player").transform;
+            Func<bool> sent = () => Got("playersPos")?.data["res"].list[0]["x"].f == player.position.x;
+            Assert.True(Until(sent));
+            player.position += new Vector3(3, 0, 0);
+            Assert.True(Until(sent));
+            Assert.True(Until(() => Do("text txtPing").StartsWith("ping: ")));
+            Assert.InRange(GameState.ServerTime, DateTimeOffset.Now.ToUnixTimeSeconds() - 300, DateTimeOffset.Now.ToUnixTimeSeconds() + 300);
+            Assert.True(anim.playCount > 0);
+        }
+
+        [Fact]
+        public void OthersAppearWithTheirLooksMoveSmoothlyAndHideWhenTheyLeave()
+        {
+            var peer = Peer();
+            Play(peer);
+            peer.Emit("move", J("{'x':5,'y':1,'z':5,'lx':5,'ly':1,'lz':5,'ry':0,'rw':1,'pr':'-'}"));
+            peer.Emit("playerinfo", J("{'nick':'Ali','rank_str':'r','rank_id':3,'score':9,'cape_str':'cape-2','playereffect_str':'playereffect-1'}"));
+            NetworkPlayer other = null;
+            Assert.True(Until(() => (other = UnityEngine.Object.FindObjectOfType<NetworkPlayer>())?.txtNick.text == "Ali"));
+            Assert.Equal(new Vector3(5, 1, 5), other.transform.position);
+            Assert.Same(ScoreBoardManager.i.replaceImages[3], other.imgRank.sprite);
+            Assert.Equal("cape/blue", other.goCape.GetComponent<MeshRenderer>().materials[0].name);
+            Assert.True(other.goCape.activeSelf && other.goPlayerEffect.transform.GetChild(0).gameObject.activeSelf && other.goNickbg.activeSelf);
+            peer.Emit("move", J("{'x':9,'y':1,'z':5,'ry':0,'rw':1,'pr':'-'}"));
+            Assert.True(Until(() => other.transform.position.x > 5));
+            Assert.InRange(other.transform.position.x, 5.01f, 8.9f);
+            Assert.True(other.GetComponent<MpGroundCheck>().isJumping && other.GetComponent<Animator>().bools["isJumping"]);
+            peer.Emit("move", J("{'x':50,'y':1,'z':5,'ry':0,'rw':1,'pr':'-'}"));
+            Assert.True(Until(() => other.transform.position.x == 50));
+            peer.Close();
+            Assert.True(Until(() => !other.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void OthersRidePlatformsByNameAndHideAfterStayingStill()
+        {
+            var peer = Peer();
+            Play(peer, () => new GameObject("Lift").AddComponent<PlatformCatcher>());
+            Obj("Lift").transform.position = new Vector3(0, 20, 0);
+            peer.Emit("move", J("{'x':1,'y':21,'z':0,'lx':1,'ly':1,'lz':0,'ry':0,'rw':1,'pr':'Lift'}"));
+            NetworkPlayer other = null;
+            Assert.True(Until(() => (other = UnityEngine.Object.FindObjectOfType<NetworkPlayer>()) != null));
+            Assert.Same(Obj("Lift").transform, other.transform.parent);
+            Engine.RunSeconds(181);
+            Assert.False(other.playerModel.activeSelf || other.playerCanvas.activeSelf);
+        }
+    }
+}
