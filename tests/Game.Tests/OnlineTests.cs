@@ -125,5 +125,119 @@ namespace Game.Tests
             Engine.RunSeconds(181);
             Assert.False(other.playerModel.activeSelf || other.playerCanvas.activeSelf);
         }
+
+        static GameServer[] Eu => new[] { new GameServer { name = "eu", url = GameState.ServerURL } };
+        static string[] Chat => ChatCanvas.i.GetComponentsInChildren<ChatTextItem>().Select(c => c.chatText.text).ToArray();
+
+        [Fact]
+        public void LevelCompletesShowTheKingMakeOthersFallAndReachTheRoomAndChat()
+        {
+            GameState.GameServers = Eu.ToList();
+            Prefs.ServerNick = "Me";
+            var peer = Peer("levelcomplete", "chatking");
+            Play(peer);
+            peer.Emit("joinchat", J("{'chatroom':'eu-" + room + "'}"));
+            Assert.True(Until(() => ChatServer.i.socket.IsConnected));
+            Engine.Run(2);
+            Do("collide /Casual3/End Player");
+            Assert.True(Until(() => Got("chatking") != null && Got("levelcomplete").data["res"]["nick"].str.StartsWith("Me [")));
+            Assert.Equal("Me", Got("chatking").data["newking"].str);
+            GameState.DieOnLevelComplete = true;
+            GameState.gameStarted = true;
+            peer.Emit("levelcomplete", J("{'nick':'Ali [00:12]','time':12,'score':40}"));
+            Assert.True(Until(() => Do("text txtKingKose") == "Ali [00:12]"));
+            Assert.True(Obj("pnlKingOrta").activeSelf && Do("text txtKingOrta") == "Ali [00:12]");
+            Assert.False(GameState.gameStarted);
+        }
+
+        [Fact]
+        public void ATrapTriggeredByOnePlaysForEveryoneInTheRoom()
+        {
+            var peer = Peer("trap");
+            Trap trap = null;
+            Play(peer, () =>
+            {
+                var tm = new GameObject("TrapManager").AddComponent<TrapManager>();
+                trap = new GameObject("Trap").AddComponent<Animator>().gameObject.AddComponent<Trap>();
+                var trigger = new GameObject("TrapTrigger").AddComponent<Animator>().gameObject.AddComponent<TrapTrigger>();
+                trigger.trap = trap;
+                tm.ListTraps = new List<Trap> { trap };
+                tm.ListTrapsTriggers = new List<TrapTrigger> { trigger };
+            });
+            Do("trigger TrapTrigger Player");
+            Assert.True(Until(() => Got("trap") != null && trap.GetComponent<Animator>().playCount == 1));
+            Assert.Equal(0, Got("trap").data["trapIdx"].n);
+            peer.Emit("trap", J("{'trapIdx':0,'nick':'Ali'}"));
+            Assert.True(Until(() => trap.GetComponent<Animator>().playCount == 2 && Obj("TrapTrigger").GetComponent<Animator>().enabled));
+        }
+
+        [Fact]
+        public void ChatShowsInfoMessagesAndNotificationsForTenSecondsAndClosesOnDc()
+        {
+            GameState.GameServers = Eu.ToList();
+            Prefs.ServerNick = "ABCDEFGHIJKLMNOPQRS";
+            var peer = Peer("chatmessage");
+            Play();
+            Assert.True(Until(() => Chat.Any(t => t.Contains("Info:</color>1 online in eu-" + room))));
+            peer.Emit("joinchat", J("{'chatroom':'eu-" + room + "'}"));
+            Do("type inputChat hello");
+            Do("click ChatServer ChatServer.ChatInputSend");
+            Assert.True(Until(() => Got("chatmessage") != null));
+            Assert.Equal("ABCDEFGHIJKLMNO", Got("chatmessage").data["nick"].str);
+            peer.Emit("chatmessage", J("{'nick':'Ali','msg':'" + new string('x', 100) + "'}"));
+            servers.Emit("notification", "{\"noti\":\"hi\"}");
+            Assert.True(Until(() => Chat.Any(t => t.EndsWith("Ali</color><color=#000000ff>#" + Got("chatmessage").data["numb"].str + ":</color> " + new string('x', 80)))));
+            Assert.True(Until(() => Chat.Contains("<color=#0066ffff>Notification:</color>hi")));
+            Engine.RunSeconds(10.1f);
+            Assert.Empty(Chat);
+            servers.Emit("dc", "{}");
+            Assert.True(Until(() => !ChatServer.i.socket.IsConnected && !Network.i.socket.IsConnected));
+            Do("wait 0.2");
+            Assert.False(ChatServer.i.socket.IsConnected || ChatServer.i.socket.autoConnect);
+        }
+
+        [Fact]
+        public void ChatSendButtonHidesWithoutAKnownServer()
+        {
+            Play();
+            Engine.RunSeconds(1.1f);
+            Assert.False(Obj("btnSendMessage").activeSelf);
+        }
+
+        [Fact]
+        public void ServerListPingsEachServerAndLoadsMpmenuWithTheBest()
+        {
+            Engine.LoadNow("serverlist");
+            Assert.True(Until(() => SceneManager.GetActiveScene().name == "mpmenu", 15));
+            Assert.Contains(ServerListManager.SelectedServerName, new[] { "tr", "ovh-fr", "127" });
+        }
+
+        [Fact]
+        public void ServerButtonsPickAndSwitchServers()
+        {
+            Engine.LoadNow("serverlist");
+            Assert.True(Until(() => Do("text /Canvas/ServerList/socketio-ovh-fr/txt_ping").StartsWith("ping: ")));
+            Do("click socketio-ovh-fr BtnServerList.On_BtnServerList");
+            Do("wait 1.1");
+            Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+            Assert.Equal("ovh-fr", ServerListManager.SelectedServerName);
+            Do("click btnServer BtnServer.On_BtnServer ws://203.0.113.10:3000/socket.io/?EIO=4&transport=websocket");
+            Assert.True(Until(() => Do("text txt_ping").StartsWith("ping: ")));
+            Assert.Equal("ws://203.0.113.10:3000/", Do("text txt_server"));
+        }
+
+        [Fact]
+        public void MpManagerJoinsItsRoomOnRegisterAndCommandsReachTheServer()
+        {
+            Play();
+            var res = "";
+            Network.i.socket.On("totalplayer", e => res = e.data["res"].ToString());
+            Do("click Network Network.SendCommand totalplayer");
+            Assert.True(Until(() => res != ""));
+            Assert.Contains("\"user\":1", servers.Get("/map/" + Uri.EscapeDataString(room + "/1")));
+            Assert.Equal("interp False", Do("text btnInterp"));
+            Do("click btnInterp BtnInterp.On_btnInterp");
+            Assert.True(Network.i.interp);
+        }
     }
 }

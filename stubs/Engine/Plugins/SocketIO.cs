@@ -37,6 +37,7 @@ namespace SocketIO
         Client client;
         volatile bool connected;
         float retryAt;
+        Task sending = Task.CompletedTask; // emits go out one after another, in order
 
         public bool IsConnected => connected;
 
@@ -73,8 +74,24 @@ namespace SocketIO
             if (!handlers.TryGetValue(ev, out List<Action<SocketIOEvent>> list))
             {
                 handlers[ev] = list = new List<Action<SocketIOEvent>>();
+                if (client != null) Listen(client, ev);
             }
             list.Add(callback);
+        }
+
+        // The package runs OnAny and Action handlers on pool threads, out of order; a Func handler runs
+        // on its receive loop, so events reach the inbox in the order they came.
+        void Listen(Client c, string ev)
+        {
+            c.On(ev, response =>
+            {
+                if (client != c) return Task.CompletedTask;
+                JSONObject data;
+                try { data = JSONObject.Parse(response.GetValue<JsonElement>(0).GetRawText()); }
+                catch (Exception) { data = new JSONObject(JSONObject.Type.OBJECT); }
+                inbox.Enqueue(new SocketIOEvent(ev, data));
+                return Task.CompletedTask;
+            });
         }
 
         public void Connect()
@@ -99,14 +116,7 @@ namespace SocketIO
             lock (open) open.Add(this);
             c.OnConnected += (s, e) => { if (client == c) { connected = true; inbox.Enqueue(new SocketIOEvent("open", new JSONObject(JSONObject.Type.OBJECT))); } };
             c.OnDisconnected += (s, reason) => { if (client == c) inbox.Enqueue(new SocketIOEvent("close", new JSONObject(JSONObject.Type.OBJECT))); };
-            c.OnAny((name, response) =>
-            {
-                if (client != c) return;
-                JSONObject data;
-                try { data = JSONObject.Parse(response.GetValue<JsonElement>(0).GetRawText()); }
-                catch (Exception) { data = new JSONObject(JSONObject.Type.OBJECT); }
-                inbox.Enqueue(new SocketIOEvent(name, data));
-            });
+            foreach (string ev in handlers.Keys) Listen(c, ev);
             Task.Run(async () =>
             {
                 try { await c.ConnectAsync(); }
@@ -153,10 +163,10 @@ namespace SocketIO
             Client c = client;
             if (c == null || !connected) return;
             object[] args = data == null ? new object[0] : new object[] { JsonDocument.Parse(data.ToString()).RootElement.Clone() };
-            Task.Run(async () =>
+            lock (handlers) sending = sending.ContinueWith(async _ =>
             {
                 try { await c.EmitAsync(ev, args); } catch (Exception) { }
-            });
+            }).Unwrap();
         }
     }
 }
