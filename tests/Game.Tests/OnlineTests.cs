@@ -47,7 +47,7 @@ namespace Game.Tests
             UnityEngine.Object.DontDestroyOnLoad(g);
             var s = g.AddComponent<SocketIOComponent>();
             s.url = GameState.ServerURL;
-            foreach (var e in events.Append("connectToRoom")) s.On(e, got.Add);
+            foreach (var e in events) s.On(e, got.Add);
             Assert.True(Until(() => s.IsConnected));
             return s;
         }
