@@ -31,6 +31,7 @@ namespace StandIn
             CustomAdmob.interstitialId = null;
             CustomAdmob.rewardedVideoId = null;
             UnityMainThreadDispatcher.instance = null;
+            SocketIO.SocketIOComponent.CloseAll();
         }
     }
 }

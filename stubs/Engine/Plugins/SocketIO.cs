@@ -31,11 +31,13 @@ namespace SocketIO
         public bool autoConnect = true;
         public float reconnectDelay = 5f;
 
+        static readonly HashSet<SocketIOComponent> open = new HashSet<SocketIOComponent>();
         internal readonly Dictionary<string, List<Action<SocketIOEvent>>> handlers = new Dictionary<string, List<Action<SocketIOEvent>>>();
         readonly ConcurrentQueue<SocketIOEvent> inbox = new ConcurrentQueue<SocketIOEvent>();
         Client client;
         volatile bool connected;
         float retryAt;
+        Task sending = Task.CompletedTask; // emits go out one after another, in order
 
         public bool IsConnected => connected;
 
@@ -72,8 +74,24 @@ namespace SocketIO
             if (!handlers.TryGetValue(ev, out List<Action<SocketIOEvent>> list))
             {
                 handlers[ev] = list = new List<Action<SocketIOEvent>>();
+                if (client != null) Listen(client, ev);
             }
             list.Add(callback);
+        }
+
+        // The package runs OnAny and Action handlers on pool threads, out of order; a Func handler runs
+        // on its receive loop, so events reach the inbox in the order they came.
+        void Listen(Client c, string ev)
+        {
+            c.On(ev, response =>
+            {
+                if (client != c) return Task.CompletedTask;
+                JSONObject data;
+                try { data = JSONObject.Parse(response.GetValue<JsonElement>(0).GetRawText()); }
+                catch (Exception) { data = new JSONObject(JSONObject.Type.OBJECT); }
+                inbox.Enqueue(new SocketIOEvent(ev, data));
+                return Task.CompletedTask;
+            });
         }
 
         public void Connect()
@@ -95,16 +113,10 @@ namespace SocketIO
                 ConnectionTimeout = TimeSpan.FromSeconds(5),
             });
             client = c;
+            lock (open) open.Add(this);
             c.OnConnected += (s, e) => { if (client == c) { connected = true; inbox.Enqueue(new SocketIOEvent("open", new JSONObject(JSONObject.Type.OBJECT))); } };
             c.OnDisconnected += (s, reason) => { if (client == c) inbox.Enqueue(new SocketIOEvent("close", new JSONObject(JSONObject.Type.OBJECT))); };
-            c.OnAny((name, response) =>
-            {
-                if (client != c) return;
-                JSONObject data;
-                try { data = JSONObject.Parse(response.GetValue<JsonElement>(0).GetRawText()); }
-                catch (Exception) { data = new JSONObject(JSONObject.Type.OBJECT); }
-                inbox.Enqueue(new SocketIOEvent(name, data));
-            });
+            foreach (string ev in handlers.Keys) Listen(c, ev);
             Task.Run(async () =>
             {
                 try { await c.ConnectAsync(); }
@@ -119,12 +131,21 @@ namespace SocketIO
             if (c == null) return;
             client = null;
             connected = false;
+            lock (open) open.Remove(this);
             retryAt = Time.time + reconnectDelay;
             Task.Run(async () =>
             {
                 try { await c.DisconnectAsync(); } catch (Exception) { }
                 c.Dispose();
             });
+        }
+
+        // Closes every socket still open, as the player's end would (the engine's reset).
+        internal static void CloseAll()
+        {
+            SocketIOComponent[] all;
+            lock (open) all = new List<SocketIOComponent>(open).ToArray();
+            foreach (SocketIOComponent s in all) s.Close();
         }
 
         public void Emit(string ev)
@@ -142,10 +163,10 @@ namespace SocketIO
             Client c = client;
             if (c == null || !connected) return;
             object[] args = data == null ? new object[0] : new object[] { JsonDocument.Parse(data.ToString()).RootElement.Clone() };
-            Task.Run(async () =>
+            lock (handlers) sending = sending.ContinueWith(async _ =>
             {
                 try { await c.EmitAsync(ev, args); } catch (Exception) { }
-            });
+            }).Unwrap();
         }
     }
 }

@@ -18,6 +18,9 @@ namespace Player
             Engine.RegisterScene("DontDestroys", DontDestroys);
             Engine.RegisterResource("mainmenumusic", MainMenuMusicPrefab);
             RegisterModes();
+            Engine.RegisterScene("serverlist", ServerList);
+            Engine.RegisterScene("mpmenu", MpMenu);
+            Engine.RegisterScene("Menu", MpMenu);
         }
     }
 }
