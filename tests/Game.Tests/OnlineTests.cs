@@ -17,17 +17,7 @@ namespace Game.Tests
         readonly List<SocketIOEvent> got = new List<SocketIOEvent>();
         string room;
 
-        public OnlineTests(Servers s)
-        {
-            servers = s;
-            GameState.GameServers = null;
-        }
-
-        public override void Dispose()
-        {
-            GameState.GameServers = null;
-            base.Dispose();
-        }
+        public OnlineTests(Servers s) => servers = s;
 
         static bool Until(Func<bool> done, float seconds = 5)
         {
@@ -52,14 +42,21 @@ namespace Game.Tests
             return s;
         }
 
+        /// <summary>Opens the menu over saved data of this version and waits for the remote settings.</summary>
+        void Menu()
+        {
+            PlayerPrefs.SetInt("version", 110);
+            Engine.LoadNow("mainmenu");
+            Assert.True(Until(() => WebReklamId.i?.ready == true));
+        }
+
         /// <summary>
-        /// Starts a casual game on map 3 as the menu does (the dispatcher comes with DontDestroys); the
-        /// peer, if any, joins the game's room first; returns once the game is in its room.
+        /// Starts a casual game on map 3 as the menu does; the peer, if any, joins the game's room
+        /// first; returns once the game is in its room.
         /// </summary>
         void Play(SocketIOComponent peer = null, Action inGame = null)
         {
-            Engine.LoadNow("mainmenu");
-            new GameObject("Dispatcher").AddComponent<UnityMainThreadDispatcher>();
+            Menu();
             GameState.OyunMode = OyunMode.Casual;
             GameState.OyunSeviye = OyunSeviye.Normal;
             GameState.randomMap = false;
@@ -126,18 +123,16 @@ namespace Game.Tests
             Assert.False(other.playerModel.activeSelf || other.playerCanvas.activeSelf);
         }
 
-        static GameServer[] Eu => new[] { new GameServer { name = "eu", url = GameState.ServerURL } };
         static string[] Chat => ChatCanvas.i.GetComponentsInChildren<ChatTextItem>().Select(c => c.chatText.text).ToArray();
 
         [Fact]
         public void LevelCompletesShowTheKingMakeOthersFallAndReachTheRoomAndChat()
         {
-            GameState.GameServers = Eu.ToList();
             Prefs.ServerNick = "Me";
             var peer = Peer("levelcomplete", "chatking");
             Play(peer);
-            peer.Emit("joinchat", J("{'chatroom':'eu-" + room + "'}"));
             Assert.True(Until(() => ChatServer.i.socket.IsConnected));
+            peer.Emit("joinchat", J("{'chatroom':'" + ChatServer.i.gameServerName + "'}"));
             Engine.Run(2);
             Do("collide /Casual3/End Player");
             Assert.True(Until(() => Got("chatking") != null && Got("levelcomplete").data["res"]["nick"].str.StartsWith("Me [")));
@@ -174,12 +169,11 @@ namespace Game.Tests
         [Fact]
         public void ChatShowsInfoMessagesAndNotificationsForTenSecondsAndClosesOnDc()
         {
-            GameState.GameServers = Eu.ToList();
             Prefs.ServerNick = "ABCDEFGHIJKLMNOPQRS";
             var peer = Peer("chatmessage");
             Play();
-            Assert.True(Until(() => Chat.Any(t => t.Contains("Info:</color>1 online in eu-" + room))));
-            peer.Emit("joinchat", J("{'chatroom':'eu-" + room + "'}"));
+            Assert.True(Until(() => Chat.Any(t => t.Contains("Info:</color>1 online in " + ChatServer.i.gameServerName))));
+            peer.Emit("joinchat", J("{'chatroom':'" + ChatServer.i.gameServerName + "'}"));
             Do("type inputChat hello");
             Do("click ChatServer ChatServer.ChatInputSend");
             Assert.True(Until(() => Got("chatmessage") != null));
@@ -199,8 +193,10 @@ namespace Game.Tests
         [Fact]
         public void ChatSendButtonHidesWithoutAKnownServer()
         {
-            Play();
-            Engine.RunSeconds(1.1f);
+            Menu();
+            Do("click btnServerOff ServerListPanelButton.OnServerListPanelButtonClicked");
+            Do("click MainMenu OnBtnCasualRandomClicked 1");
+            Engine.RunSeconds(1.5f);
             Assert.False(Obj("btnSendMessage").activeSelf);
         }
 

@@ -26,9 +26,12 @@ namespace Player
             Go("AdsManagerGDPR").Add<AdsManagerGDPR>();
             Go("AnalyticsSceneName").Add<AnalyticsSceneName>();
             Go("UnityMainThreadDispatcher").Add<UnityMainThreadDispatcher>();
+            // The stats socket stays off until the remote settings enable it (SocketStatsManager sets its url
+            // and enables it); DebugLogHookWS answers the server's giveinfo on it.
             var stats = Go("SocketStatsManager");
-            stats.Add<SocketIOComponent>(s => s.autoConnect = false);
+            stats.Add<SocketIOComponent>(s => s.enabled = false);
             stats.Add<SocketStatsManager>(s => s.socket = s.GetComponent<SocketIOComponent>());
+            stats.Add<DebugLogHookWS>();
         }
     }
 }

@@ -152,6 +152,7 @@ namespace Player
             var colony = chartboost.Add<AdColonyManager>();
             chartboost.Add<ChartBoostManager>(c => { c.adColonyManager = colony; c.goPlayRewarded = UiGo("ChartboostPlay", top); });
             Go("WebOfferWall").Add<WebOfferWall>();
+            Go("InfoServer").Add<InfoServer>();
             Go("AudioManager").Add<AudioManager>(a => a.listSounds = new[]
             {
                 new Sound { soundName = "menusong", soundClip = new AudioClip { name = "menusong" }, soundVolume = 1, soundPitch = 1, soundLoop = true },
