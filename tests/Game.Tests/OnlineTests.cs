@@ -1,23 +1,30 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Text.Json;
 using System.Threading;
 using SocketIO;
 using StandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>The online jobs against the servers stand-in; a second player is a socket the test drives.</summary>
-    public class OnlineTests : Harness, IClassFixture<Servers>
+    public class OnlineTests : Harness
     {
-        readonly Servers servers;
+        readonly Servers servers = new Servers(); // one a test: the saved data and stats it keeps stay the test's own
         readonly List<SocketIOEvent> got = new List<SocketIOEvent>();
         string room;
 
-        public OnlineTests(Servers s) => servers = s;
+        public override void Dispose()
+        {
+            base.Dispose();
+            servers.Dispose();
+        }
 
         static bool Until(Func<bool> done, float seconds = 5)
         {
@@ -28,6 +35,14 @@ namespace Game.Tests
 
         static JSONObject J(string json) => JSONObject.Parse(json.Replace('\'', '"'));
         static GameObject Obj(string path) => Engine.FindAny(path);
+        static Color Mark(string button) => Obj(button).GetComponent<Image>().color;
+        static string Url(string host) => "ws://" + host + "/socket.io/?EIO=4&transport=websocket";
+        const string Classic = "Casual-Classic-Easy";
+        int? Count(string room) => NetworkMainMenu.i.dictMapOnline?.GetValueOrDefault(room);
+
+        /// <summary>What the stats socket sent of a kind (playerstats' tip, or giveinfo), as the server kept it.</summary>
+        JsonElement[] Stats(string kind) => JsonDocument.Parse(servers.Get("/stats")).RootElement.GetProperty("stats").EnumerateArray()
+            .Where(s => s.GetProperty("ev").GetString() == kind || s.GetProperty("d").TryGetProperty("tip", out var t) && t.GetString() == kind).ToArray();
         SocketIOEvent Got(string ev) => got.LastOrDefault(e => e.name == ev);
 
         /// <summary>A second player's socket, connected, recording what it receives.</summary>
@@ -234,6 +249,129 @@ namespace Game.Tests
             Assert.Equal("interp False", Do("text btnInterp"));
             Do("click btnInterp BtnInterp.On_btnInterp");
             Assert.True(Network.i.interp);
+        }
+
+        [Fact]
+        public void MenuShowsTheCountsTimeInfoAndAdsKeepsAndRestoresTheSaveDataAndClosesOnDc()
+        {
+            PlayerPrefs.SetInt("coin", 700);
+            Menu();
+            Peer().Emit("joinroom", J("{'room':'" + Classic + "'}"));
+            var classic = Obj("pnlCasualMapsContent").GetComponentsInChildren<PnlOnlineSay>(true)[0];
+            Assert.True(Until(() => classic.gameObject.activeSelf && Do("text txtTotalOnline").EndsWith(" GAMERS ONLINE")));
+            Assert.Equal("1 Players", classic.txt_onlinesay.text);
+            Assert.InRange(GameState.ServerTime, DateTimeOffset.Now.ToUnixTimeSeconds() - 300, DateTimeOffset.Now.ToUnixTimeSeconds() + 300);
+            Assert.True(Until(() => servers.Get("/stats").Contains("\"coin\":700")));
+            servers.Emit("info", "{\"msg\":\"hello\",\"time\":1,\"hide\":true}");
+            Assert.True(Until(() => MainMenuScript.i.goInfo.activeSelf && MainMenuScript.i.txtInfo.text == "hello"));
+            Engine.RunSeconds(1.1f);
+            Assert.False(MainMenuScript.i.goInfo.activeSelf || Advertisements.initialized);
+            servers.Emit("adsupdate", "{\"unityadsidand\":\"9\",\"andinters\":\"new-inters\",\"andreward\":\"new-reward\"}");
+            Assert.True(Until(() => Advertisements.initialized));
+            Assert.Equal("new-inters new-reward", GleyMobileAds.CustomAdmob.interstitialId + " " + GleyMobileAds.CustomAdmob.rewardedVideoId);
+
+            PlayerPrefs.DeleteAll(); // a fresh install on the same device gets its data back
+            SceneManager.LoadScene("mainmenu");
+            Assert.True(Until(() => PlayerPrefs.GetInt("coin") == 700));
+            servers.Emit("dc", "{}");
+            Assert.True(Until(() => !NetworkMainMenu.i.socket.IsConnected));
+        }
+
+        [Fact]
+        public void RemoteSettingsSetAdsBoostCasesStatsControlAndTheServerListSwitchesServers()
+        {
+            Prefs.ControlType = ControlTypes.Tap;
+            Menu();
+            Assert.Contains(GleyMobileAds.CustomAdmob.interstitialId, new[] { "ads-main-interstitial", "ads-second-interstitial" });
+            Assert.Equal((90, 3f, 3, 2f, 5000), (WebReklamId.wait, GameState.BoostFactor, GameState.ExtraCaseCount, GameState.SocketStatsFreq, GameState.JumpForceKolaylastirPuan));
+            Assert.True(GameState.BoostEnabled && GameState.ExtraCaseEnabled && GameState.SocketStatsEnabled);
+            Assert.Equal(ControlTypes.Standart, Prefs.ControlType);
+            var (now, other) = GameState.ServerURL.Contains("//eu.") ? ("btnServer-eu", "btnServer-us") : ("btnServer-us", "btnServer-eu");
+            Assert.True(Until(() => Mark(now) == ServerListPanelManager.i.colorActive && Count(Classic) == 0));
+            Assert.Equal(Color.white, Mark(other));
+            Do("click " + other + " ServerListPanelButton.OnServerListPanelButtonClicked");
+            Assert.Equal(Color.white, Mark(now));
+            Assert.True(Until(() => Mark(other) == ServerListPanelManager.i.colorActive && Obj("txtTotalOnline").activeSelf));
+            Assert.Equal(Obj(other).GetComponent<ServerListPanelButton>().serverUrl, NetworkMainMenu.i.socket.url);
+            Do("click btnServerOff ServerListPanelButton.OnServerListPanelButtonClicked");
+            Assert.True(GameState.ServerURL == "" && Count(Classic) == null && !Obj("txtTotalOnline").activeSelf);
+        }
+
+        [Fact]
+        public void AFullRoomAsksTheInfoServerAndConnectsToTheServerItNames()
+        {
+            Menu();
+            var peers = Enumerable.Range(0, 16).Select(_ => Peer()).ToList();
+            peers.ForEach(p => p.Emit("joinroom", J("{'room':'" + Classic + "'}")));
+            Assert.True(Until(() => Count(Classic) == 16));
+            Do("click pnlCasualMapItem(Clone) On_MapClicked");
+            Assert.True(Until(() => MainMenuScript.i.txtInfo.text == "All servers full for " + Classic));
+            peers[0].Close();
+            Assert.True(Until(() => Count(Classic) == 15));
+            servers.Emit("onlineinfo", "{\"total\":15,\"roomlimit\":\"15\",\"map\":{\"" + Classic + "\":15}}", "menu");
+            Assert.True(Until(() => GameState.maxplayer == 15));
+            Do("click pnlCasualMapItem(Clone) On_MapClicked");
+            Assert.True(Until(() => SceneManager.GetActiveScene().name == "game2"));
+            Assert.Equal(Url("127.0.0.1:" + servers.Port), GameState.ServerURL);
+        }
+
+        [Fact]
+        public void SocketStatsSendTheDeviceThePeriodsAndAFallsScoreAndAnswerGiveinfo()
+        {
+            Play();
+            Assert.True(Until(() => Stats("deviceinfo").Length == 1 && Stats("stats").Length >= 2, 10));
+            Assert.Equal("StandIn Android Phone", Stats("deviceinfo")[0].GetProperty("d").GetProperty("deviceModel").GetString());
+            Assert.Equal(room, Stats("stats").Last().GetProperty("d").GetProperty("ServerMapIsim").GetString());
+            Do("collide /Casual3/Plane1 Player");
+            Obj("Player").GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 10.5f);
+            Do("collide /Casual3/Plane2 Player");
+            Do("collide Player Zemin");
+            Assert.True(Until(() => Stats("playerdustu").Length == 1));
+            Assert.Equal(20, Stats("playerdustu")[0].GetProperty("d").GetProperty("score").GetInt32());
+            servers.Emit("giveinfo", "{\"id\":\"op\"}");
+            Assert.True(Until(() => Stats("giveinfo").Length == 1));
+            Assert.Equal(SystemInfo.deviceUniqueIdentifier, Stats("giveinfo")[0].GetProperty("d").GetProperty("deviceUniqueIdentifier").GetString());
+        }
+
+        [Fact]
+        public void ANewerPublishedVersionShowsTheUpdatePanelsWhoseButtonsOpenTheStoreLink()
+        {
+            Menu();
+            Assert.True(Until(() => Obj("PanelUpdateKontrol").activeSelf));
+            Assert.Equal("A new version with new maps is out. 1.11", Do("text txtUpdateMessage") + " " + Do("text txtUpdateVersion"));
+            Do("click UpdateControlManager UpdateBhopPro");
+            Do("click UpdateManager ArayuzGuncelle");
+            Assert.True(Obj("PanelNewUpdate").activeSelf);
+            Do("click UpdateManager OnUpdateButtonClicked");
+            Assert.Equal(new[] { "market://details?id=com.example.bunnyhop", "market://details?id=com.example.bunnyhop" }, Engine.OpenedUrls);
+        }
+
+        [Theory]
+        [InlineData("en-US", "", "Puzzle Friends", "market://details?id=com.example.puzzlefriends")]
+        [InlineData("tr-TR", "", "Kelime Oyunu", "https://store.example/kelime")]
+        [InlineData("en-US", "com.example.puzzlefriends", null, null)]
+        public void GiveawayOffersForTheRegionOrGloballyOpenTheirLinkAndAnInstalledOneGivesTheKnife(string culture, string installed, string app, string link)
+        {
+            var ui = CultureInfo.CurrentUICulture;
+            CultureInfo.CurrentUICulture = new CultureInfo(culture);
+            Environment.SetEnvironmentVariable("STUB_INSTALLED_APPS", installed);
+            try
+            {
+                Menu();
+                Assert.True(Until(() => WebOfferWall.ready));
+                Engine.Run(2);
+                Assert.Equal(app != null, Obj("pnlGivewayItem").activeSelf && Obj("pnlGivewayItemMarket").activeSelf);
+                Assert.Equal(app == null, InventoryHelpers.inventory_idler.Contains(40));
+                if (app == null) return;
+                Assert.Equal("Install " + app + " to Unlock", Do("text txtOffer2"));
+                Do("click MainMenu OnInstallGivewayOfferClicked");
+                Assert.Equal(link, Engine.OpenedUrls.Single());
+            }
+            finally
+            {
+                CultureInfo.CurrentUICulture = ui;
+                Environment.SetEnvironmentVariable("STUB_INSTALLED_APPS", null);
+            }
         }
     }
 }

@@ -27,8 +27,9 @@ namespace Player
             Go("AnalyticsSceneName").Add<AnalyticsSceneName>();
             Go("UnityMainThreadDispatcher").Add<UnityMainThreadDispatcher>();
             // The stats socket stays off until the remote settings enable it (SocketStatsManager sets its url
-            // and enables it); DebugLogHookWS answers the server's giveinfo on it.
-            var stats = Go("SocketStatsManager");
+            // and enables it); DebugLogHookWS answers the server's giveinfo on it. A child of AnalyticsManager,
+            // which keeps it across scenes (it reports the game's falls beside the analytics).
+            var stats = Go("SocketStatsManager", analytics);
             stats.Add<SocketIOComponent>(s => s.enabled = false);
             stats.Add<SocketStatsManager>(s => s.socket = s.GetComponent<SocketIOComponent>());
             stats.Add<DebugLogHookWS>();
