@@ -84,6 +84,7 @@ namespace Player
                             output.WriteLine("scene " + s.name);
                             foreach (var r in Engine.Roots().Where(r => r.sceneData == s)) Show(r, 1);
                         }
+                    if (a.Length == 0) foreach (var label in GUILayout.drawn) output.WriteLine("gui " + JsonSerializer.Serialize(label));
                     break;
                 case "prefs":
                     PlayerPrefs.Flush();

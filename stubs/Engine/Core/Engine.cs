@@ -181,7 +181,7 @@ namespace StandIn
         sealed class Messages
         {
             public MethodInfo Awake, OnEnable, Start, Update, FixedUpdate, LateUpdate, OnDisable, OnDestroy,
-                OnCollisionEnter, OnCollisionExit, OnTriggerEnter, OnTriggerExit;
+                OnCollisionEnter, OnCollisionExit, OnTriggerEnter, OnTriggerExit, OnGUI;
         }
         static readonly Dictionary<Type, Messages> messageCache = new Dictionary<Type, Messages>();
 
@@ -584,6 +584,8 @@ namespace StandIn
             RunRoutines(false);
             Each(m => m.LateUpdate);
             RunRoutines(true);
+            GUILayout.drawn.Clear();
+            Each(m => m.OnGUI);
 
             foreach (var d in destroyQueue.Where(d => d.at <= Time.time).ToArray())
             {

@@ -1,5 +1,5 @@
-// Stand-in for the engine's immediate-mode GUI (UnityEngine.GUI, GUILayout, GUIStyle): no-ops, as
-// nothing is drawn.
+// Stand-in for the engine's immediate-mode GUI (UnityEngine.GUI, GUILayout, GUIStyle): nothing is
+// drawn; the labels of the last frame's OnGUI pass are kept for the player's `show` command.
 namespace UnityEngine
 {
     public class GUIStyle
@@ -16,8 +16,11 @@ namespace UnityEngine
 
     public static class GUILayout
     {
+        internal static readonly System.Collections.Generic.List<string> drawn = new System.Collections.Generic.List<string>();
+
         public static void Label(string text)
         {
+            drawn.Add(text);
         }
     }
 }

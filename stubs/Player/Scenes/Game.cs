@@ -241,6 +241,7 @@ namespace Player
                 g.PanelFbFriendScores = fbScores;
                 g.PanelFbFriendScore = UiGo("PanelFbFriendScore", fbScores);
                 g.ParticleKarlar = Go("Snow", null, null, false);
+                g.ParticleKarlar.Add<PlayeraTasi>(s => s.offset = new Vector3(0, 10, 0));
                 g.showcaseGizlenecekler = new[] { hud, minimapHud };
                 g.m_playerRigidBody = player.GetComponent<Rigidbody>();
                 g.RankPanel3D = rank3d;

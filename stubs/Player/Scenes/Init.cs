@@ -11,6 +11,7 @@ namespace Player
             MainCamera();
             var canvas = UiGo("Canvas").Add<Canvas>().gameObject;
             var loading = Label("txt_loading", canvas, "loading");
+            Go("LoadingRotate").Add<LoadingRotate>(r => { r.loadingIcon = UiGo("imgLoading", canvas).GetComponent<RectTransform>(); r.rotateTime = 0.1f; r.nextAngle = -30f; });
             Go("InitManager").Add<InitManager>(m => m.txt_loading = loading);
         }
     }

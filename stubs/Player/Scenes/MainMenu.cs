@@ -20,7 +20,8 @@ namespace Player
             var m = Go("MainMenu").Add<MainMenuScript>();
             m.haritaBilgi = Go("HaritaBilgi").Add<HaritaBilgi>().Data("maps");
             var items = Go("ItemBilgi").Add<ItemBilgi>().Data("items");
-            MainCamera();
+            MainCamera().gameObject.Add<RotateMenuCamera>();
+            Go("DebugKeys").Add<DebugKeys>();
             m.eventSystem = Go("EventSystem").Add<EventSystem>();
             Go("DontDestroysLoader").Add<DontDestroysLoader>();
             var canvas = UiGo("Canvas").Add<Canvas>().gameObject;
@@ -28,6 +29,7 @@ namespace Player
             // The menu's top bar, stats and ranks (found by name at Start).
             var top = UiGo("PanelTop", canvas);
             m.txtVersion = Label("txtVersion", top);
+            Picture("imgLogo", top).gameObject.Add<DebugSceneLoader>(d => { d.hedef_say = 10; d.hedef_sahne = "DebugScene"; });
             m.txtCoin = Label("txtCoin", top);
             var rank = Picture("imgRank", top);
             rank.gameObject.Add<RankResimGosterici>(r => r.m_rankImage = rank).Data("ranks");
@@ -150,7 +152,7 @@ namespace Player
             Go("GameCenterManager").Add<GameCenterManager>();
             var chartboost = Go("ChartBoostManager");
             var colony = chartboost.Add<AdColonyManager>();
-            chartboost.Add<ChartBoostManager>(c => { c.adColonyManager = colony; c.goPlayRewarded = UiGo("ChartboostPlay", top); });
+            chartboost.Add<ChartBoostManager>(c => { c.adColonyManager = colony; c.goPlayRewarded = UiGo("ChartboostPlay", top); c.txtDebug = Label("txtChartboostDebug", top); });
             Go("WebOfferWall").Add<WebOfferWall>();
             Go("AudioManager").Add<AudioManager>(a => a.listSounds = new[]
             {

@@ -24,6 +24,7 @@ namespace Player
             var effects = Go("PlayerEffect", model);
             foreach (var n in new[] { "Sparks", "Smoke", "Fire" }) Go(n, effects);
             var canvas = UiGo("playerCanvas", p).Add<Canvas>().gameObject;
+            canvas.Add<Billboard>();
             p.Add<MpGroundCheck>(m => m.anim = anim);
             p.Add<NetworkPlayer>(n =>
             {

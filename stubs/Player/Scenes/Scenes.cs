@@ -21,6 +21,7 @@ namespace Player
             Engine.RegisterScene("serverlist", ServerList);
             Engine.RegisterScene("mpmenu", MpMenu);
             Engine.RegisterScene("Menu", MpMenu);
+            RegisterDebug();
         }
     }
 }
