@@ -308,4 +308,39 @@ namespace Game.Tests
             Until(() => WebReklamId.randomReklam.alias != "Google Tests Ads");
         }
     }
+
+    /// <summary>The analytics and small behaviours of a game.</summary>
+    public class GameDebugTests : GameHarness
+    {
+        [Fact]
+        public void D7_LevelExitReachesAnalyticsWithTheGamesState()
+        {
+            Play(OyunMode.Casual, 3, OyunSeviye.Easy);
+            Do("wait 2");
+            Do("click ButonManager OnMainMenu");
+            Assert.Contains("Log Analytics.CustomEvent level_exit {mode=Casual, map=Stairs, seviye=Easy, control_type=Standart, say_dusme=1, say_sn=2, "
+                + "say_coin=0, toplam_oyun=1, toplam_sure=1, rank_str=}", log);
+        }
+
+        [Fact]
+        public void D8_GameBehaviours()
+        {
+            PlayerPrefs.SetString("b_music", "False");
+            PlayerPrefs.SetString("b_fx", "False");
+            Play(OyunMode.Casual);
+            Assert.Equal(0, Obj("GameMusic").GetComponent<AudioSource>().volume);
+            Assert.False(Player.GetComponent<AudioSource>().enabled);
+            var ambient = Camera.main.GetComponent<AudioSource>();
+            Assert.True(ambient.clip.name == "ambient" && ambient.playing);
+            Do("click AmbientAudio StopClip");
+            Assert.False(ambient.playing);
+            Do("click AmbientAudio PlayClip");
+            Assert.True(ambient.playing);
+            var other = Object.Instantiate(Obj("Network").GetComponent<Network>().playerPrefab);
+            Camera.main.transform.rotation = Quaternion.Euler(10, 70, 0);
+            Engine.Run(1);
+            Assert.Equal(Player.transform.position + new Vector3(0, 10, 0), Obj("Snow").transform.position);
+            Assert.Equal(Camera.main.transform.rotation.eulerAngles, other.transform.Find("playerCanvas").rotation.eulerAngles);
+        }
+    }
 }
