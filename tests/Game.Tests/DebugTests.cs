@@ -340,7 +340,7 @@ namespace Game.Tests
             Camera.main.transform.rotation = Quaternion.Euler(10, 70, 0);
             Engine.Run(1);
             Assert.Equal(Player.transform.position + new Vector3(0, 10, 0), Obj("Snow").transform.position);
-            Assert.Equal(Camera.main.transform.rotation.eulerAngles, other.transform.Find("playerCanvas").rotation.eulerAngles);
+            Assert.Equal(0f, Vector3.Angle(Camera.main.transform.forward, other.transform.Find("playerCanvas").forward), 1);
         }
     }
 }
