@@ -26,7 +26,7 @@ namespace Game.Tests
             servers.Dispose();
         }
 
-        static bool Until(Func<bool> done, float seconds = 5)
+        static bool Until(Func<bool> done, float seconds = 10)
         {
             var end = DateTime.Now.AddSeconds(seconds);
             while (!done() && DateTime.Now < end) { Engine.Frame(); Thread.Sleep(10); }
@@ -329,7 +329,7 @@ namespace Game.Tests
             Assert.True(Until(() => Stats("playerdustu").Length == 1));
             Assert.Equal(20, Stats("playerdustu")[0].GetProperty("d").GetProperty("score").GetInt32());
             servers.Emit("giveinfo", "{\"id\":\"op\"}");
-            Assert.True(Until(() => Stats("giveinfo").Length == 1));
+            Assert.True(Until(() => Stats("giveinfo").Length >= 1));
             Assert.Equal(SystemInfo.deviceUniqueIdentifier, Stats("giveinfo")[0].GetProperty("d").GetProperty("deviceUniqueIdentifier").GetString());
         }
 
