@@ -61,6 +61,7 @@ namespace StandIn
             activeScene = null; building = null; deferMessages = 0; fixedAccumulator = 0; QuitRequested = false;
             Time.Reset(); Input.Reset(); PlayerPrefs.Reload(); Physics.gravity = new Vector3(0, -9.81f, 0);
             ModuleState.Reset();
+            Application.ForgetLogHandlers();
         }
 
         static Engine() { dontDestroy = new SceneData("DontDestroyOnLoad"); }

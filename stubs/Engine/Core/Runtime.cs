@@ -64,6 +64,7 @@ namespace UnityEngine
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
+        internal static void ForgetLogHandlers() => logMessageReceived = null;
         internal static void RaiseLog(string text, string stack, LogType type)
         {
             var h = logMessageReceived;
