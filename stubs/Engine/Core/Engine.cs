@@ -67,7 +67,6 @@ namespace StandIn
         static Engine() { dontDestroy = new SceneData("DontDestroyOnLoad"); }
 
         public static void RegisterScene(string name, Action build) => sceneBuilders[name] = build;
-        public static bool HasScene(string name) => sceneBuilders.ContainsKey(name);
         public static void RegisterResource(string path, Func<UnityEngine.Object> build) => resourceBuilders[path] = build;
         public static void Seed(int seed) => UnityEngine.Random.rng = new System.Random(seed);
 
@@ -147,30 +146,21 @@ namespace StandIn
                     foreach (var c in g.components) if (t.IsInstanceOfType(c)) yield return c;
         }
 
-        internal static GameObject Find(string name)
+        internal static GameObject Find(string name) => FindPath(name, true);
+
+        /// <summary>Every object, active or not, that a "/"-path from a root or a name names; the first match.</summary>
+        public static GameObject FindAny(string path) => FindPath(path, false);
+
+        static GameObject FindPath(string path, bool activeOnly)
         {
-            var live = LiveObjects().Where(g => g.activeInHierarchy);
-            if (!name.Contains('/')) return live.FirstOrDefault(g => g.name == name);
-            bool rooted = name.StartsWith("/");
-            var parts = name.Trim('/').Split('/');
+            var live = LiveObjects().Where(g => !activeOnly || g.activeInHierarchy);
+            if (!path.Contains('/')) return live.FirstOrDefault(g => g.name == path);
+            bool rooted = !activeOnly || path.StartsWith("/");
+            var parts = path.Trim('/').Split('/');
             foreach (var g in live.Where(g => g.name == parts[0] && (!rooted || g.transform.parent == null)))
             {
                 var t = parts.Length == 1 ? g.transform : g.transform.Find(string.Join("/", parts.Skip(1)));
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-            }
-            return null;
-        }
-
-        /// <summary>Every object, active or not, that a "/"-path or a name names; the first match.</summary>
-        public static GameObject FindAny(string path)
-        {
-            var live = LiveObjects();
-            if (!path.Contains('/')) return live.FirstOrDefault(g => g.name == path);
-            var parts = path.Trim('/').Split('/');
-            foreach (var g in live.Where(g => g.name == parts[0] && g.transform.parent == null))
-            {
-                var t = parts.Length == 1 ? g.transform : g.transform.Find(string.Join("/", parts.Skip(1)));
-                if (t != null) return t.gameObject;
+                if (t != null && (!activeOnly || t.gameObject.activeInHierarchy)) return t.gameObject;
             }
             return null;
         }
@@ -391,7 +381,6 @@ namespace StandIn
         }
 
         internal static void CancelInvoke(MonoBehaviour mb, string name) => invokes.RemoveAll(i => i.owner == mb && (name == null || i.name == name));
-        internal static bool IsInvoking(MonoBehaviour mb, string name) => invokes.Any(i => i.owner == mb && i.name == name);
 
         static void RunInvokes()
         {
@@ -509,7 +498,6 @@ namespace StandIn
             try { build(); }
             catch (Exception ex) { Debug.LogException(ex); }
             finally { building = null; deferMessages--; }
-            if (mode == LoadSceneMode.Single) Time.levelStart = Time.time;
             AwakenAll(LiveObjects().Where(g => g.sceneData == scene && g.transform.parent == null));
         }
 

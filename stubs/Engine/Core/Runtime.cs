@@ -13,23 +13,17 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static float scaledTime, frameDelta, unscaled;
+        static float scaledTime, frameDelta;
         internal static bool inFixedStep;
-        internal static float levelStart;
-        public static float time => inFixedStep ? scaledTime : scaledTime;
+        public static float time => scaledTime;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
-        public static float unscaledDeltaTime => Engine.FrameTime;
-        public static float realtimeSinceStartup => unscaled;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; private set; }
-        internal static void Reset() { scaledTime = frameDelta = unscaled = levelStart = 0; timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0; }
+        internal static void Reset() { scaledTime = frameDelta = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
         internal static void BeginFrame()
         {
-            frameCount++;
             frameDelta = Engine.FrameTime * timeScale;
             scaledTime += frameDelta;
-            unscaled += Engine.FrameTime;
         }
     }
 
@@ -154,8 +148,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public class ResourceRequest : AsyncOperation
@@ -166,8 +158,7 @@ namespace UnityEngine
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object => (T)Engine.LoadResource(path, typeof(T));
-        public static Object Load(string path) => Engine.LoadResource(path, typeof(Object));
-        public static ResourceRequest LoadAsync(string path) => new ResourceRequest { asset = Load(path), isDone = true };
+        public static ResourceRequest LoadAsync(string path) => new ResourceRequest { asset = Engine.LoadResource(path, typeof(Object)), isDone = true };
         public static T[] FindObjectsOfTypeAll<T>() where T : Object => Engine.FindObjects(typeof(T), true).Cast<T>().ToArray();
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true };
     }
@@ -191,7 +182,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneData d) { data = d; }
         public string name => data?.name;
         public int handle => data?.handle ?? 0;
-        public bool isLoaded => data != null && data.loaded;
         public bool IsValid() => data != null;
         public static bool operator ==(Scene a, Scene b) => a.data == b.data;
         public static bool operator !=(Scene a, Scene b) => a.data != b.data;
