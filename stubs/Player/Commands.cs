@@ -53,9 +53,9 @@ namespace Player
                     Input.AddTouch(int.Parse(a[0], Inv), Enum.Parse<TouchPhase>(a[1], true), float.Parse(a[2], Inv), float.Parse(a[3], Inv),
                         a.Length > 4 ? int.Parse(a[4], Inv) : 1);
                     break;
-                case "collide": Engine.Collide(Need(a[0]), Need(a[1])); break;
-                case "trigger": Engine.Trigger(Need(a[0]), Need(a[1])); break;
-                case "untrigger": Engine.Trigger(Need(a[0]), Need(a[1]), true); break;
+                case "collide": Engine.Collide(NeedActive(a[0]), NeedActive(a[1])); break;
+                case "trigger": Engine.Trigger(NeedActive(a[0]), NeedActive(a[1])); break;
+                case "untrigger": Engine.Trigger(NeedActive(a[0]), NeedActive(a[1]), true); break;
                 case "type":
                     {
                         var field = Need(a[0]).GetComponent<UnityEngine.UI.InputField>() ?? throw new ArgumentException(a[0] + " has no InputField");
@@ -86,6 +86,14 @@ namespace Player
                         }
                     if (a.Length == 0) foreach (var label in GUILayout.drawn) output.WriteLine("gui " + JsonSerializer.Serialize(label));
                     break;
+                case "where":
+                    {
+                        var g = Need(a[0]);
+                        var body = g.GetComponent<Rigidbody>();
+                        output.WriteLine("position=" + g.transform.position + " rotation=" + g.transform.eulerAngles
+                            + (body != null ? " velocity=" + body.velocity : ""));
+                        break;
+                    }
                 case "prefs":
                     PlayerPrefs.Flush();
                     var path = Path.Combine(Application.persistentDataPath, "playerprefs.json");
@@ -100,7 +108,27 @@ namespace Player
             return 0;
         }
 
-        static GameObject Need(string path) => Engine.FindAny(path) ?? throw new ArgumentException("no object " + path);
+        /// <summary>The object a PATH names; "PATH#N" is the N-th object of that name or path, from 1, in show's order.</summary>
+        static GameObject Need(string path)
+        {
+            int hash = path.LastIndexOf('#');
+            if (hash <= 0 || !int.TryParse(path.Substring(hash + 1), NumberStyles.None, Inv, out var n))
+                return Engine.FindAny(path) ?? throw new ArgumentException("no object " + path);
+            var name = path.Substring(0, hash);
+            return ShowOrder().Where(g => name.Contains('/') ? PathOf(g) == "/" + name.Trim('/') : g.name == name).Skip(n - 1).FirstOrDefault()
+                ?? throw new ArgumentException("no object " + path);
+        }
+
+        static GameObject NeedActive(string path)
+        {
+            var g = Need(path);
+            return g.activeInHierarchy ? g : throw new ArgumentException(path + " is inactive");
+        }
+
+        static IEnumerable<GameObject> ShowOrder() => Engine.scenes.Append(Engine.dontDestroy)
+            .SelectMany(s => Engine.Roots().Where(r => r.sceneData == s)).SelectMany(r => r.transform.Subtree());
+
+        static string PathOf(GameObject g) => (g.transform.parent != null ? PathOf(g.transform.parent.gameObject) : "") + "/" + g.name;
 
         /// <summary>Calls a public method of a component of the object, as a button's OnClick or an animation event does.</summary>
         void Click(GameObject g, string target, string arg)
@@ -151,8 +179,10 @@ namespace Player
             var comps = g.GetComponents<Component>().Where(c => !(c is Transform)).Select(c =>
                 c is Behaviour b && !b.enabled ? c.GetType().Name + "(off)" : c.GetType().Name);
             var text = TextOf(g);
+            var color = g.GetComponent<UnityEngine.UI.Graphic>()?.color ?? Color.white;
             output.WriteLine(new string(' ', depth * 2) + g.name + (g.activeSelf ? "" : " [inactive]") + " (" + string.Join(", ", comps) + ")"
-                + (text != null ? " " + JsonSerializer.Serialize(text, Relaxed) : ""));
+                + (text != null ? " " + JsonSerializer.Serialize(text, Relaxed) : "")
+                + (color != Color.white ? string.Format(Inv, " color=({0}, {1}, {2}, {3})", color.r, color.g, color.b, color.a) : ""));
             foreach (Transform child in g.transform) Show(child.gameObject, depth + 1);
         }
     }
