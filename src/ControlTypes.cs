@@ -1,9 +1,9 @@
 public enum ControlTypes
 {
+    Split,
     Standart,
     Tap,
     Autowalk,
     Joystick,
-    Both,
-    Split
+    Both
 }

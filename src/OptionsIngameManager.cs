@@ -81,6 +81,10 @@ public class OptionsIngameManager : MonoBehaviour
         b_music = !(PlayerPrefs.GetString("b_music") == "False");
         b_fx = !(PlayerPrefs.GetString("b_fx") == "False");
         butonlariGuncelleKaydet();
+        if (GameState.mainMenuMusic)
+        {
+            GameState.mainMenuMusic.Yenile();
+        }
     }
 
     public void UIGuncelle()

@@ -67,7 +67,6 @@ namespace Player
                     {
                         var slider = Need(a[0]).GetComponent<UnityEngine.UI.Slider>() ?? throw new ArgumentException(a[0] + " has no Slider");
                         slider.value = float.Parse(a[1], Inv);
-                        Ui.Changed(slider);
                         break;
                     }
                 case "text":

@@ -281,6 +281,7 @@ namespace Game.Tests
         public void D1_UpdateCheckWritesTheDebugTexts()
         {
             Menu();
+            SceneManager.LoadScene("mainmenu");
             Until(() => Text("txt_debug1").Contains("android_version"));
             Assert.Contains("json.android_version: 1.11\njson.ios_version: 1.11\nupdatedurum: 1\n", Text("txt_debug2"));
         }

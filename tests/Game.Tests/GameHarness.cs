@@ -25,7 +25,6 @@ namespace Game.Tests
         {
             // A player who has opened this version before, so the menu keeps the saved data the test set.
             PlayerPrefs.SetInt("version", 110);
-            Prefs.controls160Reset = true;
             Engine.LoadNow("mainmenu");
             Engine.Run(1);
             GameState.OyunMode = mode;

@@ -249,6 +249,7 @@ namespace Game.Tests
         public void OptionsSlidersAndResets()
         {
             Play(OyunMode.Casual);
+            Assert.Equal("60.00", Do("text txtFovVal"));
             Do("slide sldFov 90");
             Do("slide sldSensivity 2.5");
             Assert.Equal(90f, Camera.main.fieldOfView);
@@ -258,6 +259,7 @@ namespace Game.Tests
             Do("click OptionsIngameManager On_FovResetClicked");
             Do("click OptionsIngameManager On_SensivityResetClicked");
             Assert.Equal(60f, Camera.main.fieldOfView);
+            Assert.Equal("60.00", Do("text txtFovVal"));
             Assert.Equal("1.00", Do("text txtSensivity"));
         }
 
@@ -276,13 +278,14 @@ namespace Game.Tests
             Assert.False(Player.GetComponent<AudioSource>().enabled || Camera.main.GetComponent<AudioSource>().playing);
             Assert.Equal("False", PlayerPrefs.GetString("b_music"));
             Do("click OptionsIngameManager ShowOptions");
-            Do("click OptionsIngameManager ControlTypeDegistir 1");
+            Do("click OptionsIngameManager ControlTypeDegistir 2");
             Assert.Equal(ControlTypes.Tap, Prefs.ControlType);
             Assert.True(Active("tap_left") && !Active("split_leftWheel") && !Active("PanelOptionsIngame"));
         }
 
         [Theory]
         [InlineData(ControlTypes.Standart, "split_leftWheel joystick_jump joystick_jump_pnl joystick_180 SplitTouchControl")]
+        [InlineData(ControlTypes.Split, "split_leftWheel joystick_jump joystick_jump_pnl joystick_180 SplitTouchControl")]
         [InlineData(ControlTypes.Tap, "tap_left tap_right")]
         [InlineData(ControlTypes.Joystick, "joystick_leftWheel joystick_jump joystick_180")]
         [InlineData(ControlTypes.Both, "joystick_leftWheel joystick_jump joystick_180 tap_leftHalf tap_rightHalf")]

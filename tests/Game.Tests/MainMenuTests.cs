@@ -99,9 +99,8 @@ namespace Game.Tests
 
             Do("click MainMenu OnMusicClicked");
             Assert.True(music.playing);
-            Engine.RegisterScene("game2", () => { });
-            Engine.LoadNow("game2");
-            GameState.mainMenuMusic.Yenile();
+            Do("click pnlCasualMapItem(Clone) On_MapClicked");
+            Do("wait 0.2");
             Assert.False(music.playing);
         }
 
@@ -124,7 +123,7 @@ namespace Game.Tests
             Assert.Equal("2.50", Text("txtSensivity"));
             Do("click OptionsManager On_SensivityResetClicked");
             Assert.Equal(1f, PlayerPrefs.GetFloat("opt_sens"));
-            Do("click OptionsManager ControlTypeDegistir 1");
+            Do("click OptionsManager ControlTypeDegistir 2");
             Assert.Equal(Color.white, Get<Image>("ControlTap").color);
             Do("click OptionsManager OnBtn180Toggle");
             Assert.Equal("Off", Text("txt180"));

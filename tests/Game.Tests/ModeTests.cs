@@ -158,13 +158,11 @@ namespace Game.Tests
         public void TheNearestStartBoxReportsOnlinePlayersDeathsByNick()
         {
             Play(OyunMode.Parkour, (int)ParkourMap.Arena);
-            var other = new GameObject("OnlinePlayer");
-            other.AddComponent<CapsuleCollider>();
-            var nick = other.AddComponent<NetworkPlayer>().txtNick = new GameObject("nick").AddComponent<Text>();
+            var nick = UnityEngine.Object.Instantiate(Obj("Network").GetComponent<Network>().playerPrefab).GetComponent<NetworkPlayer>().txtNick;
             foreach (var (box, name) in new[] { ("StartBoxFar", "Ali"), ("StartBox", "nickname"), ("StartBox", "Veli") })
             {
                 nick.text = name;
-                Do("trigger " + box + " OnlinePlayer");
+                Do("trigger " + box + " NetworkPlayer(Clone)");
             }
             Assert.Equal("Veli", Obj("DeathControlPanel").GetComponentsInChildren<Text>().Single().text);
         }
@@ -280,6 +278,19 @@ namespace Game.Tests
                 Do(t == "fall" ? "collide Player Zemin" : t.StartsWith("other:") ? "collide " + t.Substring(6) + " Zemin" : "collide " + t + " Player");
             }
             Assert.Equal(fires, Active("TutorialVideo"));
+        }
+
+        [Fact]
+        public void AFallAfterATutorialBlockStartsAgainAtThatBlock()
+        {
+            Play(OyunMode.Parkour, (int)ParkourMap.Tutorial);
+            Do("collide Tutorial2 Player");
+            Do("click GameManagerTutorial OnBtnCloseClicked");
+            Do("collide Player Zemin");
+            Assert.True(Active("ScoreBoard"));
+            Do("click ButonManager OnTryAgain");
+            Assert.InRange(Vector3.Distance(Obj("Start2").transform.position, Player.transform.position), 0f, 1.6f);
+            AssertNoExceptions();
         }
 
         [Fact]

@@ -23,7 +23,15 @@ namespace UnityEngine.UI
 
     public class Slider : MonoBehaviour
     {
-        public float value { get; set; }
+        float current;
+        // The scene's On Value Changed list: it runs when the value changes, from code or by the user.
+        internal System.Action changed;
+
+        public float value
+        {
+            get => current;
+            set { if (current == value) return; current = value; changed?.Invoke(); }
+        }
     }
 
     public class InputField : MonoBehaviour

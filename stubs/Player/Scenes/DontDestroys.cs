@@ -16,7 +16,8 @@ namespace Player
             canvas.Add<DontDestorysCanvas>();
             Label("txtDebug", canvas).gameObject.Add<txtDebug>();
             Label("txtInfo", canvas).gameObject.Add<txtInfo>();
-            Go("DebugLogHandler").Add<DebugLogHandler>(d => { d.txt_debug1 = Label("txt_debug1", canvas); d.txt_debug2 = Label("txt_debug2", canvas); });
+            // DebugLogHandler with its texts, under the canvas that keeps itself across scenes.
+            Go("DebugLogHandler", canvas).Add<DebugLogHandler>(d => { d.txt_debug1 = Label("txt_debug1", canvas); d.txt_debug2 = Label("txt_debug2", canvas); });
             Go("DebugHook").Add<DebugHook>();
             Go("TouchDebug").Add<TouchDebug>();
             Go("ReklamInterstitial").Add<ReklamInterstitial>();

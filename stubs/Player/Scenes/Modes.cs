@@ -137,7 +137,9 @@ namespace Player
             Picture("btnCloseTutorial", complete);
             Go("GameManagerTutorial").Add<GameManagerTutorial>(m =>
             {
-                m.baslangiclar = new List<Transform> { start };
+                // One start per block index: a fall after a block starts again past that block.
+                m.baslangiclar = new List<Transform> { start, StartPoint("Start1", course, blocks[1].transform.position + new Vector3(0, 9, 5)),
+                    StartPoint("Start2", course, blocks[2].transform.position + new Vector3(0, 9, 5)) };
                 m.vp = video.Add<VideoPlayer>();
                 m.vc = Enumerable.Range(0, 3).Select(i => new VideoClip { name = "tutorial/" + i }).ToList();
                 m.txtVideo = Label("txtVideo", video);

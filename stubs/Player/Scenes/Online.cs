@@ -12,12 +12,13 @@ namespace Player
     public static partial class Scenes
     {
         /// <summary>
-        /// Another player: NetworkPlayer with MpGroundCheck and its Animator; the model with the cape and
+        /// Another player: NetworkPlayer with its collider, MpGroundCheck and its Animator; the model with the cape and
         /// the player effects (one child per effect after "None"); the canvas above with nick and rank.
         /// </summary>
         static GameObject NetworkPlayerPrefab()
         {
             var p = Go("NetworkPlayer");
+            p.Add<CapsuleCollider>();
             var anim = p.Add<Animator>();
             var model = Go("playerModel", p);
             model.Add<SkinnedMeshRenderer>();
