@@ -317,7 +317,9 @@ namespace Game.Tests
         public void D7_LevelExitReachesAnalyticsWithTheGamesState()
         {
             Play(OyunMode.Casual, 3, OyunSeviye.Easy);
-            Do("wait 2");
+            Do("wait 1");
+            Do("collide Player Zemin");
+            Do("wait 1");
             Do("click ButonManager OnMainMenu");
             Assert.Contains("Log Analytics.CustomEvent level_exit {mode=Casual, map=Stairs, seviye=Easy, control_type=Standart, say_dusme=1, say_sn=2, "
                 + "say_coin=0, toplam_oyun=1, toplam_sure=1, rank_str=}", log);

@@ -207,7 +207,7 @@ namespace Game.Tests
             Play(mode, map);
             Assert.Equal(far, Camera.main.farClipPlane);
             Assert.StartsWith("active: " + scene + ";", Do("scene"));
-            Do("wait 3");
+            Do("collide Player Zemin");
             var at = Player.transform.position;
             Do("click ButonManager OnRewardedButton");
             Assert.True(GameState.gameStarted && !Active("ScoreBoard"));

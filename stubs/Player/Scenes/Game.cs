@@ -261,7 +261,8 @@ namespace Player
         {
             var p = Go("Player", null, "Player");
             p.transform.position = new Vector3(0, 10, 0);
-            p.Add<Rigidbody>(); p.Add<CapsuleCollider>(); p.Add<AudioSource>();
+            // A mass that makes the controller's jump (45) a hop of about a metre and a half.
+            p.Add<Rigidbody>(r => r.mass = 8f); p.Add<CapsuleCollider>(); p.Add<AudioSource>();
             var cam = fpsCam = MainCamera(p);
             var hands = Go("fpseller", cam.gameObject);
             var handsMesh = hands.Add<SkinnedMeshRenderer>();
@@ -309,50 +310,66 @@ namespace Player
             return g.transform;
         }
 
-        /// <summary>A solid object with a collider and a mesh, at a place.</summary>
-        public static GameObject Solid(string name, GameObject parent, Vector3 at, string tag = null)
+        /// <summary>A solid object with a collider and a mesh, at a place; its collider is a box of its size (the unit cube by default).</summary>
+        public static GameObject Solid(string name, GameObject parent, Vector3 at, string tag = null, Vector3? size = null)
         {
             var g = Part(name, parent);
             if (tag != null) g.tag = tag;
             g.Add<Collider>();
             g.transform.position = at;
+            if (size.HasValue) g.transform.localScale = size.Value;
             return g;
         }
 
+        /// <summary>An object whose collider is a trigger (a portal, a start box, a trap's trigger): it holds nothing up.</summary>
+        public static GameObject TriggerArea(string name, GameObject parent, Vector3 at)
+        {
+            var g = Solid(name, parent, at);
+            g.GetComponent<Collider>().isTrigger = true;
+            return g;
+        }
+
+        /// <summary>A block of the lane's width (6) and the given length, its top's middle at TOP: a piece of a course to run on.</summary>
+        public static GameObject Block(string name, GameObject parent, Vector3 top, float length, string tag = null) =>
+            Solid(name, parent, top + new Vector3(0, -0.5f, 0), tag, new Vector3(6, 1, length));
+
         /// <summary>A score plane (ScoreCollision) with its multiplier; tag `surfslide` makes it a slide.</summary>
-        public static ScoreCollision ScorePlane(string name, GameObject parent, Vector3 at, float carpan = 1f, string tag = null) =>
-            Solid(name, parent, at, tag).Add<ScoreCollision>(s => s.SkorCarpani = carpan);
+        public static ScoreCollision ScorePlane(string name, GameObject parent, Vector3 top, float length, float carpan = 1f, string tag = null) =>
+            Block(name, parent, top, length, tag).Add<ScoreCollision>(s => s.SkorCarpani = carpan);
 
-        public static JumpForce JumpPad(string name, GameObject parent, Vector3 at, float power = 30f) =>
-            Solid(name, parent, at).Add<JumpForce>(j => j.JumpForcePower = power);
+        public static JumpForce JumpPad(string name, GameObject parent, Vector3 top, float power = 30f) =>
+            Block(name, parent, top, 6).Add<JumpForce>(j => j.JumpForcePower = power);
 
-        public static LevelSonu LevelEnd(string name, GameObject parent, Vector3 at) => Solid(name, parent, at).Add<LevelSonu>();
+        public static LevelSonu LevelEnd(string name, GameObject parent, Vector3 top, float length) => Block(name, parent, top, length).Add<LevelSonu>();
 
-        /// <summary>The `zemin`-tagged floor far below the courses: touching it ends the run.</summary>
-        public static GameObject Floor() => Solid("Zemin", null, new Vector3(0, -50, 0), "zemin");
+        /// <summary>The `zemin`-tagged floor far below every map: landing on it ends the run.</summary>
+        public static GameObject Floor() => Solid("Zemin", null, new Vector3(0, -50, 0), "zemin", new Vector3(20000, 1, 20000));
 
         /// <summary>
-        /// A standard course under a root named NAME at AT: `Start` (a start point 10 above), a
-        /// `kutular`-tagged `Blocks` group (a block and a group of steps), score planes `Plane1` (x1)
-        /// and `Plane2` (x2), a surf-slide plane `Slide`, `JumpPad` (power 30), `JumpPadLow` (10) and
-        /// the `End`.
+        /// A standard course under a root named NAME at AT, a lane 6 wide along +z: `Start` (a start point
+        /// 10 above AT) standing on `StartBlock` (top 9), `JumpPad` (power 30) on its left, then the
+        /// `kutular`-tagged `Blocks` group (`Block`, top 9, and two steps down, `Step1` 8.5 and `Step2` 8),
+        /// score planes `Plane1` (x1) and `Plane2` (x2), a surf-slide plane `Slide`, `JumpPadLow` (power
+        /// 10), whose lift carries a runner over a gap onto the long `End` (all at top 8).
         /// </summary>
         public static GameObject Course(string name, Vector3 at)
         {
             var root = Go(name);
             root.transform.position = at;
-            StartPoint("Start", root, at + new Vector3(0, 10, 0));
+            Vector3 Top(float x, float y, float z) => at + new Vector3(x, y, z);
+            StartPoint("Start", root, Top(0, 10, 0));
+            Block("StartBlock", root, Top(0, 9, 0), 6);
+            JumpPad("JumpPad", root, Top(-6, 9, 0));
             var blocks = Go("Blocks", root, "kutular");
-            Solid("Block", blocks, at + new Vector3(0, 0, 10));
+            Block("Block", blocks, Top(0, 9, 7), 8);
             var steps = Go("Steps", blocks);
-            Solid("Step1", steps, at + new Vector3(0, 1, 20));
-            Solid("Step2", steps, at + new Vector3(0, 2, 30));
-            ScorePlane("Plane1", root, at + new Vector3(0, 0, 40));
-            ScorePlane("Plane2", root, at + new Vector3(0, 0, 50), 2f);
-            ScorePlane("Slide", root, at + new Vector3(0, 0, 55), 1f, "surfslide");
-            JumpPad("JumpPad", root, at + new Vector3(0, 0, 60));
-            JumpPad("JumpPadLow", root, at + new Vector3(0, 0, 70), 10f);
-            LevelEnd("End", root, at + new Vector3(0, 0, 80));
+            Block("Step1", steps, Top(0, 8.5f, 14), 6);
+            Block("Step2", steps, Top(0, 8, 20), 6);
+            ScorePlane("Plane1", root, Top(0, 8, 27), 8);
+            ScorePlane("Plane2", root, Top(0, 8, 35), 8, 2f);
+            ScorePlane("Slide", root, Top(0, 8, 42), 6, 1f, "surfslide");
+            JumpPad("JumpPadLow", root, Top(0, 8, 48), 10f);
+            LevelEnd("End", root, Top(0, 8, 80), 50);
             return root;
         }
 

@@ -23,7 +23,7 @@ namespace Player
             foreach (var p in GameState.ParkourSceneNames)
                 Engine.RegisterScene(p.Value, () => MapScene((c, s) => Parkour(p.Key, c, s)));
             foreach (var p in GameState.InfiniteSceneNames)
-                Engine.RegisterScene(p.Value, () => MapScene((c, s) => Infinite(p.Key, s)));
+                Engine.RegisterScene(p.Value, () => MapScene((c, s) => Infinite(p.Key, c, s)));
             foreach (var p in GameState.SpeedrunSceneNames)
                 Engine.RegisterScene(p.Value, () => MapScene((c, s) => Go("GamaManagerSpeedrun").Add<GamaManagerSpeedrun>(m => m.baslangic = s)));
         }
@@ -41,9 +41,9 @@ namespace Player
         static HaritaBilgi Maps() => Engine.Prefab(Go("HaritaBilgi").Add<HaritaBilgi>().Data("maps").gameObject).GetComponent<HaritaBilgi>();
 
         /// <summary>
-        /// The surf maps `Surf0`..`Surf12` (courses in a row), a `Portal` on Beginner and Lantern, the
-        /// portal exits `Exit0` (Ramps), `Exit1` (Lantern), `Exit2` (Hill), each turned its own way, and two
-        /// moving platforms on Beginner.
+        /// The surf maps `Surf0`..`Surf12` (courses in a row), a `Portal` (a trigger) on Beginner and Lantern,
+        /// the portal exits `Exit0` (Ramps), `Exit1` (Lantern), `Exit2` (Hill) over their maps' `Block`, each
+        /// turned its own way, and two moving platforms (top 9, with the catcher's trigger) beside Beginner's steps.
         /// </summary>
         static void Surf()
         {
@@ -52,17 +52,18 @@ namespace Player
             var maps = Maps();
             var roots = maps.IsımlerSurf.Select((n, i) => Course("Surf" + i, new Vector3(i * 300, 0, 0))).ToArray();
             foreach (int i in new[] { 0, 3 })
-                Solid("Portal", roots[i], roots[i].transform.position + new Vector3(0, 5, 90)).Add<Portal>();
+                TriggerArea("Portal", roots[i], roots[i].transform.position + new Vector3(0, 10, 90)).Add<Portal>();
             var exits = new[] { (1, 90f), (3, 0f), (10, 180f) }.Select((e, k) =>
             {
                 var t = Go("Exit" + k, roots[e.Item1]).transform;
-                t.position = roots[e.Item1].transform.position + new Vector3(0, 8, 5);
+                t.position = roots[e.Item1].transform.position + new Vector3(0, 10, 5);
                 t.rotation = Quaternion.Euler(0, e.Item2, 0);
                 return t;
             }).ToArray();
             for (int i = 0; i < 2; i++)
             {
-                var p = Solid("MovingPlatform" + i, roots[0], new Vector3(10 * i, 2, 20));
+                var p = Solid("MovingPlatform" + i, roots[0], roots[0].transform.position + new Vector3(12 * i - 6, 8.75f, 14), null, new Vector3(4, 0.5f, 4));
+                p.Add<Collider>(c => c.isTrigger = true);
                 p.Add<Animator>();
                 p.Add<PlatformCatcher>();
             }
@@ -89,47 +90,55 @@ namespace Player
             if (map == ParkourMap.Safebounce) Go("GamaManagerOperation").Add<GamaManagerOperation>(m => m.baslangicOperationSafe = start);
             else Go("GamaManagerParkour").Add<GamaManagerParkour>(m => m.baslangicParkour = start);
 
-            // Teleporters: one on to a target, one back to the start that ends the run and crowns the player.
+            // The parkour lane on the course's right (top 9), then teleporters: one on to a target block
+            // facing back, one back to the start that ends the run and crowns the player.
+            Block("ParkourLane", course, At(6, 9, 44), 88);
             var target = Go("TeleportTarget", course).transform;
-            target.position = At(0, 5, 120);
-            target.rotation = Quaternion.Euler(0, 90, 0);
-            Solid("Teleporter", course, At(0, 0, 90)).Add<Teleporter>(t => t.TeleportTarget = target);
-            Solid("TeleporterKing", course, At(0, 0, 100)).Add<Teleporter>(t => { t.TeleportTarget = start; t.DieOnLevelComplete = true; t.SendKing = true; });
+            target.position = At(6, 10, 106);
+            target.rotation = Quaternion.Euler(0, 180, 0);
+            Block("TargetBlock", course, At(6, 9, 106), 8);
+            Block("Teleporter", course, At(6, 9, 90), 4).Add<Teleporter>(t => t.TeleportTarget = target);
+            Block("TeleporterKing", course, At(6, 9, 100), 4).Add<Teleporter>(t => { t.TeleportTarget = start; t.DieOnLevelComplete = true; t.SendKing = true; });
 
-            // Traps, each with its trigger, played by index.
+            // Traps hanging over the lane, each with its trigger on the lane, played by index.
             var traps = new List<Trap>();
             var triggers = new List<TrapTrigger>();
             for (int i = 0; i < 2; i++)
             {
-                var trap = Solid("Trap" + i, course, At(5, 0, 20 + 20 * i));
+                var trap = Solid("Trap" + i, course, At(6, 11, 20 + 20 * i));
                 trap.Add<Animator>();
                 traps.Add(trap.Add<Trap>());
-                var trigger = Solid("TrapTrigger" + i, course, At(-5, 0, 15 + 20 * i));
+                var trigger = TriggerArea("TrapTrigger" + i, course, At(6, 9.5f, 15 + 20 * i));
                 trigger.Add<Animator>();
                 triggers.Add(trigger.Add<TrapTrigger>(t => t.trap = traps[i]));
             }
             Go("TrapManager", course).Add<TrapManager>(m => { m.ListTraps = traps; m.ListTrapsTriggers = triggers; });
 
             // Start boxes (the one nearest the start reports deaths), the count-down wall, the server-timed block.
-            Solid("StartBox", course, start.position).Add<BaslangicKutu>();
-            Solid("StartBoxFar", course, At(0, 10, 400)).Add<BaslangicKutu>();
-            var wall = Solid("Wall", course, At(0, 0, 110));
+            TriggerArea("StartBox", course, start.position).Add<BaslangicKutu>();
+            TriggerArea("StartBoxFar", course, At(0, 10, 400)).Add<BaslangicKutu>();
+            var wall = Solid("Wall", course, At(6, 11, 110), null, new Vector3(6, 4, 0.5f));
             wall.Add<Animator>().enabled = false;
             wall.Add<WallCountDown>(w => { w.CountDown = 5; w.txtWallCountDown = Label("txtWallCountDown", wall); });
-            var swing = Solid("Swing", course, At(0, 3, 75));
+            var swing = Solid("Swing", course, At(6, 12, 75));
             swing.Add<Animator>();
             swing.Add<ServerTimeAnimSync>();
         }
 
         /// <summary>
-        /// The tutorial: blocks `Tutorial0`..`Tutorial2` and the last, `TutorialEnd` (-1), the video panel
+        /// The tutorial: a lane on the course's right (top 9) of plain pieces `TutorialPath0`..`3` and the
+        /// blocks `Tutorial0`..`Tutorial2` and the last, `TutorialEnd` (-1), met by running on; the video panel
         /// (`TutorialVideo` with its text and close button) and the complete panel with its close.
         /// </summary>
         static void Tutorial(GameObject course, Transform start)
         {
+            Vector3 At(float x, float y, float z) => course.transform.position + new Vector3(x, y, z);
             var blocks = Enumerable.Range(0, 4).Select(i =>
-                Solid(i < 3 ? "Tutorial" + i : "TutorialEnd", course, course.transform.position + new Vector3(0, 1, 12 + 15 * i))
-                    .Add<TutorialCollusion>(t => t.TutorialIdx = i < 3 ? i : -1)).ToArray();
+            {
+                Block("TutorialPath" + i, course, At(6, 9, 15 * i + 1), 8);
+                return Block(i < 3 ? "Tutorial" + i : "TutorialEnd", course, At(6, 9, 15 * i + 8.5f), 7)
+                    .Add<TutorialCollusion>(t => t.TutorialIdx = i < 3 ? i : -1);
+            }).ToArray();
             var ui = UiGo("TutorialCanvas").Add<Canvas>().gameObject;
             var video = UiGo("TutorialVideo", ui);
             Picture("btnCloseVideo", video);
@@ -137,9 +146,8 @@ namespace Player
             Picture("btnCloseTutorial", complete);
             Go("GameManagerTutorial").Add<GameManagerTutorial>(m =>
             {
-                // One start per block index: a fall after a block starts again past that block.
-                m.baslangiclar = new List<Transform> { start, StartPoint("Start1", course, blocks[1].transform.position + new Vector3(0, 9, 5)),
-                    StartPoint("Start2", course, blocks[2].transform.position + new Vector3(0, 9, 5)) };
+                // One start per block index: a fall after a block starts again on the piece past that block.
+                m.baslangiclar = new List<Transform> { start, StartPoint("Start1", course, At(6, 10, 31)), StartPoint("Start2", course, At(6, 10, 46)) };
                 m.vp = video.Add<VideoPlayer>();
                 m.vc = Enumerable.Range(0, 3).Select(i => new VideoClip { name = "tutorial/" + i }).ToList();
                 m.txtVideo = Label("txtVideo", video);
@@ -148,11 +156,15 @@ namespace Player
             });
         }
 
-        /// <summary>An infinite map: columns (a score plane prefab) added ahead; Cyberpunk and Lava use the advanced spawner.</summary>
-        static void Infinite(InfiniteMap map, Transform start)
+        /// <summary>
+        /// An infinite map: no end, columns (a score plane prefab, its top at 9 where the spawner puts it)
+        /// added ahead; Cyberpunk and Lava use the advanced spawner.
+        /// </summary>
+        static void Infinite(InfiniteMap map, GameObject course, Transform start)
         {
             Go("GamaManagerInfinite").Add<GamaManagerInfinite>(m => m.baslangicInfinite = start);
-            var column = Engine.Prefab(ScorePlane("Column", null, Vector3.zero).gameObject);
+            course.transform.Find("End").gameObject.SetActive(false);
+            var column = Engine.Prefab(Solid("Column", null, Vector3.zero, null, new Vector3(6, 18, 14)).Add<ScoreCollision>().gameObject);
             var spawner = Go("LevelManagerColumns");
             if (map == InfiniteMap.Cyberpunk || map == InfiniteMap.Lava)
                 spawner.Add<LevelManagerColumnsAdvanced>(l => l.prefabColumns = column);
