@@ -23,8 +23,26 @@ function roomCounts() {
   return map;
 }
 
+// The last position or info (key 'pos' or 'info') of each player in a room, by id. A newcomer gets the
+// positions when it joins, which makes its copies of the others, and the infos with its own info, once
+// those copies are made (a copy hides its nick when it starts).
+function roomState(room, key) {
+  const res = {};
+  for (const s of io.of('/').sockets.values()) if (s.data.room === room && s.data[key]) res[s.id] = s.data[key];
+  return res;
+}
+
+// The ad ids of one of the data's networks, picked by their freq weights, in the fields the game reads.
+function adIds() {
+  let r = Math.random() * config.ids.reduce((sum, a) => sum + a.freq, 0);
+  const { unityadsidand, andinters, andreward, unityadsidios, iosinters, iosreward } = config.ids.find((a) => (r -= a.freq) < 0);
+  return { unityadsidand, andinters, andreward, unityadsidios, iosinters, iosreward };
+}
+
+// The total counts the game's own clients only: those in the menu or in a map's room.
 function sendOnlineInfo() {
-  io.to('menu').emit('onlineinfo', { total: io.of('/').sockets.size, roomlimit: String(roomLimit), map: roomCounts() });
+  const total = [...io.of('/').sockets.values()].filter((s) => s.data.room).length;
+  io.to('menu').emit('onlineinfo', { total, roomlimit: String(roomLimit), map: roomCounts() });
 }
 
 const httpServer = http.createServer((req, res) => {
@@ -60,6 +78,7 @@ io.on('connection', (socket) => {
   socket.data.numb = String(++numbers);
   socket.emit('register', { id: socket.id });
   socket.emit('servertime', { time: Date.now() / 1000 });
+  socket.emit('adsupdate', adIds());
 
   socket.on('joinroom', (d = {}) => {
     if (socket.data.room) {
@@ -67,16 +86,22 @@ io.on('connection', (socket) => {
       socket.leave(socket.data.room);
     }
     socket.data.room = d.room;
+    socket.data.pos = socket.data.info = undefined;
     socket.join(d.room);
     socket.emit('connectToRoom', { room: d.room });
+    const pos = roomState(d.room, 'pos');
+    if (Object.keys(pos).length) socket.emit('playersPos', { res: pos });
     sendOnlineInfo();
   });
   socket.on('move', (d = {}) => {
     if (!socket.data.room) return;
-    io.to(socket.data.room).emit('playersPos', { res: { [socket.id]: { ...d, id: socket.id } } });
+    socket.data.pos = { ...d, id: socket.id };
+    io.to(socket.data.room).emit('playersPos', { res: { [socket.id]: socket.data.pos } });
   });
   socket.on('playerinfo', (d = {}) => {
-    if (socket.data.room) io.to(socket.data.room).emit('playersinfo', { res: { [socket.id]: d } });
+    if (!socket.data.room) return;
+    socket.data.info = d;
+    io.to(socket.data.room).emit('playersinfo', { res: roomState(socket.data.room, 'info') });
   });
   socket.on('levelcomplete', (d = {}) => {
     if (socket.data.room) io.to(socket.data.room).emit('levelcomplete', { res: { nick: d.nick, time: d.time, score: d.score } });

@@ -125,6 +125,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APlayerWhoJoinsAfterAnotherSeesThatPlayerStandingStillWithItsNick()
+        {
+            var peer = Peer();
+            Play(inGame: () =>
+            {
+                peer.Emit("joinroom", J("{'room':'" + room + "'}"));
+                peer.Emit("move", J("{'x':5,'y':1,'z':5,'ry':0,'rw':1,'pr':'-'}"));
+                peer.Emit("playerinfo", J("{'nick':'Ali','rank_str':'r','rank_id':3,'score':9}"));
+                peer.Emit("updateinfo", J("{}")); // kept once the server has handled the peer's earlier events
+                Assert.True(SpinWait.SpinUntil(() => Stats("updateinfo").Length == 1, 10000));
+            });
+            NetworkPlayer other = null;
+            Assert.True(Until(() => (other = UnityEngine.Object.FindObjectOfType<NetworkPlayer>())?.txtNick.text == "Ali" && other.txtNick.gameObject.activeSelf));
+            Assert.Equal(new Vector3(5, 1, 5), other.transform.position);
+        }
+
+        [Fact]
         public void OthersRidePlatformsByNameAndHideAfterStayingStill()
         {
             var peer = Peer();
@@ -265,16 +282,36 @@ namespace Game.Tests
             servers.Emit("info", "{\"msg\":\"hello\",\"time\":1,\"hide\":true}");
             Assert.True(Until(() => MainMenuScript.i.goInfo.activeSelf && MainMenuScript.i.txtInfo.text == "hello"));
             Engine.RunSeconds(1.1f);
-            Assert.False(MainMenuScript.i.goInfo.activeSelf || Advertisements.initialized);
+            Assert.False(MainMenuScript.i.goInfo.activeSelf);
             servers.Emit("adsupdate", "{\"unityadsidand\":\"9\",\"andinters\":\"new-inters\",\"andreward\":\"new-reward\"}");
-            Assert.True(Until(() => Advertisements.initialized));
-            Assert.Equal("new-inters new-reward", GleyMobileAds.CustomAdmob.interstitialId + " " + GleyMobileAds.CustomAdmob.rewardedVideoId);
+            Assert.True(Until(() => GleyMobileAds.CustomAdmob.interstitialId + " " + GleyMobileAds.CustomAdmob.rewardedVideoId == "new-inters new-reward"));
 
             PlayerPrefs.DeleteAll(); // a fresh install on the same device gets its data back
             SceneManager.LoadScene("mainmenu");
             Assert.True(Until(() => PlayerPrefs.GetInt("coin") == 700));
             servers.Emit("dc", "{}");
             Assert.True(Until(() => !NetworkMainMenu.i.socket.IsConnected));
+        }
+
+        [Fact]
+        public void ARewardedVideoBecomesAvailableInTheMenuWithNoOperatorPost()
+        {
+            Menu();
+            Assert.True(Until(() => Advertisements.Instance.IsRewardVideoAvailable()));
+        }
+
+        [Fact]
+        public void AfterDcAnInfoSentLaterThanTheReconnectDelayIsNotShown()
+        {
+            Menu();
+            Engine.RunSeconds(1.1f); // the menu connects again once the remote settings name the servers
+            Assert.True(Until(() => NetworkMainMenu.i.socket.IsConnected));
+            servers.Emit("dc", "{}");
+            Assert.True(Until(() => !NetworkMainMenu.i.socket.IsConnected));
+            Engine.RunSeconds(NetworkMainMenu.i.socket.reconnectDelay + 1);
+            Assert.False(Until(() => NetworkMainMenu.i.socket.IsConnected, 2));
+            servers.Emit("info", "{\"msg\":\"hello\",\"time\":5,\"hide\":true}");
+            Assert.False(Until(() => MainMenuScript.i.goInfo.activeSelf, 1));
         }
 
         [Fact]

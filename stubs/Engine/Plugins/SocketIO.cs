@@ -2,7 +2,8 @@
 // SocketIOClient package (socket.io protocol 5, engine.io 4, over websocket). The url keeps the
 // plug-in's `ws://host:port/socket.io/?EIO=4&transport=websocket` form and honours STUB_HOSTS.
 // Received events, and the local `open` and `close` events, are raised on the main thread from the
-// component's Update; with autoConnect the socket connects when enabled and reconnects after a drop.
+// component's Update; with autoConnect the socket connects when enabled and reconnects after a drop,
+// but not after Close, until Connect is called again.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -37,6 +38,7 @@ namespace SocketIO
         Client client;
         volatile bool connected;
         float retryAt;
+        bool closed; // Close was called: no reconnecting until Connect
         Task sending = Task.CompletedTask; // emits go out one after another, in order
 
         public bool IsConnected => connected;
@@ -50,7 +52,7 @@ namespace SocketIO
         {
             while (inbox.TryDequeue(out SocketIOEvent e))
             {
-                if (e.name == "close") Close();
+                if (e.name == "close") Drop();
                 if (!handlers.TryGetValue(e.name, out List<Action<SocketIOEvent>> list)) continue;
                 foreach (Action<SocketIOEvent> h in list.ToArray())
                 {
@@ -58,7 +60,7 @@ namespace SocketIO
                     catch (Exception ex) { Debug.LogException(ex); }
                 }
             }
-            if (autoConnect && client == null && Time.time >= retryAt)
+            if (autoConnect && !closed && client == null && Time.time >= retryAt)
             {
                 Connect();
             }
@@ -96,7 +98,8 @@ namespace SocketIO
 
         public void Connect()
         {
-            Close();
+            Drop();
+            closed = false;
             if (string.IsNullOrEmpty(url) || !Uri.TryCreate(StandIn.StubHosts.Map(url), UriKind.Absolute, out Uri target))
             {
                 Debug.LogWarning("SocketIOComponent: no url to connect to");
@@ -126,6 +129,13 @@ namespace SocketIO
         }
 
         public void Close()
+        {
+            closed = true;
+            Drop();
+        }
+
+        // Ends the connection; with autoConnect and unless closed, Update connects again after the delay.
+        void Drop()
         {
             Client c = client;
             if (c == null) return;
