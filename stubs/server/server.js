@@ -39,9 +39,10 @@ function adIds() {
   return { unityadsidand, andinters, andreward, unityadsidios, iosinters, iosreward };
 }
 
-// The total counts the game's own clients only: those in the menu or in a map's room.
+// The total counts the game's own clients only: those in the menu or in a map's room (a player in a
+// game counts once: its MPManager socket's room is MAP/ROOM).
 function sendOnlineInfo() {
-  const total = [...io.of('/').sockets.values()].filter((s) => s.data.room).length;
+  const total = [...io.of('/').sockets.values()].filter((s) => s.data.room && !s.data.room.includes('/')).length;
   io.to('menu').emit('onlineinfo', { total, roomlimit: String(roomLimit), map: roomCounts() });
 }
 
