@@ -78,10 +78,10 @@ namespace Player
                     }
                 case "show":
                     if (a.Length > 0) Show(Need(a[0]), 0);
-                    else foreach (var s in Engine.scenes.Append(Engine.dontDestroy))
+                    else foreach (var s in ShownScenes())
                         {
                             output.WriteLine("scene " + s.name);
-                            foreach (var r in Engine.Roots().Where(r => r.sceneData == s)) Show(r, 1);
+                            foreach (var r in RootsOf(s)) Show(r, 1);
                         }
                     if (a.Length == 0) foreach (var label in GUILayout.drawn) output.WriteLine("gui " + JsonSerializer.Serialize(label));
                     break;
@@ -124,8 +124,9 @@ namespace Player
             return g.activeInHierarchy ? g : throw new ArgumentException(path + " is inactive");
         }
 
-        static IEnumerable<GameObject> ShowOrder() => Engine.scenes.Append(Engine.dontDestroy)
-            .SelectMany(s => Engine.Roots().Where(r => r.sceneData == s)).SelectMany(r => r.transform.Subtree());
+        static IEnumerable<SceneData> ShownScenes() => Engine.scenes.Append(Engine.dontDestroy);
+        static IEnumerable<GameObject> RootsOf(SceneData s) => Engine.Roots().Where(r => r.sceneData == s);
+        static IEnumerable<GameObject> ShowOrder() => ShownScenes().SelectMany(RootsOf).SelectMany(r => r.transform.Subtree());
 
         static string PathOf(GameObject g) => (g.transform.parent != null ? PathOf(g.transform.parent.gameObject) : "") + "/" + g.name;
 

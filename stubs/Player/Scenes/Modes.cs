@@ -133,12 +133,12 @@ namespace Player
         static void Tutorial(GameObject course, Transform start)
         {
             Vector3 At(float x, float y, float z) => course.transform.position + new Vector3(x, y, z);
-            var blocks = Enumerable.Range(0, 4).Select(i =>
+            for (int i = 0; i < 4; i++)
             {
+                int idx = i < 3 ? i : -1;
                 Block("TutorialPath" + i, course, At(6, 9, 15 * i + 1), 8);
-                return Block(i < 3 ? "Tutorial" + i : "TutorialEnd", course, At(6, 9, 15 * i + 8.5f), 7)
-                    .Add<TutorialCollusion>(t => t.TutorialIdx = i < 3 ? i : -1);
-            }).ToArray();
+                Block(i < 3 ? "Tutorial" + i : "TutorialEnd", course, At(6, 9, 15 * i + 8.5f), 7).Add<TutorialCollusion>(t => t.TutorialIdx = idx);
+            }
             var ui = UiGo("TutorialCanvas").Add<Canvas>().gameObject;
             var video = UiGo("TutorialVideo", ui);
             Picture("btnCloseVideo", video);
