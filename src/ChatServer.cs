@@ -60,7 +60,7 @@ public class ChatServer : MonoBehaviour {
         serverMapName = GameState.ServerMapIsim;
         GetServerName();
 
-        if (gameServerName.Length < 1)
+        if (string.IsNullOrEmpty(gameServerName))
         {
             Debug.Log("chat offline mod");
             btnSendMessage.SetActive(false);

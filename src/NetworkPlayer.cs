@@ -101,7 +101,7 @@ public class NetworkPlayer : MonoBehaviour
 
     void Update()
     {
-        if (this.targetPos == this.lastPos)
+        if (this.targetPos == this.lastPos && !this.playerModel.activeSelf)
         {
             //KORU EDILEBILIR BURAYA GIRMEMELI
             return;
@@ -194,7 +194,7 @@ public class NetworkPlayer : MonoBehaviour
             {
                 return;
             }
-            Transform t = goPlayerEffect.transform.GetChild(id - 1);
+            Transform t = id <= goPlayerEffect.transform.childCount ? goPlayerEffect.transform.GetChild(id - 1) : null;
             if (t != null)
             {
                 t.gameObject.SetActive(true);

@@ -54,6 +54,10 @@ public class OnlineSayManager : MonoBehaviour
                     pnl.txt_onlinesay.text = say.ToString() + " Players";
                     pnl.gameObject.SetActive(true);
                 }
+                else
+                {
+                    pnl.gameObject.SetActive(false);
+                }
             }
             else
             {

@@ -127,7 +127,7 @@ public class OptionsIngameManager : MonoBehaviour
             }
             im.color = c;
         }
-        if (ChatServer.i.gameServerName.Length < 1 || txtKingKose.text == "nickname")
+        if (string.IsNullOrEmpty(ChatServer.i.gameServerName) || txtKingKose.text == "nickname")
         {
             Debug.Log("HideGuiGuncelle offline mod");
             pnlKingKose.SetActive(false);

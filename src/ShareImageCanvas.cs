@@ -93,6 +93,7 @@ public class ShareImageCanvas : MonoBehaviour {
 
         // Encode texture into PNG
         var bytes = tex.EncodeToPNG();
+        Destroy(tex);
 
         var destination = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
         System.IO.File.WriteAllBytes(destination, bytes);
@@ -109,7 +110,7 @@ public class ShareImageCanvas : MonoBehaviour {
             intentObject.Call<AndroidJavaObject>("setType", "text/plain");//need
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), string.Empty + mensaje);//need
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
             currentActivity.Call("startActivity", intentObject);

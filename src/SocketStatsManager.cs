@@ -31,6 +31,8 @@ public class SocketStatsManager : MonoBehaviour
             Debug.LogWarning("++++++++ SOCKET STATS ++++++++");
             socket.url = GameState.SocketStatsUrl;
             socket.enabled = true;
+            socket.Off("register", OnRegister);
+            socket.Off("disconnected", OnDisconnected);
             socket.On("register", OnRegister);
             socket.On("disconnected", OnDisconnected);
             CancelInvoke();

@@ -42,7 +42,7 @@ public class UpdateControlManager : MonoBehaviour
             if (SystemInfo.operatingSystem.Contains("Android") || SystemInfo.operatingSystem.Contains("Windows"))
             {
                 isim = "Android";
-                updatedurum = string.CompareOrdinal(json.android_version, Application.version);
+                updatedurum = new Version(json.android_version).CompareTo(new Version(Application.version));
                 Debug.Log("updatedurum: " + updatedurum);
                 url_update = json.android_url;
                 if (updatedurum > 0)
@@ -56,7 +56,7 @@ public class UpdateControlManager : MonoBehaviour
             else if (SystemInfo.operatingSystem.Contains("iPhone OS") || SystemInfo.operatingSystem.Contains("iOS"))
             {
                 isim = "iOS";
-                updatedurum = string.CompareOrdinal(json.ios_version, Application.version);
+                updatedurum = new Version(json.ios_version).CompareTo(new Version(Application.version));
                 Debug.Log("updatedurum: " + updatedurum);
                 url_update = json.ios_url;
                 if (updatedurum > 0)

@@ -35,7 +35,7 @@ public class WebOfferWall : MonoBehaviour
         }
     }
 
-    string url = "http://uc.game-services.example/offers.json";
+    string url = "https://uc.game-services.example/offers.json";
 
     int sum_freq;
 
@@ -76,11 +76,11 @@ public class WebOfferWall : MonoBehaviour
         if (Application.isEditor)
             return false;
 
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 
-        AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
 
-        AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
+        using AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
 
         AndroidJavaObject launchIntent = null;
         try
@@ -91,6 +91,7 @@ public class WebOfferWall : MonoBehaviour
         {
             Debug.Log ("exception" + e.Message);
         }
+        launchIntent?.Dispose();
 
         if (launchIntent == null)
             return false;
@@ -134,7 +135,7 @@ public class WebOfferWall : MonoBehaviour
                         globalOffers.Add(offer);
                     }
                     offersAndroidPackageNames.Add (offer.android_package);
-                    Prefs.SetAppInstalled (offer.android_package,true);
+                    Prefs.SetAppInstalled (offer.android_package,IsAppInstalled (offer.android_package));
                     Debug.LogWarning("++ "+offer.android_package+" installed: "+ IsAppInstalled (offer.android_package));
                 }
 

@@ -71,7 +71,7 @@ public class GameServer
 
 public class WebReklamId : MonoBehaviour
 {
-    string url = "http://uc.game-services.example/adids.json";
+    string url = "https://uc.game-services.example/adids.json";
 
     int sum_freq;
 
@@ -240,7 +240,7 @@ public class WebReklamId : MonoBehaviour
                     UnityAdsManagerKutu.i.OnAdStart();
                 }
 
-                if (reklamIds.servers != null)
+                if (reklamIds.servers != null && reklamIds.servers.Count > 0)
                 {
                     GameState.GameServers = reklamIds.servers;
                     foreach (var gs in reklamIds.servers)

@@ -225,7 +225,7 @@ namespace Game.Tests
             Engine.Run(1);
             var png = Directory.GetFiles(DataPath, "*.png").Single();
             Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, File.ReadAllBytes(png).Take(4));
-            Assert.Contains("Log startActivity Intent { act=android.intent.action.SEND typ=image/jpeg extras={android.intent.extra.STREAM=file://" + png
+            Assert.Contains("Log startActivity Intent { act=android.intent.action.SEND typ=image/png extras={android.intent.extra.STREAM=file://" + png
                 + ", android.intent.extra.TEXT=, android.intent.extra.SUBJECT=SUBJECT} }", log);
             Assert.True(Active("btnShareShowcase") && Active("btnOyunIciPaylasFacebook"));
         }

@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Text.Json;
 using System.Threading;
 using SocketIO;
@@ -277,6 +280,8 @@ namespace Game.Tests
             var classic = Obj("pnlCasualMapsContent").GetComponentsInChildren<PnlOnlineSay>(true)[0];
             Assert.True(Until(() => classic.gameObject.activeSelf && Do("text txtTotalOnline").EndsWith(" GAMERS ONLINE")));
             Assert.Equal("1 Players", classic.txt_onlinesay.text);
+            servers.Emit("onlineinfo", "{\"total\":1,\"roomlimit\":\"16\",\"map\":{\"" + Classic + "\":0}}", "menu");
+            Assert.True(Until(() => !classic.gameObject.activeSelf));
             Assert.InRange(GameState.ServerTime, DateTimeOffset.Now.ToUnixTimeSeconds() - 300, DateTimeOffset.Now.ToUnixTimeSeconds() + 300);
             Assert.True(Until(() => servers.Get("/stats").Contains("\"coin\":700")));
             servers.Emit("info", "{\"msg\":\"hello\",\"time\":1,\"hide\":true}");
@@ -383,6 +388,21 @@ namespace Game.Tests
             Assert.Equal(new[] { "market://details?id=com.example.bunnyhop", "market://details?id=com.example.bunnyhop" }, Engine.OpenedUrls);
         }
 
+        [Fact]
+        public void APublishedVersionOlderByItsNumbersShowsNoUpdatePanel()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start(); int port = ((IPEndPoint)free.LocalEndpoint).Port; free.Stop();
+            using var http = new HttpListener();
+            http.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            http.Start();
+            http.BeginGetContext(r => { var c = http.EndGetContext(r); c.Response.OutputStream.Write(Encoding.UTF8.GetBytes("{\"android_version\":\"1.9\"}")); c.Response.Close(); }, null);
+            Environment.SetEnvironmentVariable("STUB_HOSTS", "uc.updates.example=127.0.0.1:" + port + "," + Environment.GetEnvironmentVariable("STUB_HOSTS"));
+            Menu(); // this is 1.10
+            Assert.True(Until(() => GameState.UpdateDurum != -2));
+            Assert.False(Obj("PanelUpdateKontrol").activeSelf);
+        }
+
         [Theory]
         [InlineData("en-US", "", "Puzzle Friends", "market://details?id=com.example.puzzlefriends")]
         [InlineData("tr-TR", "", "Kelime Oyunu", "https://store.example/kelime")]
@@ -396,6 +416,7 @@ namespace Game.Tests
             {
                 Menu();
                 Assert.True(Until(() => WebOfferWall.ready));
+                Assert.Equal(installed != "", PlayerPrefs.GetInt("AppInstalled_com.example.puzzlefriends") == 1);
                 Engine.Run(2);
                 Assert.Equal(app != null, Obj("pnlGivewayItem").activeSelf && Obj("pnlGivewayItemMarket").activeSelf);
                 Assert.Equal(app == null, InventoryHelpers.inventory_idler.Contains(40));

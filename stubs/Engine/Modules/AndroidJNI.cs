@@ -8,7 +8,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         private protected readonly string className;
         readonly string value;
@@ -19,6 +19,11 @@ namespace UnityEngine
         {
             this.className = className;
             value = args.Length > 0 ? Convert.ToString(args[0]) : null;
+        }
+
+        // The stand-in holds no Java references to release.
+        public void Dispose()
+        {
         }
 
         public void Call(string methodName, params object[] args)

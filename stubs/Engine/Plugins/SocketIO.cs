@@ -81,6 +81,11 @@ namespace SocketIO
             list.Add(callback);
         }
 
+        public void Off(string ev, Action<SocketIOEvent> callback)
+        {
+            if (handlers.TryGetValue(ev, out List<Action<SocketIOEvent>> list)) list.Remove(callback);
+        }
+
         // The package runs OnAny and Action handlers on pool threads, out of order; a Func handler runs
         // on its receive loop, so events reach the inbox in the order they came.
         void Listen(Client c, string ev)
