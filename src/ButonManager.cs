@@ -170,11 +170,11 @@ class ButonManager : MonoBehaviour
         {
             tapX = 0;
         }
-        if (b_tableft)
+        if (b_tableft && !b_tabright)
         {
             tapX = -1;
         }
-        if (b_tabright)
+        if (b_tabright && !b_tableft)
         {
             tapX = +1;
         }

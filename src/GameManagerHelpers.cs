@@ -24,7 +24,7 @@ public static class GameManagerHelpers {
         }
         TimeSpan t = TimeSpan.FromSeconds(Seconds);
         string res = String.Format("{0:D2}:{1:D2}:{2:D2}",
-                         t.Hours,
+                         (int)t.TotalHours,
                          t.Minutes,
                          t.Seconds,
                          t.Milliseconds);

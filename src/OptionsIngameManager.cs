@@ -80,6 +80,7 @@ public class OptionsIngameManager : MonoBehaviour
         txtNickPh.text = Prefs.ServerNick;
         b_music = !(PlayerPrefs.GetString("b_music") == "False");
         b_fx = !(PlayerPrefs.GetString("b_fx") == "False");
+        b_hints = Prefs.InGameHintsDisabled;
         butonlariGuncelleKaydet();
         if (GameState.mainMenuMusic)
         {

@@ -31,7 +31,8 @@ public class PlayerAudioControl : MonoBehaviour
     }
 
     public void SesiAc(){
-    	audioSource.volume = startVolume;
+    	if (!rb.isKinematic)
+    		audioSource.volume = startVolume;
     }
 
     private void OnAirEvent(object sender, EventArgs e)
@@ -47,7 +48,8 @@ public class PlayerAudioControl : MonoBehaviour
     private void OnGroundEvent(object sender, EventArgs e)
     {
         StopAllCoroutines();
-		audioSource.volume = startVolume;
+		if (!rb.isKinematic)
+			audioSource.volume = startVolume;
         if (audioSource.isActiveAndEnabled)
         {
             audioSource.Stop();

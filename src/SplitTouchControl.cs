@@ -71,7 +71,7 @@ public class SplitTouchControl : MonoBehaviour
                 if (t.phase == TouchPhase.Moved || t.phase == TouchPhase.Stationary)
                 {
                     if (!spos.ContainsKey(id))
-                        return;
+                        continue;
 
                     if (spos[id].x < Screen.width / 2)
                     {
@@ -118,11 +118,11 @@ public class SplitTouchControl : MonoBehaviour
                 if (t.phase == TouchPhase.Ended)
                 {
                     if (!spos.ContainsKey(id))
-                        return;
+                        continue;
 
                     if (spos[id].x > Screen.width / 2)
                     {
-                        jump = false;
+                        jump = true;
                     }
                     else
                     {

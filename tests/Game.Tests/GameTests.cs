@@ -156,9 +156,14 @@ namespace Game.Tests
             Assert.Equal(Gm.m_TimeManager.Seconds, Prefs.BoostCaseTimer);
             Assert.Equal(Gm.m_TimeManager.Seconds, Prefs.LuckyWheelTimer);
             Assert.Equal(10f, Player.transform.position.y);
-            // Silenced at the death; after a fall the player is back on the start block, whose ground event restores it.
-            Assert.Equal(floor ? 0f : 1f, Player.GetComponent<AudioSource>().volume);
+            // Silenced at the death, also when a fall lands the stopped player back on the start block; heard again in the next run.
+            var audio = Player.GetComponent<AudioSource>();
+            Assert.Equal(0f, audio.volume);
             Assert.Equal("Ali", Obj("DeathControlPanel").GetComponentsInChildren<Text>().Single().text);
+            Do("click ButonManager OnTryAgain");
+            Do("axis Vertical 1");
+            Do("wait 0.5");
+            Assert.True(audio.volume == 1f && audio.playing);
         }
 
         [Theory]
@@ -278,6 +283,7 @@ namespace Game.Tests
         [Fact]
         public void OptionsToggle180HideGuiSoundAndControlType()
         {
+            Prefs.InGameHintsDisabled = true;
             Play(OyunMode.Casual);
             Do("click OptionsIngameManager OnBtn180Toggle");
             Assert.Equal("180 Off", Do("text t180Btn"));
@@ -289,6 +295,7 @@ namespace Game.Tests
             Do("click OptionsIngameManager OnMusicClicked");
             Assert.False(Player.GetComponent<AudioSource>().enabled || Camera.main.GetComponent<AudioSource>().playing);
             Assert.Equal("False", PlayerPrefs.GetString("b_music"));
+            Assert.True(Prefs.InGameHintsDisabled);
             Do("click OptionsIngameManager ShowOptions");
             Do("click OptionsIngameManager ControlTypeDegistir 2");
             Assert.Equal(ControlTypes.Tap, Prefs.ControlType);
@@ -319,6 +326,10 @@ namespace Game.Tests
             Assert.True(GameState.TapMode && Ctrl.m_Jump);
             Assert.Equal(-1f, Ctrl.input_x);
             Assert.Equal(350f, Player.transform.eulerAngles.y, 1);
+            Do("click ButonManager OnTabControllerRight true");
+            Engine.Run(1);
+            Assert.Equal(0f, Ctrl.input_x);
+            Do("click ButonManager OnTabControllerRight false");
             Do("click ButonManager OnTabControllerLeft false");
             Do("touch 1 began 100 500");
             Engine.Run(1);
@@ -326,6 +337,13 @@ namespace Game.Tests
             Engine.Run(2);
             Assert.True(Ctrl.input_x > 0.9f && !GameState.TapMode && !Ctrl.m_Jump);
             Assert.Equal(40f, Obj("split_leftWheel").transform.position.x, 1);
+            Do("wait 2");
+            Assert.True(Ctrl.Grounded);
+            Do("touch 2 began 1500 500");
+            Engine.Run(1);
+            Do("touch 2 ended 1500 500"); // a finger lifted on the right half jumps
+            Do("wait 0.3");
+            Assert.False(Ctrl.Grounded);
         }
 
         [Theory]
