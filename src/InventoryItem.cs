@@ -76,7 +76,7 @@ public class InventoryItem : MonoBehaviour
             btnSat.SetActive(false);
         }
 
-        if (inventoryManager != null && (this.siraIdx == InventoryHelpers.aktifBicakSiraIdx))
+        if (inventoryManager != null && this.KutuItemTipi == KutuItemTipi.Knife && (this.siraIdx == InventoryHelpers.aktifBicakSiraIdx))
             bg.color = SeciliColor;
     }
 

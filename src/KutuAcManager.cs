@@ -278,6 +278,7 @@ public class KutuAcManager : MonoBehaviour
                 Destroy(child.gameObject);
             }
         }
+        itemler.Clear();
     }
 
     private void BaslangicDegerleriniAyarla()
@@ -382,14 +383,14 @@ public class KutuAcManager : MonoBehaviour
             if (i == 47)
             {
                 secilenItem = item;
-                if (RareItemTipi == KutuItemTipi.Knife)
+                if (item.tip == KutuItemTipi.Knife)
                 {
                     secilenItem.isim = ItemBilgi.Isimler[item.id];
                     secilenItem.isimBase = ItemBilgi.IsimlerBase[item.id];
                     secilenItem.resim = ItemBilgi.Resimler[item.id];
                 }
 
-                if (RareItemTipi == KutuItemTipi.Glove)
+                if (item.tip == KutuItemTipi.Glove)
                 {
                     secilenItem.isim = ItemBilgi.IsimlerEldiven[item.id];
                     secilenItem.isimBase = "Glove";

@@ -38,6 +38,7 @@ public class ShopManager : MonoBehaviour
                 Destroy(ca.gameObject);
             }
         }
+        itemler.Clear();
     }
 
     void ShopItemEkle(int i)
@@ -186,7 +187,7 @@ public class ShopManager : MonoBehaviour
     }
     public void On_PanelAcClicked()
     {
-        PanelShop.SetActive(false);
+        PanelShop.SetActive(true);
     }
     public void On_InventoryClicked()
     {

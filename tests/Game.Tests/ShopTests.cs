@@ -20,6 +20,9 @@ namespace Game.Tests
         {
             Menu(("coin", 5000));
             Click("Shop InventoryManager.On_ShopClicked");
+            Click("Shop ShopManager.On_PanelKapatClicked");
+            Click("Shop ShopManager.On_PanelAcClicked");
+            Assert.True(On("PanelShop"));
             var shop = Items<ShopItem>("ShopContent");
             var ids = new[] { 3003, 3002, 3001, 2004, 2003, 2002, 2001 }.Concat(Enumerable.Range(1, 34).Reverse())
                 .Concat(Enumerable.Range(35, 7).Reverse()).Concat(Enumerable.Range(1002, 6).Reverse());
@@ -35,6 +38,10 @@ namespace Game.Tests
             Assert.Equal("You have bought PlayerEffect Halo for 9000", Text("txtBuyCompleteDesc"));
             Assert.Contains(3003, InventoryHelpers.inventory_idler);
             Assert.All(Items<ShopItem>("ShopContent"), s => Assert.Equal(Color.gray, s.btn_satinal_bg.color));
+            int refreshed = 0; // the refresh reaches the rows shown, not those of earlier layouts
+            Application.logMessageReceived += (text, stack, type) => refreshed += text.StartsWith("b: ") ? 1 : 0;
+            Click("Shop ShopManager.ButonlariGuncelle");
+            Assert.Equal(Items<ShopItem>("ShopContent").Length, refreshed);
         }
 
         [Fact]
