@@ -276,6 +276,8 @@ namespace Game.Tests
         {
             PlayerPrefs.SetInt("coin", 700);
             Menu();
+            Engine.RunSeconds(1.1f); // the menu connects again once the remote settings name the servers
+            Assert.True(Until(() => NetworkMainMenu.i.socket.IsConnected));
             Peer().Emit("joinroom", J("{'room':'" + Classic + "'}"));
             var classic = Obj("pnlCasualMapsContent").GetComponentsInChildren<PnlOnlineSay>(true)[0];
             Assert.True(Until(() => classic.gameObject.activeSelf && Do("text txtTotalOnline").EndsWith(" GAMERS ONLINE")));
