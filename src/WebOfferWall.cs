@@ -135,8 +135,9 @@ public class WebOfferWall : MonoBehaviour
                         globalOffers.Add(offer);
                     }
                     offersAndroidPackageNames.Add (offer.android_package);
-                    Prefs.SetAppInstalled (offer.android_package,IsAppInstalled (offer.android_package));
-                    Debug.LogWarning("++ "+offer.android_package+" installed: "+ IsAppInstalled (offer.android_package));
+                    bool installed = IsAppInstalled (offer.android_package);
+                    Prefs.SetAppInstalled (offer.android_package,installed);
+                    Debug.LogWarning("++ "+offer.android_package+" installed: "+ installed);
                 }
 
                 if (regionOffers.Count > 0)

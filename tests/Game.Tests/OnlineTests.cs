@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
 using System.Threading;
@@ -393,8 +392,7 @@ namespace Game.Tests
         [Fact]
         public void APublishedVersionOlderByItsNumbersShowsNoUpdatePanel()
         {
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start(); int port = ((IPEndPoint)free.LocalEndpoint).Port; free.Stop();
+            int port = Servers.FreePort();
             using var http = new HttpListener();
             http.Prefixes.Add("http://127.0.0.1:" + port + "/");
             http.Start();

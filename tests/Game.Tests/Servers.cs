@@ -20,12 +20,19 @@ namespace Game.Tests
             var root = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "Game.slnx"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
             var dir = Path.Combine(root, "stubs", "server");
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start(); Port = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
+            Port = FreePort();
             node = Process.Start(new ProcessStartInfo("node", "server.js " + Port) { WorkingDirectory = dir, RedirectStandardOutput = true });
             node.StandardOutput.ReadLine();
             Environment.SetEnvironmentVariable("STUB_HOSTS", string.Join(",", File.ReadAllLines(Path.Combine(dir, "hosts.txt"))
                 .Where(h => h.Length > 0).Select(h => h + "=127.0.0.1:" + Port)));
+        }
+
+        /// <summary>A port no one listens on now.</summary>
+        public static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start(); int port = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
+            return port;
         }
 
         /// <summary>Sends an operator event (to every client, or to a room) through POST /emit.</summary>
