@@ -20,7 +20,7 @@ namespace Game.Tests
         [Theory]
         [InlineData("de-DE", "On_GdprPersonalizedAccepted_Clicked", GDPRConsent.Accept, "PanelPersonalizedAccepted")]
         [InlineData("fr-FR", "On_GdprRandomAccepted_Clicked", GDPRConsent.Deny, "PanelRandomAccepted")]
-        public void A1_GdprRegionAsks(string culture, string choice, GDPRConsent consent, string shown)
+        public void GdprRegionAsks(string culture, string choice, GDPRConsent consent, string shown)
         {
             InCulture(culture);
             Assert.True(On("PanelGDPR"));
@@ -39,7 +39,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A1_ElsewhereConsentAtOnce()
+        public void ElsewhereConsentAtOnce()
         {
             InCulture("en-US");
             Assert.False(On("PanelGDPR"));
@@ -50,7 +50,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void A3_RestoreAtStart(bool paid)
+        public void RestoreAtStart(bool paid)
         {
             CodelessIAPStoreListener.paid = paid;
             Menu(("RemoveAdsBuy", 1));
@@ -59,7 +59,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A3_UnpaidGrantsNothing()
+        public void UnpaidGrantsNothing()
         {
             Menu();
             Do("click IAPManager BtnBuyRemoveAds");
@@ -72,7 +72,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A3_PaidIsGrantedOnce()
+        public void PaidIsGrantedOnce()
         {
             Menu();
             CodelessIAPStoreListener.paid = true;

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The debug tools, analytics, sign-in and small behaviours (D1-D8) from the menu and their own scenes.</summary>
+    /// <summary>The debug tools, analytics, sign-in and small behaviours from the menu and their own scenes.</summary>
     public class DebugTests : MenuHarness
     {
         readonly List<string> log = new List<string>();
@@ -35,7 +35,7 @@ namespace Game.Tests
         bool Logged(string start) => log.Any(l => l.StartsWith(start));
 
         [Fact]
-        public void D1_VersionClickTurnsDebuggingOnAndDebugHookKeepsTheLog()
+        public void VersionClickTurnsDebuggingOnAndDebugHookKeepsTheLog()
         {
             Menu();
             Do("click MainMenu OnVersionNumberClicked");
@@ -57,7 +57,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D2_DebugKeysInTheMenu()
+        public void DebugKeysInTheMenu()
         {
             Menu(("coin", 500));
             int refreshed = log.Count(l => l == "Warning RefreshGiveaway");
@@ -71,7 +71,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D2_IAPHackThenTheRestoreAsksTheStoreWhichAnswersUnpaid()
+        public void IAPHackThenTheRestoreAsksTheStoreWhichAnswersUnpaid()
         {
             Menu();
             Do("click MainMenu OnIAPHackClicked");
@@ -83,7 +83,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D2_DebugSceneToolsFromTheLogoClicks()
+        public void DebugSceneToolsFromTheLogoClicks()
         {
             Menu(("toplam_puan", 300));
             for (int i = 0; i < 10; i++) Do("click imgLogo On_DebugSceneLoaderClick");
@@ -102,7 +102,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D3_TouchDebugKeysAndTaps()
+        public void TouchDebugKeysAndTaps()
         {
             Menu();
             Key("V");
@@ -128,7 +128,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D5_IAPTestShowsTheLogAndChecksTheReceipt()
+        public void IAPTestShowsTheLogAndChecksTheReceipt()
         {
             Engine.LoadNow("IAPTest");
             Do("click btnremoveads PurchaseProduct");
@@ -144,7 +144,7 @@ namespace Game.Tests
         [Theory]
         [InlineData("BicakResim", "karambit", 10)]
         [InlineData("BicakDynamicResim", "butterfly", 0)]
-        public void D6_KnifePicturesLayOutAKnifePerMaterialOnA5UnitGrid(string scene, string model, int first)
+        public void KnifePicturesLayOutAKnifePerMaterialOnA5UnitGrid(string scene, string model, int first)
         {
             Engine.LoadNow(scene);
             Engine.Run(2);
@@ -163,7 +163,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D7_CaseExitAndTheAnalyticsManagerLiveOnceAndLog()
+        public void CaseExitAndTheAnalyticsManagerLiveOnceAndLog()
         {
             Menu(("coin", 1500));
             var manager = GameState.AnalyticsManager;
@@ -181,7 +181,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D7_SceneEventEveryMinute()
+        public void SceneEventEveryMinute()
         {
             Menu();
             Do("wait 60");
@@ -192,7 +192,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D7_SignInAtStartAndInTheMenuAnswersNotSignedIn()
+        public void SignInAtStartAndInTheMenuAnswersNotSignedIn()
         {
             Engine.LoadNow("init");
             Do("wait 1.2");
@@ -203,7 +203,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D8_LoadingIconStepsAtItsPace()
+        public void LoadingIconStepsAtItsPace()
         {
             Engine.LoadNow("init");
             Engine.Run(1);
@@ -213,7 +213,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D8_MenuCameraSwaysAndTheRewardedButtonWaitsForItsTime()
+        public void MenuCameraSwaysAndTheRewardedButtonWaitsForItsTime()
         {
             Menu();
             var cam = Camera.main.transform;
@@ -232,7 +232,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D8_DebugSceneBehaviours()
+        public void DebugSceneBehaviours()
         {
             Menu();
             Load("DebugScene");
@@ -253,7 +253,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D8_AdvertiserTakesItsNetworkFromTheMediationSettings()
+        public void AdvertiserTakesItsNetworkFromTheMediationSettings()
         {
             var a = new Advertiser(null, new GleyMobileAds.MediationSettings { advertiser = GleyMobileAds.SupportedAdvertisers.Unity }, null);
             Assert.Equal(GleyMobileAds.SupportedAdvertisers.Unity, a.advertiser);
@@ -278,7 +278,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D1_UpdateCheckWritesTheDebugTexts()
+        public void UpdateCheckWritesTheDebugTexts()
         {
             Menu();
             SceneManager.LoadScene("mainmenu");
@@ -287,7 +287,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D4_AdInfoDistributionTestAdsAndANewFetch()
+        public void AdInfoDistributionTestAdsAndANewFetch()
         {
             Menu();
             Until(() => WebReklamId.randomReklam != null);
@@ -314,7 +314,7 @@ namespace Game.Tests
     public class GameDebugTests : GameHarness
     {
         [Fact]
-        public void D7_LevelExitReachesAnalyticsWithTheGamesState()
+        public void LevelExitReachesAnalyticsWithTheGamesState()
         {
             Play(OyunMode.Casual, 3, OyunSeviye.Easy);
             Do("wait 1");
@@ -326,7 +326,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D8_GameBehaviours()
+        public void GameBehaviours()
         {
             PlayerPrefs.SetString("b_music", "False");
             PlayerPrefs.SetString("b_fx", "False");

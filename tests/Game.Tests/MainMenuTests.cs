@@ -31,7 +31,7 @@ namespace Game.Tests
     public class MainMenuTests : MenuHarness
     {
         [Fact]
-        public void M2_MenuOpens()
+        public void MenuOpens()
         {
             Menu(("coin", 500), ("toplam_puan", 2000), ("toplam_oyun", 5), ("toplam_sure", 100));
             Assert.Equal("1.10 500", Text("txtVersion") + " " + Text("txtCoin"));
@@ -53,7 +53,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void M3_StatsRanksAndReset()
+        public void StatsRanksAndReset()
         {
             Menu(("toplam_puan", 300));
             Do("click MainMenu OnStatsClicked");
@@ -70,14 +70,14 @@ namespace Game.Tests
         [Theory]
         [InlineData(99, 0)]
         [InlineData(100, 7)]
-        public void M3_OldDataIsWiped(int version, int coins)
+        public void OldDataIsWiped(int version, int coins)
         {
             Menu(("coin", 7), ("version", version));
             Assert.Equal(coins, PlayerPrefs.GetInt("coin"));
         }
 
         [Fact]
-        public void M4_SoundToggles()
+        public void SoundToggles()
         {
             Menu();
             Do("wait 0.1");
@@ -105,7 +105,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void M5_Options()
+        public void MenuOptions()
         {
             Menu();
             Do("click OptionsManager GrafikAyarla Fast");
@@ -148,7 +148,7 @@ namespace Game.Tests
         [InlineData("OnShowcaseClicked", "Showcase")]
         [InlineData("OnCompetitiveClicked", "Competitive")]
         [InlineData("OnBtnRandomModeClicked", "random Speedrun")]
-        public void M6_GameStarts(string click, string map)
+        public void GameStarts(string click, string map)
         {
             Menu();
             bool loading = false;
@@ -163,7 +163,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void M9_EscapePopupsInfoQuit()
+        public void EscapePopupsInfoQuit()
         {
             Menu();
             Do("click MainMenu OnCasualClicked");
@@ -188,7 +188,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void M10_BoosterCase()
+        public void BoosterCase()
         {
             Menu(("BoostCaseTimer", 600));
             Assert.Equal("1x", Text("txtBoostCaseCount"));
@@ -200,7 +200,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void M11_Translate()
+        public void Translate()
         {
             Menu();
             string logged = null;
@@ -213,7 +213,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void M12_InfoMessages()
+        public void InfoMessages()
         {
             Menu();
             var messages = Object.FindObjectOfType<MainMenuInfoText>().messages;

@@ -16,7 +16,7 @@ namespace Game.Tests
         static T[] Items<T>(string content) where T : Component => Engine.FindAny(content).GetComponentsInChildren<T>();
 
         [Fact]
-        public void I1_ShopListsPricedItemsGreysOutAndBuys()
+        public void ShopListsPricedItemsGreysOutAndBuys()
         {
             Menu(("coin", 5000));
             Click("Shop InventoryManager.On_ShopClicked");
@@ -45,7 +45,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void I2_InventoryListsSelectsSellsAndSwitchesToTheShop()
+        public void InventoryListsSelectsSellsAndSwitchesToTheShop()
         {
             PlayerPrefs.SetString("inventory", "5,1003,2001");
             Menu();
