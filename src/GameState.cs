@@ -32,13 +32,13 @@ public static class GameState {
     public const string MainMenuSceneName = "mainmenu";
     public const string GameSceneName = "game2";
     public const string CasualCompetitiveSceneName = "gameCasualCompetitive";
-    public const string HighlineSceneName = "gameInfinity";
+    public const string InfinitySceneName = "gameInfinity";
     public const string ShowcaseSceneName = "gameShowcase";
     public const string SurfSceneName = "gameSurf";
 
     public static Dictionary<ParkourMap, string> ParkourSceneNames = new Dictionary<ParkourMap, string> {
         {ParkourMap.Highline, "gameHighline"},
-        {ParkourMap.Infinity, HighlineSceneName},
+        {ParkourMap.Infinity, InfinitySceneName},
         {ParkourMap.Iceworld, "gameIceworld"},
         {ParkourMap.Safebounce, "gameOperationSafebounce"},
         {ParkourMap.BeyondSpace, "gameBeyondSpace"},
@@ -75,7 +75,7 @@ public static class GameState {
     public static KutuCesidi KutuCesidi = KutuCesidi.Booster;
     public static LuckyWheelManager luckyWheelManager;
     public static float ChartboostGosterimOran = 0.1f;
-    public static BhopProVersionInfo Json {
+    public static BhopProVersionInfo VersionInfo {
         get;
         set;
     }
@@ -143,9 +143,7 @@ public static class GameState {
             if(listmapname.Contains(SceneManager.GetActiveScene().name)) {
                 return mapismi;
             }
-            mapismi = ServerMapIsimGetir();
-
-            return mapismi;
+            return ServerMapIsimGetir();
         }
     }
     public static string ServerMapIsimGetir() {
@@ -156,7 +154,7 @@ public static class GameState {
                 );
         }
         if(OyunMode == OyunMode.Competitive) {
-            mapismi = string.Format("Competitive");
+            mapismi = "Competitive";
         }
         if(OyunMode == OyunMode.Parkour) {
             mapismi = string.Format("Parkour-{0}",
@@ -174,7 +172,7 @@ public static class GameState {
                 );
         }
         if(OyunMode == OyunMode.Showcase) {
-            mapismi = string.Format("Showcase");
+            mapismi = "Showcase";
         }
         if(OyunMode == OyunMode.Surf && mapIdx >= 0) {
             mapismi = string.Format("Surf-{0}",
@@ -185,7 +183,7 @@ public static class GameState {
     }
 
     public static string GetServerMapIsim(string gameMode,string mapname="",int mapidx=0,OyunSeviye os=OyunSeviye.Easy) {
-        string mapismi = string.Format("---");
+        string mapismi = "---";
         OyunMode oyunmod = (OyunMode)Enum.Parse(typeof(OyunMode), gameMode);
         if(oyunmod == OyunMode.Parkour) {
             ParkourMap gelenmap = (ParkourMap)Enum.Parse(typeof(ParkourMap), mapname);
@@ -216,10 +214,10 @@ public static class GameState {
                 );
         }
         if(oyunmod == OyunMode.Showcase) {
-            mapismi = string.Format("Showcase");
+            mapismi = "Showcase";
         }
         if(oyunmod == OyunMode.Competitive) {
-            mapismi = string.Format("Competitive");
+            mapismi = "Competitive";
         }
         return mapismi;
     }

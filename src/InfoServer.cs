@@ -27,8 +27,7 @@ public class InfoServer : MonoBehaviour {
 		WWW www = new WWW(mapUrl);
 		yield return www;
 		if (www.error == null) {
-			MapInfoResult rr = JsonUtility.FromJson<MapInfoResult>(www.text.Trim());
-			callback(rr);
+			callback(JsonUtility.FromJson<MapInfoResult>(www.text.Trim()));
 		} else {
 			Debug.LogError(www.error);
 		}

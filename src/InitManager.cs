@@ -46,13 +46,13 @@ public class InitManager : MonoBehaviour
         while (true)
         {
             nokta++;
-            string asd = "loading";
+            string yazi = "loading";
             nokta = nokta % 4;
             for (int i = 0; i < nokta; i++)
             {
-                asd += ".";
+                yazi += ".";
             }
-            txt_loading.text = asd;
+            txt_loading.text = yazi;
             yield return new WaitForSeconds(0.1f);
         }
     }

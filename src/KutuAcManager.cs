@@ -328,8 +328,7 @@ public class KutuAcManager : MonoBehaviour
             int rndKalan = UnityEngine.Random.Range(0, OlasilikToplam);
             for (int i = OlasilikKumulatif.Length - 1; i >= 0; i--)
             {
-                int ret = OlasilikKumulatif[i];
-                if (rndKalan >= ret)
+                if (rndKalan >= OlasilikKumulatif[i])
                 {
                     sonuc.id = i;
                     sonuc.isim = string.Empty;
@@ -347,8 +346,7 @@ public class KutuAcManager : MonoBehaviour
             int rndKalan = UnityEngine.Random.Range(0, bpOlasilikToplam);
             for (int i = bpOlasilikKumulatif.Length - 1; i >= 0; i--)
             {
-                int ret = bpOlasilikKumulatif[i];
-                if (rndKalan >= ret)
+                if (rndKalan >= bpOlasilikKumulatif[i])
                 {
                     sonuc.isim = ItemBilgi.KutuBpler[i].ToString();
                     sonuc.isimBase = "BP Coin";

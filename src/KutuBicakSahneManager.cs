@@ -44,10 +44,6 @@ public class KutuBicakSahneManager : MonoBehaviour
 
     public void Degistir(string isim, string isimBase, int materyalIndex)
     {
-        var txtIsim = this.txtIsim;
-        var txtIsimBase = this.txtIsimBase;
-        var KutuAcAnimator = this.KutuAcAnimator;
-        var Modeller = this.Modeller;
         txtIsim.text = isim;
         txtIsimBase.text = isimBase;
         int modelId = ItemBilgi.ModelIdGetir(isimBase);
@@ -70,13 +66,13 @@ public class KutuBicakSahneManager : MonoBehaviour
 
         if (renderer.gameObject.name == "butterfly")
         {
-            GameObject go_1 = renderer.gameObject;
-            GameObject go_2 = go_1.transform.GetChild(0).gameObject;
-            GameObject go_3 = go_2.transform.GetChild(0).gameObject;
+            GameObject parentGo = renderer.gameObject;
+            GameObject parentGoChild = parentGo.transform.GetChild(0).gameObject;
+            GameObject parentGoGrandChild = parentGoChild.transform.GetChild(0).gameObject;
 
-            go_1.GetComponent<MeshRenderer>().materials = new Material[] { materialsSap[materyalIndex] };
-            go_3.GetComponent<MeshRenderer>().materials = new Material[] { materialsSap[materyalIndex] };
-            go_2.GetComponent<MeshRenderer>().materials = new Material[] { materials[materyalIndex] };
+            parentGo.GetComponent<MeshRenderer>().materials = new Material[] { materialsSap[materyalIndex] };
+            parentGoGrandChild.GetComponent<MeshRenderer>().materials = new Material[] { materialsSap[materyalIndex] };
+            parentGoChild.GetComponent<MeshRenderer>().materials = new Material[] { materials[materyalIndex] };
         }
 
         else if (renderer.gameObject.name == "spinner")

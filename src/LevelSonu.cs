@@ -21,7 +21,7 @@ public class LevelSonu : MonoBehaviour
 
             if (Network.i != null)
             {
-                Network.i.SendLevelComplete(Prefs.ServerNick, GameState.gameManagerSingle.m_ScoreManager.Score, Convert.ToSingle(GameState.gameManagerSingle.m_TimeManager.Seconds));
+                Network.i.SendLevelComplete(Prefs.ServerNick, GameState.gameManagerSingle.m_ScoreManager.Score, GameState.gameManagerSingle.m_TimeManager.Seconds);
             }
         }
     }

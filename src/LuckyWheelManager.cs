@@ -86,8 +86,8 @@ public class LuckyWheelManager : MonoBehaviour
     }
     public void LuckyWheelCevir(int idx_sonuc)
     {
-        int kalite = 15 + idx_sonuc * 30;
-        imgWheel.transform.rotation = Quaternion.Euler(0, 0, kalite);
+        int aci = 15 + idx_sonuc * 30;
+        imgWheel.transform.rotation = Quaternion.Euler(0, 0, aci);
         LuckyWheelAnimator.SetTrigger("oynat");
     }
 
@@ -129,31 +129,30 @@ public class LuckyWheelManager : MonoBehaviour
 
     private void SecilenItemBelirle(int carkid)
     {
-        string secilenId = WheelItemTipleri[carkid];
-        if (secilenId == "knife")
+        string secilenTip = WheelItemTipleri[carkid];
+        if (secilenTip == "knife")
         {
             GameState.KutuCesidi = KutuCesidi.Knife;
-            int kuruId = olasilikManager.RastgeleItemId();
-            secilenItem = olasilikManager.ItemBilgiGetir(kuruId);
+            int itemId = olasilikManager.RastgeleItemId();
+            secilenItem = olasilikManager.ItemBilgiGetir(itemId);
         }
-        if (secilenId == "glove")
+        if (secilenTip == "glove")
         {
             GameState.KutuCesidi = KutuCesidi.Glove;
-            int kuruId = olasilikManager.RastgeleItemId();
-            secilenItem = olasilikManager.ItemBilgiGetir(kuruId);
+            int itemId = olasilikManager.RastgeleItemId();
+            secilenItem = olasilikManager.ItemBilgiGetir(itemId);
         }
-        if (secilenId == "spinner")
+        if (secilenTip == "spinner")
         {
             GameState.KutuCesidi = KutuCesidi.Spinner;
-            int kuruId = olasilikManager.RastgeleItemId();
-            secilenItem = olasilikManager.ItemBilgiGetir(kuruId);
+            int itemId = olasilikManager.RastgeleItemId();
+            secilenItem = olasilikManager.ItemBilgiGetir(itemId);
         }
-        if (secilenId.StartsWith("bp"))
+        if (secilenTip.StartsWith("bp"))
         {
             secilenItem = new KutuItemBilgi();
             secilenItem.tip = KutuItemTipi.Bp;
-            string secilenBp = secilenId.Replace("bp", string.Empty);
-            secilenItem.bp = int.Parse(secilenBp);
+            secilenItem.bp = int.Parse(secilenTip.Replace("bp", string.Empty));
         }
     }
     public string[] WheelItemTipleri;

@@ -16,8 +16,8 @@ public class MainMenuMusic : MonoBehaviour {
 
 	public void Yenile(){
 		// Only an explicit False turns music off, so a missing preference counts as on.
-		bool planb = PlayerPrefs.GetString ("b_music") == "False" ? false : true;
-		if( SceneManager.GetActiveScene ().name == "mainmenu" && planb != false){
+		bool muzikAcik = PlayerPrefs.GetString ("b_music") == "False" ? false : true;
+		if( SceneManager.GetActiveScene ().name == "mainmenu" && muzikAcik != false){
 			audioSource.Play ();
 		}else {
 			audioSource.Pause ();

@@ -30,7 +30,7 @@ public class Teleporter : MonoBehaviour
             {
                 if (Network.i != null && Network.i.socket.IsConnected)
                 {
-                    Network.i.SendLevelComplete(Prefs.ServerNick, GameState.gameManagerSingle.m_ScoreManager.Score, Convert.ToSingle(GameState.gameManagerSingle.m_TimeManager.Seconds));
+                    Network.i.SendLevelComplete(Prefs.ServerNick, GameState.gameManagerSingle.m_ScoreManager.Score, GameState.gameManagerSingle.m_TimeManager.Seconds);
                     Debug.LogWarning("Teleporter SendKing");
                 }
             }

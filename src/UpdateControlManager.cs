@@ -32,12 +32,12 @@ public class UpdateControlManager : MonoBehaviour
                 GameState.DebugLogHandler.txt_debug1.text = www.text;
             }
             BhopProVersionInfo json = JsonUtility.FromJson<BhopProVersionInfo>(www.text);
-            GameState.Json = json;
+            GameState.VersionInfo = json;
             int updatedurum = -2;
             string isim = "-";
-            float _f;
-            if (json.chartboost_ratio != null && float.TryParse(json.chartboost_ratio, out _f))
-                GameState.ChartboostGosterimOran = _f;
+            float oran;
+            if (json.chartboost_ratio != null && float.TryParse(json.chartboost_ratio, out oran))
+                GameState.ChartboostGosterimOran = oran;
 
             if (SystemInfo.operatingSystem.Contains("Android") || SystemInfo.operatingSystem.Contains("Windows"))
             {
