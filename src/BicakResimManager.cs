@@ -11,14 +11,14 @@ public class BicakResimManager : MonoBehaviour
     {
         for (var i = MateryelIndexBaslangic; i <= MateryelIndexSon; i++)
         {
-            var objA = Instantiate(BicakResim) as GameObject;
-            var bicak = objA.GetComponent<KnifeController>();
+            var bicakObj = Instantiate(BicakResim);
+            var bicak = bicakObj.GetComponent<KnifeController>();
 
             int matIndex = i % ItemBilgi.Materials.Length;
             bicak.bicakResimMode = true;
             bicak.materyal_index = matIndex;
             bicak.knifePicsModelId = ModelID;
-            objA.transform.position=new Vector3(x, 0, z);
+            bicakObj.transform.position=new Vector3(x, 0, z);
             x += 5;
             if (x >= 25) { z -= 5; x %= 25; }
         }

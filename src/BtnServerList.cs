@@ -8,7 +8,7 @@ public class BtnServerList : MonoBehaviour
 {
     public SocketIO.SocketIOComponent socket;
     public Text txt_name, txt_players, txt_ping, txt_pingavg;
-    DateTime dt1;
+    DateTime pingSentAt;
     public int pingsay;
     public double avgping = 999;
 
@@ -32,8 +32,7 @@ public class BtnServerList : MonoBehaviour
 
     private void OnPongg(SocketIOEvent obj)
     {
-        DateTime dt2 = DateTime.Now;
-        TimeSpan ts = dt2 - dt1;
+        TimeSpan ts = DateTime.Now - pingSentAt;
         txt_ping.text = "ping: " + ts.TotalMilliseconds.ToString("0.00");
 
         pingsay++;
@@ -46,7 +45,7 @@ public class BtnServerList : MonoBehaviour
 
     public void pingtest()
     {
-        dt1 = DateTime.Now;
+        pingSentAt = DateTime.Now;
         socket.Emit("pingg");
     }
 

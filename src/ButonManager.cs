@@ -93,15 +93,15 @@ class ButonManager : MonoBehaviour
         else if (rndseed >= 60 && rndseed <= 80)
         {
             GameState.OyunMode = OyunMode.Infinite;
-            int randomInfinite = System.Enum.GetNames(typeof(InfiniteMap)).Length;
-            int randomIntInfinite = Random.Range(0, randomInfinite);
+            int infiniteLength = System.Enum.GetNames(typeof(InfiniteMap)).Length;
+            int randomIntInfinite = Random.Range(0, infiniteLength);
             GameState.InfiniteMap = (InfiniteMap)randomIntInfinite;
         }
         else if (rndseed >= 80 && rndseed <= 100)
         {
             GameState.OyunMode = OyunMode.Speedrun;
-            int randomSpeedrun = System.Enum.GetNames(typeof(SpeedrunMap)).Length;
-            int randomIntSpeedrun = Random.Range(0, randomSpeedrun);
+            int speedrunLength = System.Enum.GetNames(typeof(SpeedrunMap)).Length;
+            int randomIntSpeedrun = Random.Range(0, speedrunLength);
             GameState.SpeedrunMap = (SpeedrunMap)randomIntSpeedrun;
         }
 

@@ -47,7 +47,7 @@ public class ControlTypesManager : MonoBehaviour {
     // Update is called once per frame
     void Update () {
 
-        if (Prefs.ControlType == default(ControlTypes) || Prefs.ControlType == ControlTypes.Autowalk|| Prefs.ControlType == ControlTypes.Standart)
+        if (Prefs.ControlType == ControlTypes.Split || Prefs.ControlType == ControlTypes.Autowalk|| Prefs.ControlType == ControlTypes.Standart)
         {
             Vector3 spform = split_joystart;
             float spalix = split_inputx * split_joyaralik;
@@ -91,7 +91,7 @@ public class ControlTypesManager : MonoBehaviour {
             tap_right.SetActive(true);
         }
 
-        if (Prefs.ControlType == default(ControlTypes) || Prefs.ControlType == ControlTypes.Autowalk|| Prefs.ControlType == ControlTypes.Standart)
+        if (Prefs.ControlType == ControlTypes.Split || Prefs.ControlType == ControlTypes.Autowalk|| Prefs.ControlType == ControlTypes.Standart)
         {
             SplitTouchControl.i.gameObject.SetActive(true);
             split_leftWheel.SetActive(true);

@@ -65,10 +65,10 @@ public class DebugHook : MonoBehaviour {
         LogQueueProcess();
     }
         public void HandleLog(string logString, string stackTrace, LogType type) {
-        int maxlenqueue = 5000;
+        int maxTextLength = 5000;
         newtext = type.ToString() + " " + logString + " \n" + newtext;
-        if(newtext.Length > maxlenqueue) {
-            newtext = newtext.Substring(0,maxlenqueue);
+        if(newtext.Length > maxTextLength) {
+            newtext = newtext.Substring(0,maxTextLength);
         }
         if(DebugHook.txtDebug != null) {
             DebugHook.txtDebug.text = newtext;
@@ -89,8 +89,7 @@ public class DebugHook : MonoBehaviour {
     }
     void LogQueueProcess(LogType type = LogType.Log) {
         if(logQueue.Count > 0) {
-            string x = logQueue.Dequeue();
-            HandleLog(x, "", type);
+            HandleLog(logQueue.Dequeue(), "", type);
         }
     }
 

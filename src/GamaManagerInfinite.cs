@@ -17,8 +17,8 @@ class GamaManagerInfinite : MonoBehaviour, IGameManager {
         StartGame();
 
         string sceneName = GameState.InfiniteSceneNames[GameState.InfiniteMap];
-        Scene sceneInfinity = SceneManager.GetSceneByName(sceneName);
-        SceneManager.SetActiveScene(sceneInfinity);
+        Scene mapScene = SceneManager.GetSceneByName(sceneName);
+        SceneManager.SetActiveScene(mapScene);
         DynamicGI.UpdateEnvironment();
 
         Camera.main.farClipPlane = 30;

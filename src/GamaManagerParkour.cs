@@ -75,8 +75,8 @@ class GamaManagerParkour : MonoBehaviour, IGameManager {
 
     public void SceneSkyKullan() {
         string sceneName = GameState.ParkourSceneNames[GameState.ParkourMap];
-        Scene sceneInfinity = SceneManager.GetSceneByName(sceneName);
-        SceneManager.SetActiveScene(sceneInfinity);
+        Scene mapScene = SceneManager.GetSceneByName(sceneName);
+        SceneManager.SetActiveScene(mapScene);
         DynamicGI.UpdateEnvironment();
     }
 

@@ -17,8 +17,8 @@ class GamaManagerSpeedrun : MonoBehaviour, IGameManager {
         StartGame();
 
         string sceneName = GameState.SpeedrunSceneNames[GameState.SpeedrunMap];
-        Scene sceneInfinity = SceneManager.GetSceneByName(sceneName);
-        SceneManager.SetActiveScene(sceneInfinity);
+        Scene mapScene = SceneManager.GetSceneByName(sceneName);
+        SceneManager.SetActiveScene(mapScene);
         DynamicGI.UpdateEnvironment();
 
         Camera.main.farClipPlane = 3000;

@@ -73,15 +73,15 @@ public class GameManager : MonoBehaviour
 						m_ScoreManager = GetComponent<ScoreManager> ();
 						m_ScoreBoardManager = GetComponent<ScoreBoardManager> ();
 
-						if (!(bool)m_player) {
+						if (!m_player) {
 									Debug.LogError ("Player not found, please report to drarotor");
 						}
 
-						if (!(bool)directionalLight) {
+						if (!directionalLight) {
 									Debug.LogError ("directionalLight not found, please report to drarotor");
 						}
 
-						if (!(bool)joystick) {
+						if (!joystick) {
 									Debug.LogWarning ("joystick not found, please report to drarotor");
 						}
 			}
@@ -264,8 +264,7 @@ public class GameManager : MonoBehaviour
 						GameObject[] tagObjects = GameObject.FindGameObjectsWithTag ("spawn");
 
 						foreach (GameObject tagObject in tagObjects) {
-									Transform _transform = tagObject.transform;
-									_transform.gameObject.GetComponent<MeshRenderer> ().enabled = false;
+									tagObject.GetComponent<MeshRenderer> ().enabled = false;
 						}
 			}
 
@@ -464,9 +463,7 @@ public class GameManager : MonoBehaviour
 			}
 
 			public void Olay_CarpismaSkorKutusu (object gonderen, object veri) {
-						float skor;
-						Vector3 velo = m_playerController.Velocity;
-						skor = velo.magnitude;
+						float skor = m_playerController.Velocity.magnitude;
 
 						float hesaplananSkor = (int)skor * (gonderen as ScoreCollision).SkorCarpani;
 
@@ -573,9 +570,7 @@ public class GameManager : MonoBehaviour
 									map = GameState.SpeedrunMap.ToString ();
 						}
 
-						AnalyticsDurum d = new AnalyticsDurum { mode = mode, map = map, seviye = seviye, randomMap = randomMap };
-
-						return d;
+						return new AnalyticsDurum { mode = mode, map = map, seviye = seviye, randomMap = randomMap };
 			}
 
 			public struct AnalyticsDurum

@@ -15,7 +15,7 @@ internal class GameManagerCasual : MonoBehaviour,IGameManager {
         GameState.b_casualBaslangicAyarlandi = false;
         if(GameState.OyunMode != OyunMode.Casual)return;
         Baglantilar();
-        SkorBPBarpanlari();
+        SkorBPCarpanlari();
         ScaleBuyut();
         SkyBoxAyarla();
         StartGame();
@@ -78,7 +78,7 @@ internal class GameManagerCasual : MonoBehaviour,IGameManager {
             gm.btnPro.SetActive(true);
         }
     }
-    void SkorBPBarpanlari() {
+    void SkorBPCarpanlari() {
         if(GameState.OyunSeviye == OyunSeviye.Normal) {
             gm.SkorCarpan=1.0f;
             gm.BpCarpan=1.0f;
@@ -95,17 +95,17 @@ internal class GameManagerCasual : MonoBehaviour,IGameManager {
             foreach(Transform scalechilds in m_CasualKutular[i].transform) {
                 if(scalechilds.childCount>0) {
                     foreach(Transform child in scalechilds) {
-                        var x = child.localScale;
-                        x.z = x.z / KolayModeScale;
-                        x.x = x.x / KolayModeScale;
-                        child.localScale = x;
+                        var scale = child.localScale;
+                        scale.z = scale.z / KolayModeScale;
+                        scale.x = scale.x / KolayModeScale;
+                        child.localScale = scale;
                     }
                 }
                 else{
-                    var x = scalechilds.localScale;
-                    x.z = x.z / KolayModeScale;
-                    x.x = x.x / KolayModeScale;
-                    scalechilds.localScale = x;
+                    var scale = scalechilds.localScale;
+                    scale.z = scale.z / KolayModeScale;
+                    scale.x = scale.x / KolayModeScale;
+                    scalechilds.localScale = scale;
                 }
             }
         }
@@ -118,16 +118,16 @@ internal class GameManagerCasual : MonoBehaviour,IGameManager {
             foreach(Transform scalechilds in m_CasualKutular[i].transform) {
                 if(scalechilds.childCount>0) {
                     foreach(Transform child in scalechilds) {
-                        var x = child.localScale;
-                        x.z = x.z * KolayModeScale;
-                        x.x = x.x * KolayModeScale;
-                        child.localScale = x;
+                        var scale = child.localScale;
+                        scale.z = scale.z * KolayModeScale;
+                        scale.x = scale.x * KolayModeScale;
+                        child.localScale = scale;
                     }
                 } else {
-                    var x = scalechilds.localScale;
-                    x.z = x.z * KolayModeScale;
-                    x.x = x.x * KolayModeScale;
-                    scalechilds.localScale = x;
+                    var scale = scalechilds.localScale;
+                    scale.z = scale.z * KolayModeScale;
+                    scale.x = scale.x * KolayModeScale;
+                    scalechilds.localScale = scale;
                 }
             }
         }

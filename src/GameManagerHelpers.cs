@@ -23,12 +23,11 @@ public static class GameManagerHelpers {
                              );
         }
         TimeSpan t = TimeSpan.FromSeconds(Seconds);
-        string res = String.Format("{0:D2}:{1:D2}:{2:D2}",
+        return String.Format("{0:D2}:{1:D2}:{2:D2}",
                          (int)t.TotalHours,
                          t.Minutes,
                          t.Seconds,
                          t.Milliseconds);
-        return res;
     }
 
         #region Ranklar

@@ -8,7 +8,7 @@ public class PingTxt : MonoBehaviour
 
     public Text txt_ping;
 
-    private System.DateTime dt1;
+    private System.DateTime pingSentAt;
     private static SocketIOComponent socket;
 
     // Use this for initialization
@@ -23,15 +23,14 @@ public class PingTxt : MonoBehaviour
 
     void OnPongg(SocketIOEvent e)
     {
-        DateTime dt2 = DateTime.Now;
-        TimeSpan timeSpan = dt2 - dt1;
+        TimeSpan timeSpan = DateTime.Now - pingSentAt;
         this.txt_ping.text = "ping: " + timeSpan.TotalMilliseconds.ToString("0.00");
     }
 
     public void pingtest()
     {
         //gpd ten pinggg at. gelen pingi say
-        dt1 = DateTime.Now;
+        pingSentAt = DateTime.Now;
         socket.Emit("pingg");
     }
 
