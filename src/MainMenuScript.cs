@@ -462,8 +462,7 @@ public class MainMenuScript : MonoBehaviour {
 	public void OnParkourModeClicked(string map)
 	{
 		GameState.OyunMode = OyunMode.Parkour;
-		ParkourMap map2 = (ParkourMap)System.Enum.Parse(typeof(ParkourMap), map);
-		GameState.ParkourMap = map2;
+		GameState.ParkourMap = (ParkourMap)System.Enum.Parse(typeof(ParkourMap), map);
 		Invoke("loadGame", Time.deltaTime);
 	}
 
@@ -747,18 +746,18 @@ public class MainMenuScript : MonoBehaviour {
 	public void RefreshGiveaway(){
 		Debug.LogWarning ("RefreshGiveaway");
 
-		bool b = !GameState.SubferInstalled;
+		bool showGiveaway = !GameState.SubferInstalled;
 		if (WebOfferWall.randomOffer == null)
-			b = false;
+			showGiveaway = false;
 
 		Debug.LogWarning ("Application.platform: " + Application.platform);
 
 		if (Application.platform == RuntimePlatform.Android || 
 			Application.platform == RuntimePlatform.WindowsEditor || 
 			Application.platform == RuntimePlatform.OSXEditor) {
-			pnlGivewayItem.SetActive (b);
-			pnlGivewayItemMarket.SetActive (b);
-			btnGiveaways.SetActive (b);
+			pnlGivewayItem.SetActive (showGiveaway);
+			pnlGivewayItemMarket.SetActive (showGiveaway);
+			btnGiveaways.SetActive (showGiveaway);
 		}
 		else {
 			pnlGivewayItem.SetActive (false);

@@ -9,7 +9,7 @@ public class MpGroundCheck : MonoBehaviour
     public bool isIdle;
     public float dist = 10f;
     public float dist2;
-    public float dist3 = 1.1f;
+    public float distRayCast = 1.1f;
 
     public Vector3 localPosition;
     public Vector3 d_localPosition;
@@ -23,7 +23,7 @@ public class MpGroundCheck : MonoBehaviour
     public float mag_deltalocalPos;
     public float mag_deltaPos;
     public float magmin;
-    public float a1, a2;
+    public float moveAngle, localMoveAngle;
 
     void Update()
     {
@@ -33,7 +33,7 @@ public class MpGroundCheck : MonoBehaviour
 
         if (Physics.Raycast(transform.position, Vector3.down, out hit, dist))
         {
-            if (hit.distance < dist3)
+            if (hit.distance < distRayCast)
             {
                 isJumping = false;
                 isRunning = true;
@@ -50,8 +50,8 @@ public class MpGroundCheck : MonoBehaviour
                     isIdle = true;
                 }
 
-                a1 = Vector3.Angle(d_position, transform.forward);
-                a2 = Vector3.Angle(d_localPosition, transform.forward);
+                moveAngle = Vector3.Angle(d_position, transform.forward);
+                localMoveAngle = Vector3.Angle(d_localPosition, transform.forward);
             }
             else
             {
@@ -67,14 +67,14 @@ public class MpGroundCheck : MonoBehaviour
 
         if (anim.isInitialized)
         {
-            var isSurfModeTest = GameState.OyunMode == OyunMode.Surf;
+            var isSurfMode = GameState.OyunMode == OyunMode.Surf;
             var animSpeedFactor = magmin * 7.5f;
 
-            if(a2 > 90f) {
+            if(localMoveAngle > 90f) {
                 animSpeedFactor *= -1;
             }
 
-            anim.SetBool("isSurfMode", isSurfModeTest);
+            anim.SetBool("isSurfMode", isSurfMode);
             anim.SetBool("isRunning", isRunning);
             anim.SetBool("isIdle", isIdle);
             anim.SetBool("isJumping", isJumping);

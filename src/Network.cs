@@ -439,8 +439,7 @@ public class Network : MonoBehaviour
         try
         {
             Debug.Log("OnConnectToRoom Network.cs: " + e.data["room"].ToString());
-            NetworkPlayer[] data = FindObjectsOfType<NetworkPlayer>();
-            foreach (var item in data)
+            foreach (var item in FindObjectsOfType<NetworkPlayer>())
             {
                 item.gameObject.SetActive(false);
             }
@@ -456,23 +455,23 @@ public class Network : MonoBehaviour
     {
         try
         {
-            float th=0.001f;
-            bool xExit = Mathf.Abs(last_x - t.position.x) > th;
-            bool yExit = Mathf.Abs(last_y - t.position.y) > th;
-            bool zExit = Mathf.Abs(last_z - t.position.z) > th;
-            bool ryExit = Mathf.Abs(last_ry - t.rotation.y) > th;
-            bool rwExit = Mathf.Abs(last_rw - t.rotation.w) > th;
+            float threshold=0.001f;
+            bool xMoved = Mathf.Abs(last_x - t.position.x) > threshold;
+            bool yMoved = Mathf.Abs(last_y - t.position.y) > threshold;
+            bool zMoved = Mathf.Abs(last_z - t.position.z) > threshold;
+            bool ryMoved = Mathf.Abs(last_ry - t.rotation.y) > threshold;
+            bool rwMoved = Mathf.Abs(last_rw - t.rotation.w) > threshold;
 
             if (
-                xExit
+                xMoved
                 ||
-                yExit
+                yMoved
                 ||
-                zExit
+                zMoved
                 ||
-                ryExit
+                ryMoved
                 ||
-                rwExit
+                rwMoved
                 )
             {
                 JSONObject jSONObject = new JSONObject(JSONObject.Type.OBJECT);

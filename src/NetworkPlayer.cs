@@ -113,8 +113,8 @@ public class NetworkPlayer : MonoBehaviour
 
         if (!onmovingpl)
         {
-            Vector3 velocity = this.targetPos - this.transform.position;
-            if (velocity.magnitude < this.interpDistance)
+            Vector3 toTarget = this.targetPos - this.transform.position;
+            if (toTarget.magnitude < this.interpDistance)
             {
                 float smoothing = Mathf.Clamp((Time.deltaTime * 5), 0, 0.45f);
 
@@ -136,8 +136,8 @@ public class NetworkPlayer : MonoBehaviour
 
         if (onmovingpl)
         {
-            Vector3 velocity = this.targetLocalPos - this.transform.localPosition;
-            if (velocity.magnitude < this.interpDistance)
+            Vector3 toTarget = this.targetLocalPos - this.transform.localPosition;
+            if (toTarget.magnitude < this.interpDistance)
             {
                 float smoothing = Mathf.Clamp(Time.deltaTime * 1f, 0, 0.45f);
                 newposl = Vector3.Lerp(this.transform.localPosition, targetLocalPos, smoothing);

@@ -10,7 +10,7 @@ public class NetworkTransformUpdate : MonoBehaviour
     public static NetworkTransformUpdate i;
     private Text txt_rate;
     private SocketIOComponent socket;
-    private float rate = 0.1f;
+    private float interval = 0.1f;
 
     void Start()
     {
@@ -18,7 +18,7 @@ public class NetworkTransformUpdate : MonoBehaviour
 
         this.socket = GetComponent<SocketIOComponent>();
 
-        InvokeRepeating("UpdatePos", 0, rate);
+        InvokeRepeating("UpdatePos", 0, interval);
 
         GameObject txtrateobj = GameObject.Find("txt_rate");
         if (txtrateobj)
@@ -35,7 +35,7 @@ public class NetworkTransformUpdate : MonoBehaviour
     {
         try
         {
-            Debug.Log("OnConnectToRoom NetworkTransformUpdate.cs: " + (string)e.data["room"].ToString());
+            Debug.Log("OnConnectToRoom NetworkTransformUpdate.cs: " + e.data["room"].ToString());
             Network.i.MoveForce(player.transform);
         }
         catch (Exception ec)
@@ -49,13 +49,13 @@ public class NetworkTransformUpdate : MonoBehaviour
         Network.i.Move(player.transform);
     }
 
-    public void setRate(int rt)
+    public void setRate(int rate)
     {
-        Debug.Log("setRate: " + rt);
-        this.rate = 1f / rt;
+        Debug.Log("setRate: " + rate);
+        this.interval = 1f / rate;
         //repeatrate ile kulturel mantik
         CancelInvoke();
-        InvokeRepeating("UpdatePos", 0, rate);
+        InvokeRepeating("UpdatePos", 0, interval);
     }
 
 }

@@ -277,23 +277,23 @@ public class OptionsIngameManager : MonoBehaviour
 
     void butonlariGuncelleKaydet()
     {
-        Color a = new Color(1f, 1f, 1f, 1f);
-        Color b = new Color(1f, 1f, 1f, .5f);
+        Color cAktif = new Color(1f, 1f, 1f, 1f);
+        Color cPasif = new Color(1f, 1f, 1f, .5f);
         if (b_music)
         {
-            iMusic.color = a;
+            iMusic.color = cAktif;
         }
         else
         {
-            iMusic.color = b;
+            iMusic.color = cPasif;
         }
         if (b_fx)
         {
-            iFx.color = a;
+            iFx.color = cAktif;
         }
         else
         {
-            iFx.color = b;
+            iFx.color = cPasif;
         }
 
         PlayerPrefs.SetString("b_music", b_music.ToString());

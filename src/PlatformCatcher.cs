@@ -28,8 +28,8 @@ public class PlatformCatcher : MonoBehaviour
 		platforms = new Dictionary<string, Transform>();
 
 		PlatformCatcher[] objects = FindObjectsOfType<PlatformCatcher>();
-		foreach (PlatformCatcher go in objects) {
-			platforms[go.transform.name] = go.transform;
+		foreach (PlatformCatcher catcher in objects) {
+			platforms[catcher.transform.name] = catcher.transform;
 			platforms_keys = new string[platforms.Keys.Count];    
 			platforms.Keys.CopyTo(platforms_keys, 0);    
 			platforms_vals = new Transform[platforms.Values.Count];

@@ -24,15 +24,15 @@ public class ReklamInterstitial : MonoBehaviour {
         get {
             if ( WebReklamId.randomReklam == null ) {
                 Debug.Log("WebReklamId.randomReklam == null");
-                string idAmazon = reklamId_Android;
+                string id = reklamId_Android;
                 if ( iOS ) {
-                    idAmazon = reklamId_iOS;
+                    id = reklamId_iOS;
                 } else if ( Amazon ) {
-                    idAmazon = reklamId_Amazon;
+                    id = reklamId_Amazon;
                 }
 
 
-                return idAmazon;
+                return id;
             } else {
                 string id = WebReklamId.randomReklam.andinters;
                 if ( iOS ) {

@@ -16,7 +16,7 @@ public class RoomTxt : MonoBehaviour
 
     void OnConnectToRoom(SocketIOEvent e)
     {
-        Debug.Log("OnConnectToRoom RoomxTxt.cs: " + (string)e.data["room"].ToString());
+        Debug.Log("OnConnectToRoom RoomxTxt.cs: " + e.data["room"].ToString());
         txt_room.text = e.data["room"].ToString();
     }
 
