@@ -66,20 +66,20 @@ public class ServerListManager : MonoBehaviour
         //kontrol yap en iyi ping? o zaman bunu kullan. yoksa diğeri
         int pingtamamlanan = this.serverlist.Max(k => k.pingsay);
         txt_bestserver.text = "selecting best server in " + (this.pingcount - pingtamamlanan) + " ...";
-        foreach (BtnServerList sio in this.serverlist)
+        foreach (BtnServerList serverButton in this.serverlist)
         {
-            string name = sio.txt_name.text;
-            string adr = sio.socket.url;
-            Debug.Log(sio.txt_name.text + " " + sio.pingsay + " " + sio.avgping + " " + adr);
+            string name = serverButton.txt_name.text;
+            string adr = serverButton.socket.url;
+            Debug.Log(serverButton.txt_name.text + " " + serverButton.pingsay + " " + serverButton.avgping + " " + adr);
         }
 
-        if (pingtamamlanan == 5)
+        if (pingtamamlanan == this.pingcount)
         {
-            BtnServerList sio = this.serverlist.Where(srv => srv.pingsay > 0).OrderBy(srv => srv.avgping).First();
-            string name = sio.txt_name.text;
-            string adr = sio.socket.url;
+            BtnServerList serverButton = this.serverlist.Where(srv => srv.pingsay > 0).OrderBy(srv => srv.avgping).First();
+            string name = serverButton.txt_name.text;
+            string adr = serverButton.socket.url;
             CancelInvoke();
-            txt_bestserver.text = "best server: " + sio.txt_name.text + " with " + sio.avgping.ToString("0.00") + " avg ping";
+            txt_bestserver.text = "best server: " + serverButton.txt_name.text + " with " + serverButton.avgping.ToString("0.00") + " avg ping";
 
             SelectedServerAdress = adr;
             SelectedServerName = name;

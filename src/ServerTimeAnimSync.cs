@@ -15,10 +15,10 @@ public class ServerTimeAnimSync : MonoBehaviour {
 		elapsed = Time.time - GameState.ServerTimeChecked;
 		
 		AnimationClip animationClip = anim.runtimeAnimatorController.animationClips [0];
-		float duration = animationClip.frameRate * animationClip.length;
-		float absoluteFrameSec = (float)(((GameState.ServerTime + elapsed) * animationClip.frameRate) % duration);
+		float totalFrames = animationClip.frameRate * animationClip.length;
+		float currentFrame = (float)(((GameState.ServerTime + elapsed) * animationClip.frameRate) % totalFrames);
 
-		anim.Play(anim.GetCurrentAnimatorStateInfo(0).fullPathHash, 0, (float)(1f / duration * absoluteFrameSec));
+		anim.Play(anim.GetCurrentAnimatorStateInfo(0).fullPathHash, 0, 1f / totalFrames * currentFrame);
 	}
 
 	void Update(){

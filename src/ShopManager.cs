@@ -51,8 +51,7 @@ public class ShopManager : MonoBehaviour
         sc.bicakIdx = i;
         sc.PlayerCoin = InventoryHelpers.Coin;
         itemler.Add(sc);
-        Color c = Color.black;
-        sc.bgColor = c;
+        sc.bgColor = Color.black;
         ca.transform.SetParent(ShopContent.transform, false);
     }
 
@@ -69,8 +68,7 @@ public class ShopManager : MonoBehaviour
             sc.bicakIdx = 3000 + i;
             sc.PlayerCoin = InventoryHelpers.Coin;
             itemler.Add(sc);
-            Color c = Color.black;
-            sc.bgColor = c;
+            sc.bgColor = Color.black;
             ca.transform.SetParent(ShopContent.transform, false);
         }
         for (int i = ItemBilgi.IsimlerCape.Length - 1; i >= 0; i--)
@@ -84,8 +82,7 @@ public class ShopManager : MonoBehaviour
             sc.bicakIdx = 2000 + i;
             sc.PlayerCoin = InventoryHelpers.Coin;
             itemler.Add(sc);
-            Color c = Color.black;
-            sc.bgColor = c;
+            sc.bgColor = Color.black;
             ca.transform.SetParent(ShopContent.transform, false);
         }
 
@@ -113,8 +110,7 @@ public class ShopManager : MonoBehaviour
             sc.bicakIdx = 1000 + i;
             sc.PlayerCoin = InventoryHelpers.Coin;
             itemler.Add(sc);
-            Color c = Color.black;
-            sc.bgColor = c;
+            sc.bgColor = Color.black;
             ca.transform.SetParent(ShopContent.transform, false);
         }
     }

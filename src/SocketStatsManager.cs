@@ -110,7 +110,7 @@ public class SocketStatsManager : MonoBehaviour
         try
         {
             Debug.Log("Succesfully registered, with id: " + e.data);
-            thisPlayerId = (string)e.data["id"].str;
+            thisPlayerId = e.data["id"].str;
             Debug.Log("thisPlayerId: " + thisPlayerId);
             SendDeviceInfo();
         }
@@ -123,7 +123,7 @@ public class SocketStatsManager : MonoBehaviour
     void OnDisconnected(SocketIOEvent e)
     {
         Debug.Log("player disconnected: " + e.data);
-        string id = (string)e.data["id"].str;
+        string id = e.data["id"].str;
     }
 
     //--------------------------

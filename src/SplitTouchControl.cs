@@ -13,12 +13,12 @@ public class SplitTouchControl : MonoBehaviour
     [Header("Hesaplanan Degerler")]
     public float screenInch;
     public Vector2 dt;
-    public Vector2 dt2;
-    public Vector2 dt3;
+    public Vector2 dtScreen;
+    public Vector2 dtInch;
     public bool jump;
     Dictionary<int, Vector2> spos = new Dictionary<int, Vector2>();
-    float deathZoneBack = -0.4f;
-    float deathZoneFw = 0.3f;
+    float deadZoneBack = -0.4f;
+    float deadZoneFw = 0.3f;
 
     void Start()
     {
@@ -50,7 +50,7 @@ public class SplitTouchControl : MonoBehaviour
         }
 
         jump = false;
-        dt = dt2 = dt3 = Vector2.zero;
+        dt = dtScreen = dtInch = Vector2.zero;
         if (Input.touchCount > 0)
         {
             for (int i = 0; i < Input.touchCount; i++)
@@ -87,28 +87,28 @@ public class SplitTouchControl : MonoBehaviour
                             }
                         }
                         dt = t.position - spos[id];
-                        dt2.x = dt.x / Screen.width;
-                        dt2.y = dt.y / Screen.height;
-                        dt3.x = dt2.x * screenInch;
-                        dt3.y = dt2.y * screenInch;
+                        dtScreen.x = dt.x / Screen.width;
+                        dtScreen.y = dt.y / Screen.height;
+                        dtInch.x = dtScreen.x * screenInch;
+                        dtInch.y = dtScreen.y * screenInch;
 
-                        if (dt3.y < deathZoneBack && directionStart == 0)
+                        if (dtInch.y < deadZoneBack && directionStart == 0)
                         {
                             directionStart = -1;
                         }
 
-                        if (dt3.y > deathZoneFw && directionStart == 0)
+                        if (dtInch.y > deadZoneFw && directionStart == 0)
                         {
                             directionStart = 1;
                         }
 
-                        if (dt3.y < 0 && dt3.y > deathZoneBack)
+                        if (dtInch.y < 0 && dtInch.y > deadZoneBack)
                         {
-                            dt3.y = 0;
+                            dtInch.y = 0;
                         }
-                        if (dt3.y > 0 && dt3.y < deathZoneFw)
+                        if (dtInch.y > 0 && dtInch.y < deadZoneFw)
                         {
-                            dt3.y = 0;
+                            dtInch.y = 0;
                         }
                     }
 
@@ -135,15 +135,15 @@ public class SplitTouchControl : MonoBehaviour
         if (debug)
         {
             dbg[5].text = dt.x + " " + dt.y;
-            dbg[6].text = dt2.x + " " + dt2.y;
-            dbg[7].text = dt3.x + " " + dt3.y;
+            dbg[6].text = dtScreen.x + " " + dtScreen.y;
+            dbg[7].text = dtInch.x + " " + dtInch.y;
             dbg[8].text = "jump: " + jump;
         }
     }
     void OnDisable()
     {
         spos = new Dictionary<int, Vector2>();
-        dt = dt2 = dt3 = Vector2.zero;
+        dt = dtScreen = dtInch = Vector2.zero;
         jump = false;
     }
 

@@ -12,10 +12,10 @@ public class Teleporter : MonoBehaviour
         Debug.LogWarning("Teleporter OnCollisionEnter");
         if (col.gameObject.CompareTag("Player"))
         {
-            Transform transform = GameState.playerRigidBody.gameObject.transform;
+            Transform playerTransform = GameState.playerRigidBody.gameObject.transform;
 
-            transform.position = TeleportTarget.position;
-            transform.rotation = TeleportTarget.rotation;
+            playerTransform.position = TeleportTarget.position;
+            playerTransform.rotation = TeleportTarget.rotation;
 
 
 

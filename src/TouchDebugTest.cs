@@ -13,16 +13,16 @@ public class TouchDebugTest : MonoBehaviour
 		
 		string info = string.Empty;
 
-		int tapMax = 0;
+		int tapToplam = 0;
 
 		info += Input.touchCount + " ";
 		for (int i=0; i<Input.touchCount; i++)
 		{
 			info += Input.GetTouch (i).tapCount + " ";
-			tapMax += Input.GetTouch (i).tapCount;
+			tapToplam += Input.GetTouch (i).tapCount;
 		}
 
-		if (tapMax>15 && Input.touchCount>=5) 
+		if (tapToplam>15 && Input.touchCount>=5) 
 		{
 			info += "+";
 			LoadTouchDebugScene ();

@@ -151,8 +151,8 @@ public class WebOfferWall : MonoBehaviour
 
                 if (offerSelectList.Count > 0)
                 {
-                    System.Random rr = new System.Random();
-                    int rand = rr.Next(offerSelectList.Count);
+                    System.Random random = new System.Random();
+                    int rand = random.Next(offerSelectList.Count);
                     randomOffer = offerSelectList[rand];
                 }
 

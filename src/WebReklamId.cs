@@ -59,7 +59,7 @@ public class ResultReklamId
     public string unityadsidand;
     public string unityadsidios;
 
-    public int freq2;
+    public int cumulative_freq;
 }
 
 [Serializable]
@@ -166,7 +166,7 @@ public class WebReklamId : MonoBehaviour
                 foreach (var item in reklamIds.ids)
                 {
                     sum_freq += item.freq;
-                    item.freq2 = sum_freq;
+                    item.cumulative_freq = sum_freq;
                     Debug.Log(item.alias + " freq: " + item.freq);
                 }
 
@@ -288,7 +288,7 @@ public class WebReklamId : MonoBehaviour
         int rand = UnityEngine.Random.Range(0,sum_freq);
         foreach (var item in reklamIds.ids)
         {
-            if (rand < item.freq2)
+            if (rand < item.cumulative_freq)
             {
                 return item;
             }

@@ -17,7 +17,7 @@ public class WebReklamIdBtnManager : MonoBehaviour {
 			return;
 		}
 
-		string txtaz = "random reklam:\n";
+		string info = "random reklam:\n";
 
 		int sayac = 60;
 		if (WebReklamId.wait>0)
@@ -25,13 +25,13 @@ public class WebReklamIdBtnManager : MonoBehaviour {
 			sayac = WebReklamId.wait;
 		}
 
-		txtaz += rr.alias + "\n";
-		txtaz += rr.andinters + "\n";
-		txtaz += rr.andreward + "\n";
-		txtaz += rr.iosinters + "\n";
-		txtaz += rr.iosreward + "\n";
-		txtaz += "sayac:" + sayac.ToString () + "\n";
-		DebugHook.txtInfoText = txtaz;
+		info += rr.alias + "\n";
+		info += rr.andinters + "\n";
+		info += rr.andreward + "\n";
+		info += rr.iosinters + "\n";
+		info += rr.iosreward + "\n";
+		info += "sayac:" + sayac.ToString () + "\n";
+		DebugHook.txtInfoText = info;
 	}
 
 	void Start()

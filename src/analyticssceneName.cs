@@ -26,9 +26,7 @@ public class AnalyticsSceneName : MonoBehaviour
 	{
         say_dk++;
 
-		string sceneName;
-		Scene scene = SceneManager.GetActiveScene ();
-		sceneName = scene.name;
+		string sceneName = SceneManager.GetActiveScene ().name;
 
 
 		Analytics.CustomEvent ("scene", new Dictionary<string, object> 

@@ -406,10 +406,10 @@ namespace Game.Tests
             Do("click ButonManager OnTabControllerRight true");
             Engine.Run(1);
             Assert.Equal(1f, Ctrl.input_x);
-            Assert.Equal(0f, Ctrl.yy);
+            Assert.Equal(0f, Ctrl.input_forward);
             Prefs.ControlType = ControlTypes.Autowalk;
             Engine.Run(1);
-            Assert.Equal(1f, Ctrl.yy);
+            Assert.Equal(1f, Ctrl.input_forward);
         }
 
         [Fact]

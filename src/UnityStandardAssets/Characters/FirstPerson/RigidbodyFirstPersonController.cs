@@ -372,36 +372,36 @@ namespace UnityStandardAssets.Characters.FirstPerson
 			// Caps are applied in body space, and velocity is written back only when one was hit.
 			// Later caps can lower what earlier ones set: during a half turn, forward speed ends
 			// at the lower of SurfMaxHiz and Don180MaxHiz.
-			Vector3 vel3 = transform.InverseTransformDirection (m_RigidBody.velocity);
+			Vector3 localVel = transform.InverseTransformDirection (m_RigidBody.velocity);
 			bool maxsizdegis = false;
-			if (vel3.z > SurfMaxHiz) {
-				vel3.z = SurfMaxHiz;
+			if (localVel.z > SurfMaxHiz) {
+				localVel.z = SurfMaxHiz;
 				maxsizdegis = true;
 			}
-			if (vel3.y > SurfMaxHizDikey && GameState.OyunMode == OyunMode.Surf) {
-				vel3.y = SurfMaxHizDikey;
+			if (localVel.y > SurfMaxHizDikey && GameState.OyunMode == OyunMode.Surf) {
+				localVel.y = SurfMaxHizDikey;
 				maxsizdegis = true;
 			}
-			if (vel3.y < -1f*SurfMaxHizDikey && GameState.OyunMode == OyunMode.Surf) {
-				vel3.y = -1f*SurfMaxHizDikey;
+			if (localVel.y < -1f*SurfMaxHizDikey && GameState.OyunMode == OyunMode.Surf) {
+				localVel.y = -1f*SurfMaxHizDikey;
 				maxsizdegis = true;
 			}
-			if (active180 == true && vel3.z > Don180MaxHiz) {
-				vel3.z = Don180MaxHiz;
+			if (active180 == true && localVel.z > Don180MaxHiz) {
+				localVel.z = Don180MaxHiz;
 				maxsizdegis = true;
 			}
-			if (GameState.SurfSliding == true && vel3.z > SurfSlideMaxSpeed) {
-				vel3.z = SurfSlideMaxSpeed;
+			if (GameState.SurfSliding == true && localVel.z > SurfSlideMaxSpeed) {
+				localVel.z = SurfSlideMaxSpeed;
 				maxsizdegis = true;
 			}
 			if (maxsizdegis)
-				m_RigidBody.velocity = transform.TransformDirection (vel3);
+				m_RigidBody.velocity = transform.TransformDirection (localVel);
 			// Every step, sideways speed is added to forward speed and then removed, so local (3,
 			// y, 5) becomes (0, y, 8). This runs after the caps, so the result can exceed them.
-			vel3 = transform.InverseTransformDirection (m_RigidBody.velocity);
-			vel3.z = vel3.z + Mathf.Abs(vel3.x);
-			vel3.x = 0f;
-			m_RigidBody.velocity = transform.TransformDirection (vel3);
+			localVel = transform.InverseTransformDirection (m_RigidBody.velocity);
+			localVel.z = localVel.z + Mathf.Abs(localVel.x);
+			localVel.x = 0f;
+			m_RigidBody.velocity = transform.TransformDirection (localVel);
         }
 
 		/// <summary>
@@ -462,7 +462,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
         }
 
 		public float uinput_x, uinput_y,tap_x,dynamic_x;
-		public float yy,input_y,input_x;
+		public float input_forward,input_y,input_x;
 		/// <summary>
 		/// Each nonzero source overrides the one before it, in order: keyboard axes, cross-platform
 		/// axis, input axis, tap, then split-touch drag, which also replaces vertical input. Every
@@ -479,9 +479,9 @@ namespace UnityStandardAssets.Characters.FirstPerson
 			tap_x = ButonManager.GetTapX ();//bu sadece tap mode icin islem yaptiriyor
 
 			// The split-touch delta is amplified, x by 10 and y by 5, then clamped to -1..1. For
-			// example, dt3.y 0.03 gives 0.15 here and a full 1 after the second scaling below.
-			dynamic_x = SplitTouchControl.i.dt3.x*10f;//split touch
-			float dynamic_yy = SplitTouchControl.i.dt3.y;//split touch
+			// example, dtInch.y 0.03 gives 0.15 here and a full 1 after the second scaling below.
+			dynamic_x = SplitTouchControl.i.dtInch.x*10f;//split touch
+			float dynamic_yy = SplitTouchControl.i.dtInch.y;//split touch
 			dynamic_yy *= 5f;
 
 			dynamic_x = Mathf.Clamp (dynamic_x, -1f, 1f);
@@ -520,19 +520,18 @@ namespace UnityStandardAssets.Characters.FirstPerson
 				ControlTypesManager.i.split_inputx = input_x;
 				ControlTypesManager.i.split_inputy = input_y;
 			}
-			yy = input_y;
+			input_forward = input_y;
 			// Outside the standard control type, vertical input is always 1, so the player moves
 			// forward constantly and only steers.
 			if (GameState.ControlTypeCache == ControlTypes.Standart) {
-				yy = input_y;
+				input_forward = input_y;
 			} else {
-				yy = 1;
+				input_forward = 1;
 			}
-			Vector2 input = new Vector2
+			return new Vector2
 				{
-					x = input_x, y = yy
+					x = input_x, y = input_forward
 				};
-            return input;
         }
 
         /// <summary>
@@ -544,12 +543,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
 			//avoid the mouse looking around when the game is paused
 			if (Mathf.Abs (Time.timeScale) < float.Epsilon)
 				return;
-			float oldYRotation;
-
-
-
-			Vector3 localeuler = transform.eulerAngles;
-			oldYRotation = localeuler.y;
+			float oldYRotation = transform.eulerAngles.y;
 			Vector2 input = GetInput();
 			// The turn multiplier grows with speed from 0.8 toward DonmeHizKatlayici, which it
 			// reaches at BunnyMaxHiz. Speed 7.5 with the defaults 15 and 1.5 gives 1.15. Lerp
@@ -571,8 +565,8 @@ namespace UnityStandardAssets.Characters.FirstPerson
 				// on the ground, so in the air it holds the last grounded speed.
 				if (mag < .2f) {
 					float ux = input.x;
-					if (Math.Abs(SplitTouchControl.i.dt3.x) >= 0.0001) {
-						ux = SplitTouchControl.i.dt3.x;
+					if (Math.Abs(SplitTouchControl.i.dtInch.x) >= 0.0001) {
+						ux = SplitTouchControl.i.dtInch.x;
 					}
 					donx = ux * dururkenHizliDon;
 				}
